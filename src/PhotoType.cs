@@ -1,0 +1,8 @@
+public enum PhotoType
+{
+	/// <summary>
+	/// Double is 0, the default; Friends is 1.
+	/// </summary>
+	Double,
+	Friends
+}
