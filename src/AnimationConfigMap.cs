@@ -26,7 +26,7 @@ public class AnimationConfigMap : Singleton<AnimationConfigMap>
             return;
         }
 
-        _animationConfig = JsonMapper.ToObject<List<CCAnimationData>>(textAssets.text, false);
+        _animationConfig = JsonMapper.ToObject<List<CCAnimationData>>(textAssets.text);
         _animationDictionary = new Dictionary<string, CCAnimationData>();
         foreach (CCAnimationData data in _animationConfig)
         {

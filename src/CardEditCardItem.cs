@@ -61,6 +61,8 @@ public class CardEditCardItem : MonoBehaviour
 		{
 			return;
 		}
+		// The card item keeps the photo too, so CardMakerItem.SaveTexture writes it out.
+		this.m_CardItem.SetTexture(index, texture);
 		if (texture != null)
 		{
 			// A slot with a photo shows the mask item and hides the card's own image at that slot;
@@ -141,9 +143,10 @@ public class CardEditCardItem : MonoBehaviour
 	public List<Texture> GetTextureList()
 	{
 		List<Texture> list = new List<Texture>();
-		foreach (CardEditMaskItem current in this.m_ItemList)
+		for (int i = 0; i < this.m_ItemList.Count; i++)
 		{
-			list.Add(current.RawTexture);
+			// An empty slot gives null, not the texture its hidden mask item still holds.
+			list.Add(this.m_ImageEnableArray[i] ? this.m_ItemList[i].RawTexture : null);
 		}
 		return list;
 	}

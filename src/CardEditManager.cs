@@ -357,6 +357,15 @@ public class CardEditManager : GameView
 			int id2 = rightLeftRandom.RandomId;			
 			m_DragButtonList[i].SetTexture(textList[left_count+id2]);
 		}			
+
+		// The shuffle may leave slots empty, so the filled count is taken again from the card.
+		m_AddCount = 0;
+		for (int i = 0; i < id_count; i++)
+		{
+			if (m_EditCardItem.GetTextureEnable(i))
+				m_AddCount++;
+		}
+		UpdataOkButton();
 	}
 
 	void UpdataOkButton()

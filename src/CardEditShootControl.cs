@@ -1,6 +1,5 @@
 using ZenmeNia;
 using Game.Task;
-using Game.UI;
 using Game.Wedding;
 using System.Collections;
 using System.Collections.Generic;

@@ -395,9 +395,9 @@ public class CardMakerItem : MonoBehaviour
 		        data.enable = true;
 		        var texture = m_TextureList[i];
 
-		        // File names come from the current tick count, so each saved picture gets its own
-		        // name.
-		        var fileName = string.Format("{0}.jpg", DateTime.Now.Ticks.ToString());
+		        // File names come from the current tick count and the slot, so each saved picture
+		        // gets its own name even within one tick.
+		        var fileName = string.Format("{0}_{1}.jpg", DateTime.Now.Ticks.ToString(), i);
 		        var path = System.IO.Path.Combine(directoryPath, fileName);
 		        var bytes = texture.EncodeToJPG();
 		        Debug.LogError(path);

@@ -156,6 +156,7 @@ public class CardMakerShowControl : GameBackView
         m_ItemData.time = DateTime.Now;
 
         m_SaveModule.CardData.AddItemData(m_ItemData);
+        m_SaveModule.SaveState();
     }
 
     private void ClearFile()

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Renvetix.Platform;
-using DDNA;
 #if UNITY_IOS
 #endif
 using ZenmeNia;

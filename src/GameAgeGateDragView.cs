@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using strange.extensions.signal.impl;
-using ProLifecycle;
 using TabTale;
 
 /// <summary>

@@ -44,7 +44,7 @@ public class GameBackView : GameView, IBackButtonListener
         protected virtual bool OnBackButtonPress()
         {
             // Touch lock is checked before visibility, so a locked hidden view still returns true.
-            if (!ZenmeNia.TallenorMainController.Instance.TouchEnable)
+            if (!TallenorMainController.Instance.TouchEnable)
             {
                 return true;
             }

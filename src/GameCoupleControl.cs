@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 using UnityEngine;
+using Game.Makeup;
 using Game;
 using System;
 using Game.Task;
-using Game.FSM;
 using ZenmeNia;
 
 /// <summary>

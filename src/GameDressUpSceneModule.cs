@@ -37,12 +37,14 @@ public class GameDressUpSceneModule : ZenmeNia.TallenorSceneModuleBase
         base.InitDatas();
         Bind<GameDressupData>();
         Bind<DressupTools>();
+        Bind<GroupItemStateModel>();
     }
 
     protected override void CleanDatas()
     {
         Unbind<GameDressupData>();
         Unbind<DressupTools>();
+        Unbind<GroupItemStateModel>();
         base.CleanDatas();
     }
 }

@@ -9,5 +9,6 @@ public enum HomeCategory
 	FaceSize,
 	NoseSize,
 	MouthSize,
-	SkinColor_Boy
+	SkinColor_Boy,
+	HairStyle
 }

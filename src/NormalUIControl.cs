@@ -1,5 +1,4 @@
 using Game.Task;
-using ModestTree;
 using UnityEngine;
 using UnityEngine.UI;
 using TabTale;

@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using Game.Rank;
 using UnityEngine;
-using ModelLib;
 using TabTale;
-using NextGen.NGSchedule;
-using Game.NewAchievement;
 using System;
 using Game;
 

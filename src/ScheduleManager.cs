@@ -3,8 +3,8 @@ using Game.Task;
 using System.Collections.Generic;
 using TabTale;
 using UnityEngine;
+using ZenmeNia;
 using UnityEngine.UI;
-using UnityEngine.UI.Extensions;
 
 /// <summary>
 /// Keeps the multi-day mission schedule, moves it on by day or by cycle when a day's missions are
@@ -298,7 +298,7 @@ public class ScheduleManager : GameView
     /// score; rank is that index+2. If no entry is above the score, the rank is 1. The result is
     /// capped at 50.
     /// </summary>
-    private int getRank(int score)
+    public int getRank(int score)
     {
         RankSaveModule rankSaveModule = CocoRoot.GetInstance<RankSaveModule>();
         List<Game.Rank.GLDLeaderboardRoleRankData> list = rankSaveModule.RankData.items;

@@ -3,9 +3,6 @@ using UnityEngine.UI;
 using ZenmeNia;
 using TabTale;
 using Game.Schedule;
-using Game.Worldmap;
-using Game.Menu;
-using Game.MainProcess;
 
 
 

@@ -2,7 +2,6 @@ using ZenmeNia;
 using Game;
 using Game.SaveModule;
 using Game.Task;
-using ProLifecycle;
 using TabTale;
 using UnityEngine;
 using UnityEngine.UI;

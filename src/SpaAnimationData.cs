@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using ZenmeNia;
-using DG.Tweening;
 
 /// <summary>
 /// Idle animation picker for the spa character, loaded with the girl or boy set.

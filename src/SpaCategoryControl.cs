@@ -2,11 +2,9 @@ using System.Collections.Generic;
 using TabTale;
 using strange.extensions.signal.impl;
 using ZenmeNia;
-using DG.Tweening;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using usg_tilt_to_live;
 using CocoDebug;
 using System;
 

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using TabTale;
-using usg_tilt_to_live;
-using DG.Tweening;
 using ZenmeNia;
 using strange.extensions.signal.impl;
 using UnityEngine.EventSystems;

@@ -2,7 +2,6 @@ using System.Collections;
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using usg_tilt_to_live;
 using ZenmeNia;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using ZenmeNia;
-using DG.Tweening;
 
 /// <summary>
 /// Perfume spray. The bar fills at 0.4 per second while dragging (full after 2.5 seconds), and the

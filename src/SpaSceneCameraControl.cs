@@ -1,14 +1,10 @@
 using Cinemachine;
 using ZenmeNia;
-using DG.Tweening;
 using UnityEngine;
 using TabTale;
 using strange.extensions.signal.impl;
 using UnityEngine.EventSystems;
 using CocoDebug;
-using TouchScript.Gestures;
-using DG.Tweening.Core.Enums;
-using usg_tilt_to_live;
 
 
 

@@ -2,16 +2,13 @@ using TabTale;
 using UnityEngine;
 using TabTale.SharedServices.AppTransactionService;
 using strange.extensions.command.impl;
-using UnityEngine.Purchasing;
 using System;
 using System.Collections;
-using Coco;
 using Game;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using strange.extensions.injector.api;
 using ZenmeNia;
-using Game.EventSystem;
 using Game.SaveModule;
 using Game.Task;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using ZenmeNia;
-using ZenmeNiaShared;
 
 public class SwitchRoleButton : TallenorUINormalButton
 {

@@ -60,6 +60,15 @@ public class TaskDebug : MonoBehaviour
         Init();
     }
 
+    /// <summary>
+    /// A console that is gone no longer receives the log.
+    /// </summary>
+    void OnDestroy()
+    {
+        if (OnLogChange == UpdateContent)
+            OnLogChange = null;
+    }
+
     void Init()
     {
         _panelButton.onClick.AddListener(ContorlMainPanel);

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using ZenmeNia;
 using Game.Task;
-using Game.Utils;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,6 +1,5 @@
 using ZenmeNia;
 using Game.Common;
-using Game.UI;
 using System.Collections;
 using System.Collections.Generic;
 using TabTale;

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using ZenmeNia;
 using Game.Task;
+using Game.Wedding;
 using Game.SaveModule;
 using UnityEngine;
 using UnityEngine.UI;
@@ -208,7 +209,7 @@ public class WeddingResultControl : GameBackView
 
 	public void CalculateResult()
 	{
-		GameTaskManager taskManager = ZenmeNia.TallenorRoot.GetInstance<GameTaskManager>(null);
+		GameTaskManager taskManager = TallenorRoot.GetInstance<GameTaskManager>(null);
 		// The same score goes both to XP and to the score signal.
 		taskManager.AddXpValue (m_ResultScore);
 		taskManager.CompleteCurMission ();

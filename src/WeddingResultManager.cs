@@ -1,5 +1,6 @@
 using ZenmeNia;
 using Game.Task;
+using Game.Wedding;
 using System.Collections;
 using UnityEngine;
 

@@ -289,7 +289,7 @@ namespace Game
 
             GameRecordStateModel gameRecordStateModel = CocoRoot.GetInstance<GameRecordStateModel>();
             // With no current scene recorded, the record falls back to the map.
-            if (GlobalData.CurSceneID == FashionSceneID.None)
+            if (GlobalData.CurSceneID == CocoSceneID.None)
             {
                 gameRecordStateModel.CurSceneId = CocoSceneID.Map;
             }

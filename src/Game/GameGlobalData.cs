@@ -1,5 +1,4 @@
 using ZenmeNia;
-using Story;
 using System.Collections.Generic;
 using TabTale;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using ZenmeNia;
-using Game.RandomQuest;
 using Game.Rank;
 using UnityEngine;
 

@@ -190,6 +190,7 @@ namespace Game
 		{
 			if (SpaData.AllComplete()) {
 				GameTaskManager.CompleteTask(TaskType.Spa);
+				GameTaskManager.CompleteTask(TaskType.Spa_boy);
 			}
             Input.multiTouchEnabled = true;
 			characterController_boy = null;

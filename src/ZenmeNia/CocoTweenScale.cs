@@ -22,7 +22,7 @@ namespace ZenmeNia
 
         protected override LTDescr TweenRun(bool reversed, float time)
         {
-            Vector3 scale = reversed ? scaleRange.To : scaleRange.From;
+            Vector3 scale = reversed ? scaleRange.From : scaleRange.To;
             return LeanTween.scale(gameObject, scale, time);
         }
     }

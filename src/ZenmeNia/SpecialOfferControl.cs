@@ -45,7 +45,7 @@ public class SpecialOfferControl : CocoGenericPopupBase
 		}
 	}
 
-	protected override void CloseBtnClick ()
+	public override void CloseBtnClick ()
 	{
 		storeClickSignal.Dispatch ("Close");
 		base.CloseBtnClick ();

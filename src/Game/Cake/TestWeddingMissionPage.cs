@@ -4,7 +4,6 @@ using ZenmeNia;
 using Game;
 using Game.Task;
 using Game.Wedding;
-using P31RestKit;
 using TabTale;
 using UnityEngine;
 using UnityEngine.UI;

@@ -355,9 +355,9 @@ namespace Game.Dressup
             var dressPartId = parentHolder.id;
             DressupTools.UseItem(_isNowGirlPlayer, _isSecondaryRole, dressPartId);
 
-            // The task target item always plays its reaction, even during the cooldown. Shoes get
-            // the shoe pose and any other target gets the like pose.
-            if (!_targetDressId.IsNullOrEmpty() && button.DressupItemData.id.Equals(_targetDressId))
+            // The task target (a category id, as the task stores it) always plays its reaction, even
+            // during the cooldown. Shoes get the shoe pose and any other target gets the like pose.
+            if (!_targetDressId.IsNullOrEmpty() && dressPartId.Equals(_targetDressId))
             {
                 RoleControl.CurRole.Animation.Play(button.DressupItemData.id.Contains("shoes")
                     ? AnimationConfig.DU_SHOES_PLAYER01

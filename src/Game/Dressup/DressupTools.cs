@@ -16,7 +16,7 @@ namespace Game.Dressup
         }
 
         [Inject]
-        public ZenmeNia.TallenorRoleControl RoleControl { get; set; }
+        public TallenorRoleControl RoleControl { get; set; }
 
         [Inject]
         public UseItemSignal UseItemSignal { get; set; }

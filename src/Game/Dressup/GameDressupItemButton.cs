@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using ZenmeNia;
 using Game.Common;
 using Game.FTUE;
-using Game.Share;
 using Game.Task;
 using strange.extensions.signal.impl;
 using UnityEngine;

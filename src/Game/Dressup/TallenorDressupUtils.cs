@@ -1,4 +1,3 @@
-using p31.data;
 using TabTale;
 using UnityEngine;
 
@@ -12,6 +11,7 @@ namespace Game.Dressup
         Left, // 最左边
         Middle, //中间
         Right, //最右边
+        NotMiddle, // left or right: the makeup scene's start state before a partner is chosen
     }
     
     public static class DressupStaticData

@@ -382,9 +382,11 @@ namespace Game.Makeup
             // was playing at click time.
             string animName = RoleControl.CurRole.Animation._CurPlayingClip.name;
             _effectControl.PlayEffect(GameMakeupCategory.Hair, RoleControl.CurRole);
-            TaskType taskType = _curRoleGender == RoleGender.Male ? TaskType.GroomSaloon : TaskType.BridalSaloon;
+            // Hair is a makeup category here: it is reported under the makeup task type, and the
+            // target is the category name ("Hair"/"HairBoy") as the task makes it.
+            TaskType taskType = _curRoleGender == RoleGender.Male ? TaskType.BeautyArtist_boy : TaskType.BeautyArtist;
             UseItemSignal.Dispatch(taskType, m_SelectedCategoryButton.CategoryData.Category.ToString());
-            if (!_targetDressId.IsNullOrEmpty() && button.DressupItemData.id.Equals(_targetDressId))
+            if (!_targetDressId.IsNullOrEmpty() && m_SelectedCategoryButton.CategoryData.Category.ToString().Equals(_targetDressId))
             {
                 // Re-picking the target hair that is already selected skips the nod, but the
                 // effect and UseItem have still fired.

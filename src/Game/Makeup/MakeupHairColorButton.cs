@@ -14,7 +14,7 @@ namespace Game.Makeup
     {
         protected GameButtonStateControl m_StateControl = null;
         
-        [Inject] public ZenmeNia.TallenorDressStateModel dressStateModel { get; set; }
+        [Inject] public TallenorDressStateModel dressStateModel { get; set; }
         
         [SerializeField] private Image m_Icons;
         [SerializeField] private Image m_selectedIcon;
@@ -58,7 +58,7 @@ namespace Game.Makeup
         {
             name = string.Format("haircolor_{0}", m_ColorIndex);
 
-            ZenmeNia.TallenorSprite.SetSprite(m_Icons, string.Format("Sprite/haircolor/hair_color_{0:D3}", m_ColorIndex), false);
+            TallenorSprite.SetSprite(m_Icons, string.Format("Sprite/haircolor/hair_color_{0:D3}", m_ColorIndex), false);
             
             InitStatusControl();
         }

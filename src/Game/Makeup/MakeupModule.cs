@@ -28,10 +28,12 @@ namespace Game.Makeup
         protected override void InitObjects()
         {
             base.InitObjects();
+            Bind<Game.Common.GroupItemStateModel>();
         }
 
         protected override void CleanObjects()
         {
+            Unbind<Game.Common.GroupItemStateModel>();
             base.CleanObjects();
         }
     }

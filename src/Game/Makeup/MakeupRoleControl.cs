@@ -6,12 +6,8 @@ using Game.Dressup;
 using System.Collections.Generic;
 using System;
 using System.Collections;
-using Game.MiniGame;
 using Game.Task;
-using Game.Audio;
-using Game.Scripts;
 using Object = UnityEngine.Object;
-using ImageData = DragItemImageData;
 
 namespace Game.Makeup
 {
@@ -108,7 +104,7 @@ namespace Game.Makeup
             InitPlayerCollider(_boyPlayer);
 
             // _isNowGirlPlayer is still its default false here unless SetCurRole ran earlier, so
-            // this reads the boy's task item on first entry.
+            // this reads the boy's task item on first entry; SetCurRole reads it again for the partner chosen.
             TaskItem taskItem = TaskManager.GetCurSceneTaskItem(_isNowGirlPlayer);
             // Only the first target item is used; with no task or no targets _targetDressId stays
             // null and reactions become random.
@@ -177,6 +173,8 @@ namespace Game.Makeup
                     _isNowGirlPlayer = false;
                     break;
             }
+            TaskItem curTaskItem = TaskManager.GetCurSceneTaskItem(_isNowGirlPlayer);
+            _targetDressId = curTaskItem != null && curTaskItem.TaskTargetItems.Count > 0 ? curTaskItem.TaskTargetItems[0].TargetItem : null;
         }
 
         //点击按钮功能
@@ -196,13 +194,13 @@ namespace Game.Makeup
             string name = button.category.ToString();
             if (_targetDressId != null)
             {
-                // The last character of the target id is read as the item index, e.g. "lipstick_3"
-                // gives 3; a non-digit last character makes int.Parse throw.
-                string indexString = _targetDressId.Substring(_targetDressId.Length - 1, 1);
-                int index = int.Parse(indexString);
-                // The nod plays only when the category name is contained in the target id and the
-                // index matches; any other item gets no reaction on a task scene.
-                if (_targetDressId.Contains(name) && button.index == index)
+                // A target is a bare category name ("Beard", as the task makes it) or "lipstick_3"
+                // with the item index after the last '_'.
+                string indexString = _targetDressId.Substring(_targetDressId.LastIndexOf('_') + 1);
+                int index;
+                // The nod plays only for the target category (and index, when the target has one);
+                // any other item gets no reaction on a task scene.
+                if (_targetDressId == name || (_targetDressId.Contains(name) && int.TryParse(indexString, out index) && button.index == index))
                 {
                     string playAnimName = RoleControl.CurRole.Animation._CurPlayingClip.name;
                     // Skips restarting the nod while it is already playing, so repeated clicks

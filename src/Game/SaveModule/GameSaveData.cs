@@ -1,7 +1,4 @@
 using UnityEngine;
-using Sunny;
-using Game.NewAchievement;
-using NextGen.NGSchedule;
 
 namespace Game.SaveModule
 {

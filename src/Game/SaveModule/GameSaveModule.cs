@@ -1,4 +1,5 @@
 using TabTale;
+using Game.Wedding;
 using UnityEngine;
 
 namespace Game.SaveModule

@@ -106,7 +106,7 @@ namespace Game.Task
                 if (allowShowTime < curTime && MustShowTime > curTime)
                 {
                     TimeSpan timeCount = (MustShowTime - curTime);
-                    StartCoroutine(waitShowSpecialOff((float)timeCount.TotalMilliseconds));
+                    StartCoroutine(waitShowSpecialOff((float)timeCount.TotalSeconds));
                 }
                 else if (curTime >= MustShowTime)
                 {
@@ -163,6 +163,8 @@ namespace Game.Task
 
             TaskDebug.Log(string.Format("TaskType:{0}---- use Item:{1}", type, itemName));
             // Requires a selected mission. A type that is not part of the mission is ignored.
+            if (TaskRecordModel.CurSelectTask == null)
+                return;
             TaskItem taskItem = TaskRecordModel.CurSelectTask.GetTaskItem(type);
 
             if (taskItem == null)
@@ -354,6 +356,8 @@ namespace Game.Task
 
         public void CompleteTask(TaskType type)
         {
+            if (TaskRecordModel.CurSelectTask == null)
+                return;
             TaskItem item = TaskRecordModel.CurSelectTask.GetTaskItem(type);
             if (item != null)
                 CompleteTask(item);
@@ -570,7 +574,7 @@ namespace Game.Task
                     break;
             }
 
-            if (type == TaskType.None)
+            if (type == TaskType.None || TaskRecordModel.CurSelectTask == null)
                 return null;
 
             return TaskRecordModel.CurSelectTask.GetTaskItem(type);
@@ -578,9 +582,17 @@ namespace Game.Task
 
 
 
+        /// <summary>
+        /// Debug: the selected mission's tasks become one new task of each given type, built by the
+        /// factory; the mission is saved and the task views refresh.
+        /// </summary>
         public void CreatSelectTask(List<TaskType> list)
         {
-
+            TaskSystem task = TaskRecordModel.CurSelectTask;
+            task.TaskItemsList = list.Select(type => GameDataFactory.GetInstance().CreateTaskItem(type)).Where(item => item != null).ToList();
+            task.TaskComplete = task.TasksComplete();
+            TaskRecordModel.SaveCurTask();
+            UpdateTaskSystemSignal.Dispatch();
         }
 
         /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using ZenmeNia;
-using Game.Storage;
 using TabTale;
 
 namespace Game.Task

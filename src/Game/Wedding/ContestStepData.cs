@@ -45,6 +45,7 @@ namespace Game.Wedding
                     // page 2 gives "dance_c_08_player02".
                     return string.Format("dance_c_{0:D2}_player02", classical_IndexArray[index - 1]);
                 case WeddingStepType.Modern:
+                case WeddingStepType.Clap:
                     return string.Format("dance_s_{0:D2}_player02", index);
             }
             return string.Empty;
@@ -57,6 +58,7 @@ namespace Game.Wedding
                 case WeddingStepType.Classical:
                     return string.Format("dance_c_{0:D2}_player01", classical_IndexArray[index - 1]);
                 case WeddingStepType.Modern:
+                case WeddingStepType.Clap:
                     return string.Format("dance_s_{0:D2}_player01", index);
             }
             return string.Empty;

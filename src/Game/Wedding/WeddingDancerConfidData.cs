@@ -17,12 +17,12 @@ namespace Game.Wedding
 		/// <summary>
 		/// The index is 1-based, e.g. Modern index 3 gives level 9. An index of zero or less, or
 		/// past the list, gives level 1. Only Classical and Modern are registered; other types
-		/// throw on lookup.
+		/// (Clap) give level 1 for every dancer.
 		/// </summary>
 		public int GetLockLevel(WeddingStepType type,int index)
 		{
-			List<int> configdata = m_LockConfigData[type];
-			if(index<=0 || index>configdata.Count)
+			List<int> configdata;
+			if(!m_LockConfigData.TryGetValue(type, out configdata) || index<=0 || index>configdata.Count)
 				return 1;
 			
 			return configdata[index-1];

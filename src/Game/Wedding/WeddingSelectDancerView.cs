@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using System.Collections;
 using ZenmeNia;
 using TabTale;
-using Game.Modules.State;
 using Game.Schedule;
 using Game.FTUE;
 using Game.SaveModule;

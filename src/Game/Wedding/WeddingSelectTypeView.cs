@@ -4,7 +4,6 @@ using System.Collections;
 using ZenmeNia;
 using System.Linq;
 using System.Collections.Generic;
-using Game.Modules.State;
 using Game.Schedule;
 using Game.FTUE;
 using Game.SaveModule;

@@ -6,7 +6,6 @@ using Game.SaveModule;
 using ZenmeNia;
 
 using strange.extensions.signal.impl;
-using Game.UISystem;
 using TabTale;
 using LitJson;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using System.Collections;
 using ZenmeNia;
-using Game.Common.Actor;
 using TabTale;
 using UnityEngine;
 

@@ -1,10 +1,8 @@
 using System.Collections;
 using System.Collections.Generic;
 using ZenmeNia;
-using DG.Tweening;
 using Game;
 using Game.Common;
-using Game.DressupMinigame;
 using Game.FTUE;
 using Game.SaveModule;
 using Game.Wedding;
@@ -108,7 +106,7 @@ namespace Game.WeddingGame
             PlaySceneBgMusic();
         }
 
-        private void OnFinishClick(ZenmeNia.TallenorUINormalButton button) {
+        private void OnFinishClick(TallenorUINormalButton button) {
             OnBackButtonClick();
         }
 
@@ -303,7 +301,7 @@ namespace Game.WeddingGame
         private void SaveAndBack()
         {
             // Blocks input while the card is saved and the scene finishes.
-            ZenmeNia.TallenorMainController.Instance.TouchEnable = false;
+            TallenorMainController.Instance.TouchEnable = false;
             m_SceneData.cardItem.SaveTexture();
             SaveModule.WeddingResultData.cardData = m_SceneData.cardItem.m_SaveData;
             WeddingSignals.WiddingGameFinishSingal.Dispatch();

@@ -27,7 +27,7 @@ namespace Game.WeddingGame
 		[SerializeField]
 		private GameObject m_CameraRoot;
 		[SerializeField]
-		private ZenmeNia.TallenorUINormalButton m_ButtonPhoto;
+		private TallenorUINormalButton m_ButtonPhoto;
 		[SerializeField]
 		private WGCardMakerControl m_CardMakerControl;
 		[SerializeField]

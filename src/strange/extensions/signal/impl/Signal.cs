@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using strange.extensions.command.api;
+using strange.extensions.signal.api;
 
 namespace strange.extensions.signal.impl
 {

@@ -1,0 +1,10 @@
+namespace Game.Dressup
+{
+    public enum RoleGender
+    {
+        None,
+        Female,
+        Male,
+        Other,
+    }
+}
