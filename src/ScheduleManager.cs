@@ -321,5 +321,6 @@ public class ScheduleManager : GameView
         CreateSchedule();
         CreateTaskSystemMap();
         CreateScheduleMap();
+        GameSaveModule.SaveState();
     }
  }

@@ -23,7 +23,9 @@ namespace TabTale
 
         public static T GetRandomItem<T>(this IList<T> list)
         {
-            // The upper bound is exclusive, so every index can be picked. An empty list throws.
+            // The upper bound is exclusive, so every index can be picked. An empty list gives the
+            // default value (null for items), which callers treat as "no candidate".
+            if (list.Count == 0) return default(T);
             return list[UnityEngine.Random.Range(0, list.Count)];
         }
         
