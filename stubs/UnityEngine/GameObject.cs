@@ -273,11 +273,19 @@ namespace UnityEngine
             if (t.m_Parent != null) { t.m_Parent.m_Children.Remove(t); t.m_Parent = null; }
         }
 
+        // As the engine does: OnDestroy runs parent first, and the whole tree stays reachable until every OnDestroy has run.
         void DestroyTree()
         {
-            foreach (Transform child in transform.m_Children.ToArray()) if (child) child.m_GameObject.DestroyTree();
-            foreach (Component c in m_Components.ToArray())
-                if (!c.m_Destroyed) { if (c is Behaviour b) b.CallOnDestroy(); c.m_Destroyed = true; }
+            GameObject[] tree = Subtree(true).ToArray();
+            foreach (GameObject g in tree)
+                foreach (Component c in g.m_Components.ToArray())
+                    if (!c.m_Destroyed && c is Behaviour b && b.m_Awoken) EngineLoop.CallMessage(b, "OnDestroy");
+            foreach (GameObject g in tree) g.MarkDestroyed();
+        }
+
+        void MarkDestroyed()
+        {
+            foreach (Component c in m_Components) c.m_Destroyed = true;
             m_Destroyed = true;
             s_All.Remove(this);
         }

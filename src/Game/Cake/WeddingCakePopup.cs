@@ -171,8 +171,9 @@ namespace Game.Cake
 			LeanTween.moveLocalY(this.m_ScaleRoot, 0f, 0.4f).setOnComplete(delegate
 			{
 				Game.Task.TaskItem curSelectTask = TaskModule.CurSelectTask.GetTaskItem(TaskType.Cake);
-				// Only the first target item decides whether this cake type is the task's cake; an
-				// empty target list throws here.
+				// Only the first target item decides whether this cake type is the task's cake; a
+				// scripted Cake task has no target, and then the tip stays off.
+				if (curSelectTask == null || curSelectTask.TaskTargetItems.Count == 0) return;
 				Game.Task.TaskTargetItem taskTargetItem = curSelectTask.TaskTargetItems[0];
 				int shopIndex = WeddingTaskConfigData.GetShopIndex(taskTargetItem.TargetItem);
 				if (this.m_CakeData.type == shopIndex)

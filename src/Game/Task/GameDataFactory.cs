@@ -890,6 +890,24 @@ namespace Game.Task
         TaskItem CreatePopupTypeTaskItem(TaskType type)
         {
             TaskItem task = new TaskItem(type);
+            // The planning targets come from the wedding task table; the card target is one of
+            // this wedding's card options.
+            switch (type)
+            {
+                case TaskType.Cake:
+                    task.TaskTargetItems.Add(WeddingTaskConfigData.CreateCakeItem());
+                    break;
+                case TaskType.DJs:
+                    task.TaskTargetItems.Add(WeddingTaskConfigData.CreateDJItem());
+                    break;
+                case TaskType.Venue:
+                    task.TaskTargetItems.Add(WeddingTaskConfigData.CreateVenueItem());
+                    break;
+                case TaskType.ThanksCard:
+                    if (tempWeddingData != null)
+                        task.TaskTargetItems.Add(WeddingTaskConfigData.CreateCardItem(tempWeddingData.cardIndexArray));
+                    break;
+            }
             return task;
         }
 

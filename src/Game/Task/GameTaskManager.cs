@@ -202,7 +202,7 @@ namespace Game.Task
         }
 
         /// <summary>
-        /// Compares a target's Complete flag with the role's current dress or makeup data. has
+        /// Compares a target's Complete flag with the role's current dress, makeup or cake data. has
         /// starts true, so unlisted task types, bridesmaid bouquet targets and makeup hair targets
         /// always count as present.
         /// </summary>
@@ -268,6 +268,9 @@ namespace Game.Task
                     {
                         has = man.MakeUpData.MakeupDataList.Find(data => data.category.ToString().Contains(item.TargetItem)) != null;
                     }
+                    break;
+                case TaskType.Cake:
+                    has = TaskRecordModel.CurSelectTask.WeddingData.cakeData.ContainItem(item.TargetItem);
                     break;
             }
 
