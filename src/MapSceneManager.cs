@@ -99,7 +99,7 @@ public class MapSceneManager : GameGenericSceneBase
         ScheduleUpdateSignal.AddListener(OnScheduleUpdate);
         RankUpdateSignal.AddListener(OnRankUpdate);
         MeetingSignal.AddListener(OnSelectMeeting);
-
+        LevelUpSignal.AddListener(OnLevelUp);
     }
 
     protected override void RemoveListeners()
@@ -111,6 +111,7 @@ public class MapSceneManager : GameGenericSceneBase
         ScheduleUpdateSignal.RemoveListener(OnScheduleUpdate);
         RankUpdateSignal.RemoveListener(OnRankUpdate);
         MeetingSignal.RemoveListener(OnSelectMeeting);
+        LevelUpSignal.RemoveListener(OnLevelUp);
 
         base.RemoveListeners();
     }
@@ -819,6 +820,12 @@ public class MapSceneManager : GameGenericSceneBase
             OpenPopupQueue.Enqueue(popupevent);
         }
 
+    }
+
+    /// <summary>A level-up shows the level-up popup, after any popup already open.</summary>
+    void OnLevelUp()
+    {
+        AddEvent(() => ShowPopup("LevelUp"));
     }
 
     void QueueDequeue()

@@ -1,0 +1,372 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using Game;
+using TabTale;
+using TabTale.Plugins.PSDK;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using ZenmeNia;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>Area shell: cover page, age gate, intro, FTUE steps, sound and privacy buttons (J17-J21).</summary>
+    public class ShellTests : IDisposable
+    {
+        public void Dispose()
+        {
+            var ex = EngineLoop.Exceptions.ToList(); EngineLoop.Reset();
+            Assert.True(ex.Count == 0, string.Join("\n---\n", ex.Select(e => e.ToString())));
+        }
+
+        internal static void SetField(object target, string name, object value)
+        {
+            Type type = target.GetType();
+            FieldInfo field = null;
+            for (; type != null && field == null; type = type.BaseType)
+                field = type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            field.SetValue(target, value);
+        }
+
+        internal static T Button<T>(string key, Transform parent = null) where T : CocoUINormalButton
+        {
+            GameObject go = new GameObject(key);
+            if (parent != null) go.transform.SetParent(parent, false);
+            go.AddComponent<Image>();
+            return go.AddComponent<T>();
+        }
+
+        internal static void Click(CocoUINormalButton button)
+        {
+            button.OnPointerClick(new PointerEventData(null));
+        }
+
+        /// <summary>The cover scene as the scene holds it: the manager with its Start and Intro buttons.</summary>
+        private static GameCoverSceneManage CreateCover(out CocoUITweenScaleButton start, out GameObject intro)
+        {
+            GameObject root = new GameObject("GameCoverSceneManage");
+            root.SetActive(false);
+            GameCoverSceneManage cover = root.AddComponent<GameCoverSceneManage>();
+            start = Button<CocoUITweenScaleButton>("StartGame", root.transform);
+            intro = Button<CocoUINormalButton>("Intro", root.transform).gameObject;
+            SetField(cover, "_btnStart", start);
+            SetField(cover, "_introBtn", intro);
+            root.SetActive(true);
+            return cover;
+        }
+
+        [Fact]
+        public void J17_Cover_AgeGateFirst_ThenStartEntersIntro_ThenMap()
+        {
+            GameHost.Boot();
+            CocoUITweenScaleButton start;
+            GameObject intro;
+            GameCoverSceneManage cover = CreateCover(out start, out intro);
+            EngineLoop.RunFrames(3);
+
+            // First run: the age gate opens, Start stays hidden, no intro button.
+            Assert.True(GameObject.Find("GameAgeGatePopup") != null);
+            Assert.False(start.gameObject.activeSelf);
+            Assert.False(intro.activeSelf);
+
+            // An age is stored and the gate closes: the Start button comes.
+            CocoGcGpgsService.Instance.SetAgeGateAge(20);
+            GameHost.Get<CocoPopupClosedSignal>().Dispatch("GameAgeGatePopup");
+            EngineLoop.RunSeconds(2f);
+            Assert.True(start.gameObject.activeSelf);
+
+            int sessions = 0;
+            GameHost.Get<PsdkSessionStartSignal>().AddListener(() => sessions++);
+            Click(start);
+            Assert.Equal(CocoSceneID.Intro, GameHost.Get<GameGlobalData>().CurSceneID);
+            Assert.Equal(0, sessions);
+
+            // Once the intro is finished: Start enters Map and sends the session start once a run.
+            GameHost.Get<GameRoleStateModel>().IsIntroFinished = true;
+            CocoMainController.EnterScene(CocoSceneID.CoverPage);
+            cover = CreateCover(out start, out intro);
+            EngineLoop.RunSeconds(2f);
+            Assert.True(intro.activeSelf);
+            Assert.True(start.gameObject.activeSelf);
+            Click(start);
+            Assert.Equal(CocoSceneID.Map, GameHost.Get<GameGlobalData>().CurSceneID);
+            Assert.Equal(1, sessions);
+
+            // Back on the cover: Store opens the main store; Start again sends no second session start.
+            CocoMainController.EnterScene(CocoSceneID.CoverPage);
+            cover = CreateCover(out start, out intro);
+            EngineLoop.RunSeconds(2f);
+            Click(Button<CocoUINormalButton>("Store", cover.transform));
+            CocoGenericPopupBase store = CocoMainController.Canvas_UI.GetComponentsInChildren<CocoGenericPopupBase>().Single(p => p.PopupKey == "MainStore");
+            store.CloseBtnClick();
+            EngineLoop.RunFrames(2);
+            Click(start);
+            Assert.Equal(CocoSceneID.Map, GameHost.Get<GameGlobalData>().CurSceneID);
+            Assert.Equal(1, sessions);
+        }
+
+        /// <summary>The age-gate prefab on the object the modality manager opened: the wheel, its items, OK and Skip.</summary>
+        private static GameAgeGateManagerView FillAgeGate(GameObject popup)
+        {
+            popup.SetActive(false);
+            popup.AddComponent<Canvas>();
+            GameAgeGateManagerView view = popup.AddComponent<GameAgeGateManagerView>();
+            GameObject scroll = new GameObject("scroll");
+            scroll.transform.SetParent(popup.transform, false);
+            GameObject roller = new GameObject("roller");
+            roller.transform.SetParent(scroll.transform, false);
+            GameObject item = new GameObject("ageItem");
+            item.SetActive(false);
+            item.AddComponent<RectTransform>();
+            item.AddComponent<GameAgeGateDragView>();
+            new GameObject("Text").AddComponent<Text>().transform.SetParent(item.transform, false);
+            GameObject bg = new GameObject("bg");
+            bg.transform.SetParent(popup.transform, false);
+            bg.AddComponent<Image>();
+            bg.AddComponent<GameAgeGateDragView>();
+            GameObject disableOk = new GameObject("disableOk");
+            disableOk.transform.SetParent(popup.transform, false);
+            view.minAge = 1;
+            view.scrollRect = scroll;
+            view.itemPrefab = item;
+            view.dragRolerTrans = roller.transform;
+            view.disableOkButton = disableOk;
+            view.imageBgUI = bg;
+            Button<CocoUINormalButton>("AgeGateOK", popup.transform);
+            Button<CocoUINormalButton>("age_skip", popup.transform);
+            item.SetActive(true);
+            popup.SetActive(true);
+            return view;
+        }
+
+        private static GameObject OpenAgeGate()
+        {
+            CocoGcGpgsService.Instance.ShowAgeGatePopup();
+            GameObject popup = GameObject.Find("GameAgeGatePopup");
+            Assert.NotNull(popup);
+            return popup;
+        }
+
+        private static CocoUINormalButton Child(GameObject root, string name)
+        {
+            return root.GetComponentsInChildren<CocoUINormalButton>(true).First(b => b.name == name);
+        }
+
+        [Fact]
+        public void J18_AgeGate_WheelPicksAge_OkStoresIt_SignInOnlyOver12()
+        {
+            GameHost.Boot();
+            GameObject popup = OpenAgeGate();
+            GameAgeGateManagerView view = FillAgeGate(popup);
+            EngineLoop.RunFrames(2);
+            Assert.Equal(-1, view.curAge);
+
+            // Tap the "20" item: the wheel rolls it to the centre.
+            GameAgeGateDragView item20 = popup.GetComponentsInChildren<GameAgeGateDragView>(true).First(v => v.targetAge == 20);
+            item20.OnPointerClick(new PointerEventData(null));
+            EngineLoop.RunSeconds(2f);
+            Assert.Equal(20, view.curAge);
+
+            int socialInits = PsdkLog.Find("Social", "Init").Count;
+            Click(Child(popup, "AgeGateOK"));
+            EngineLoop.RunFrames(2);
+            Assert.Equal(20, GameHost.Get<GameRecordStateModel>().GetInt("GameAgeGateAgeKey"));
+            Assert.Equal(DateTime.Now.Year - 20, PSDKMgr.Instance.GetAudience().BirthYear);
+            Assert.True(popup == null);
+            Assert.Equal(socialInits + 1, PsdkLog.Find("Social", "Init").Count);
+            Assert.False(CocoGcGpgsService.Instance.IsGcGpgsReady);
+        }
+
+        [Fact]
+        public void J18_AgeGate_SkipStores11_NoSignIn_BackStoresOnlyOver12()
+        {
+            GameHost.Boot();
+            GameObject popup = OpenAgeGate();
+            GameAgeGateManagerView view = FillAgeGate(popup);
+            EngineLoop.RunFrames(2);
+
+            // Back with "--" centred: nothing is stored and the popup stays.
+            Assert.False(view.HandleBackButtonPress());
+            Assert.True(Application.QuitRequested);
+            Assert.False(CocoGcGpgsService.Instance.AgeGateAgeSelected);
+
+            int socialInits = PsdkLog.Find("Social", "Init").Count;
+            Click(Child(popup, "age_skip"));
+            EngineLoop.RunFrames(2);
+            Assert.Equal(11, GameHost.Get<GameRecordStateModel>().GetInt("GameAgeGateAgeKey"));
+            Assert.False(CocoGcGpgsService.Instance.IsGcGpgsAllowed);
+            Assert.Equal(socialInits, PsdkLog.Find("Social", "Init").Count);
+
+            // With an age stored, the gate does not open again.
+            CocoGcGpgsService.Instance.ShowAgeGatePopup();
+            Assert.True(GameObject.Find("GameAgeGatePopup") == null);
+        }
+
+        /// <summary>The intro scene as it is held: the anchors, sets, title card, pause guide, bubble, mask and main camera;
+        /// and the prefabs it loads: the camera rig (animator with its two anchors), the flower, the think bubble.</summary>
+        private static IntroSceneManager CreateIntro()
+        {
+            CameraFollow rig = TaskRankHost.Prefab("camera@intro_sc01").AddComponent<CameraFollow>();
+            Animator camAnim = TaskRankHost.Child<Animator>(rig.transform, "rig");
+            TaskRankHost.Node("camera", camAnim.transform);
+            TaskRankHost.Node("cameratarget", camAnim.transform);
+            SetField(rig, "camAnim", camAnim);
+            TaskRankHost.Prefab("flower@model").AddComponent<Animation>();
+            BubblePopup bubble = TaskRankHost.Prefab("thinkBubble").AddComponent<BubblePopup>();
+            bubble.BgWhite = TaskRankHost.Child<Image>(bubble.transform, "BgWhite");
+            bubble.BgWhiteCloud = TaskRankHost.Child<Image>(bubble.transform, "BgWhiteCloud");
+            SetField(bubble, "_buttonItem", new[] { "a", "b", "c" }.Select(n => TaskRankHost.Node(n, bubble.transform)).ToArray());
+            new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
+
+            GameObject root = new GameObject("IntroSceneManager");
+            root.SetActive(false);
+            IntroSceneManager intro = root.AddComponent<IntroSceneManager>();
+            foreach (string name in new[] { "_originPos", "_girlPos", "_boyPos", "_maidsPos1", "_maidsPos2", "_maidsPos3", "_maidsPos4", "_uiRoot" })
+                SetField(intro, name, TaskRankHost.Node(name, root.transform).transform);
+            foreach (string name in new[] { "_buildingImage", "_3DSceneHotel", "_3DSceneOffice", "_pauseGuide", "_hummmBubble", "_coverMask" })
+                SetField(intro, name, TaskRankHost.Node(name, root.transform));
+            Image cover = TaskRankHost.Child<Image>(root.transform, "_pageCoverImage");
+            SetField(intro, "_pageCoverImage", cover);
+            SetField(intro, "_pageCoverText", TaskRankHost.Child<Text>(cover.transform, "_pageCoverText"));
+            Button<CocoUINormalButton>("introContinue", root.transform);
+            root.SetActive(true);
+            return intro;
+        }
+
+        /// <summary>The clips the designer has played, in order (the intro's pace).</summary>
+        private static string[] DesignerClips(IntroSceneManager intro)
+        {
+            CocoRoleEntity designer = TaskRankHost.Get<CocoRoleEntity>(intro, "_designerPlayer");
+            return designer.Animation.PlayedAnimations.Select(a => a.AnimName).ToArray();
+        }
+
+        [Fact]
+        public void J19_Intro_ClipsInOrder_DriveOthers_ThenMap()
+        {
+            GameHost.Boot();
+            CocoMainController.EnterScene(CocoSceneID.Intro);
+            IntroSceneManager intro = CreateIntro();
+            int story = 0, sessions = 0;
+            GameHost.Get<FTUEStorySignal>().AddListener(step => story++);
+            GameHost.Get<PsdkSessionStartSignal>().AddListener(() => sessions++);
+            EngineLoop.RunFrames(1);
+            Animator camAnim = TaskRankHost.Get<CameraFollow>(intro, "_cameraFollow").GetComponentInChildren<Animator>();
+            for (int i = 0; i < 1200 && GameHost.Get<GameGlobalData>().CurSceneID != CocoSceneID.Map; i++)
+                EngineLoop.RunFrames(1);
+
+            Assert.Equal(CocoSceneID.Map, GameHost.Get<GameGlobalData>().CurSceneID);
+            Assert.Equal(new[] { "intro_sc01", "intro_sc02", "intro_sc0304", "intro_sc05", "intro_sc06", "intro_sc07", "intro_sc08", "intro_sc09" },
+                DesignerClips(intro));
+            // Each clip start drove the camera rig and the bride.
+            Assert.Equal(new[] { "intro_sc01", "intro_sc02", "intro_sc0304", "intro_sc05", "intro_sc06" }, camAnim.PlayedStates.Take(5));
+            Assert.Equal("intro_sc09", camAnim.PlayedStates.Last());
+            Assert.Contains("intro_sc08", TaskRankHost.Get<CocoRoleEntity>(intro, "_bridePlayer").Animation.PlayedAnimations.Select(a => a.AnimName));
+            Assert.True(story > 0);
+            Assert.Equal(1, sessions);
+        }
+
+        [Fact]
+        public void J19_Intro_SkipJumpsToClip07()
+        {
+            GameHost.Boot();
+            CocoMainController.EnterScene(CocoSceneID.Intro);
+            IntroSceneManager intro = CreateIntro();
+            EngineLoop.RunFrames(3);
+            Click(intro.GetComponentsInChildren<CocoUINormalButton>().First(b => b.name == "introContinue"));
+            EngineLoop.RunFrames(3);
+            string[] clips = DesignerClips(intro);
+            Assert.Equal(new[] { "intro_sc01", "intro_sc07" }, clips);
+        }
+
+        [Fact]
+        public void J20_FtueStep_StartedThenCompletedOnce_EachReported()
+        {
+            GameHost.Boot();
+            GameRecordStateModel record = GameHost.Get<GameRecordStateModel>();
+            int reported = PsdkLog.Find("Analytics", "TutorialStep").Count;
+
+            // A completion without a start is not reported.
+            FtueDDNAExtensions.TutorialStepComplete(FtueDDNAExtensions.Mission1_task1);
+            Assert.Equal(0, record.GetInt(FtueDDNAExtensions.Mission1_task1));
+
+            FtueDDNAExtensions.TutorialStepStart(FtueDDNAExtensions.Mission1_task1);
+            FtueDDNAExtensions.TutorialStepStart(FtueDDNAExtensions.Mission1_task1);
+            Assert.Equal(1, record.GetInt(FtueDDNAExtensions.Mission1_task1));
+            FtueDDNAExtensions.TutorialStepComplete(FtueDDNAExtensions.Mission1_task1);
+            FtueDDNAExtensions.TutorialStepComplete(FtueDDNAExtensions.Mission1_task1);
+            Assert.Equal(2, record.GetInt(FtueDDNAExtensions.Mission1_task1));
+
+            var calls = PsdkLog.Find("Analytics", "TutorialStep").Skip(reported).ToList();
+            Assert.Equal(2, calls.Count);
+            Assert.Equal(new object[] { true, 3, "Mission1_task1", "started_FTUEtutorial" }, calls[0].Args);
+            Assert.Equal("completed_FTUEtutorial", calls[1].Args[3]);
+        }
+
+        [Fact]
+        public void J21_SoundButton_TogglesAudioAndIcon_KeptAcrossScenes()
+        {
+            GameHost.Boot();
+            Sprite on = Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), Vector2.zero);
+            Sprite off = Sprite.Create(new Texture2D(8, 8), new Rect(0, 0, 8, 8), Vector2.zero);
+            Func<GameSoundButton> create = () =>
+            {
+                GameObject go = new GameObject("Sound");
+                go.SetActive(false);
+                Image icon = go.AddComponent<Image>();
+                GameSoundButton b = go.AddComponent<GameSoundButton>();
+                SetField(b, "_iconImage", icon);
+                SetField(b, "_onSprite", on);
+                SetField(b, "_offSprite", off);
+                go.SetActive(true);
+                return b;
+            };
+            GameSoundButton button = create();
+            EngineLoop.RunFrames(1);
+            Assert.True(CocoAudio.IsOn);
+            Assert.Same(on, button.GetComponent<Image>().sprite);
+
+            Click(button);
+            Assert.False(CocoAudio.IsOn);
+            Assert.Same(off, button.GetComponent<Image>().sprite);
+
+            CocoMainController.EnterScene(CocoSceneID.Map);
+            button = create();
+            EngineLoop.RunFrames(1);
+            Assert.False(CocoAudio.IsOn);
+            Assert.Same(off, button.GetComponent<Image>().sprite);
+            Click(button);
+            Assert.True(CocoAudio.IsOn);
+        }
+
+        [Fact]
+        public void J21_PrivacyButton_ShownWhenConsentSaysSo_ClickOpensSettings()
+        {
+            GameHost.Boot();
+            Func<bool, PrivacySettingsButton> create = offered =>
+            {
+                PSDKMgr.Instance.GetConsentService().PrivacyOptionOffered = offered;
+                GameObject go = new GameObject("Privacy");
+                go.SetActive(false);
+                Button button = go.AddComponent<Button>();
+                PrivacySettingsButton privacy = go.AddComponent<PrivacySettingsButton>();
+                button.onClick.AddListener(privacy.OnClick);
+                SetField(privacy, "m_OriginPrivacyPolicy", new GameObject("policy"));
+                SetField(privacy, "m_OriginTermsofUes", new GameObject("terms"));
+                go.SetActive(true);
+                EngineLoop.RunFrames(1);
+                return privacy;
+            };
+
+            PrivacySettingsButton hidden = create(false);
+            Assert.False(hidden.gameObject.activeSelf);
+
+            PrivacySettingsButton shown = create(true);
+            Assert.True(shown.gameObject.activeSelf);
+            int calls = PsdkLog.Find("Consent", "ShowPrivacySettings").Count;
+            shown.GetComponent<Button>().onClick.Invoke();
+            Assert.Equal(calls + 1, PsdkLog.Find("Consent", "ShowPrivacySettings").Count);
+        }
+    }
+}
