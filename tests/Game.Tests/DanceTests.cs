@@ -27,6 +27,21 @@ namespace Game.Tests
             return state;
         }
 
+        private static T[] Nodes<T>(string name, Transform parent, int count) where T : Component
+        {
+            return Enumerable.Range(0, count).Select(i => Node<T>(name + i, parent)).ToArray();
+        }
+
+        /// <summary>Boots as the Player does with the first scripted mission selected, on day 1.</summary>
+        private static TaskSystem BootFirstMission()
+        {
+            PSDKMgr.Reset();
+            GameHost.Boot();
+            TaskRecordModel record = GameHost.Get<TaskRecordModel>();
+            GameHost.Get<GameSaveModule>().ScheduleData.CurDayNum = 1;
+            return record.CurSelectTask = record.CurTaskSystems[0];
+        }
+
         /// <summary>The dance scene's module as the scene holds it, with its scene data.</summary>
         private static WeddingSceneData StartDanceModule()
         {
@@ -35,84 +50,269 @@ namespace Game.Tests
             return GameHost.Get<WeddingSceneData>();
         }
 
-        // J34: the type picker (Clap, the first mission's type), then the dancer picker (Clap's three dancers, open from day 1),
-        // each reporting its step in the table's order; the dance asks the ad stand-in for the interstitial (none shown) and ends its step.
-        [Fact]
-        public void J34_TypeThenDancer_InStepOrder_DanceAsksInterstitial()
+        /// <summary>The step pickers' prefabs: dance type (three types), dancer (item prefab), moves (four slots).</summary>
+        private static void PickerPrefabs()
         {
-            BootWithMission(PlanningTests.Task(TaskType.DJs, null));
-            GameHost.Get<GameSaveModule>().ScheduleData.CurDayNum = 1;
-            WeddingSceneData scene = StartDanceModule();
+            GameObject typeRoot = Prefab("wedding_popup_selecttype");
+            WeddingSelectTypeView typeView = typeRoot.AddComponent<WeddingSelectTypeView>();
+            Set(typeView, "m_ScaleParent", Node("scale", typeRoot.transform));
+            Set(typeView, "m_SelectedSign", Node("selected", typeRoot.transform));
+            Set(typeView, "_item2LevelLock", Node("lock2", typeRoot.transform));
+            foreach (WeddingStepType type in new[] { WeddingStepType.Classical, WeddingStepType.Modern, WeddingStepType.Clap })
+            {
+                WeddingSelectTypeItem item = Node<WeddingSelectTypeItem>(type.ToString(), typeRoot.transform);
+                Set(item, "m_type", type);
+                Set(item, "m_ButtonState", ButtonState(item.transform));
+            }
+
+            GameObject dancerRoot = Prefab("wedding_popup_selectdancer");
+            WeddingSelectDancerView dancerView = dancerRoot.AddComponent<WeddingSelectDancerView>();
+            Set(dancerView, "m_ScaleParent", Node("scale", dancerRoot.transform));
+            ScrollRect dancerScroll = Node<ScrollRect>("scroll", dancerRoot.transform);
+            Set(dancerView, "m_ScrollControl", dancerScroll.gameObject.AddComponent<CocoScrollControl>());
+            Set(dancerView, "m_ItemRoot", Node("items", dancerScroll.transform).GetComponent<RectTransform>());
+            Set(dancerView, "m_LevelTrans", Node("level", dancerRoot.transform).GetComponent<RectTransform>());
+            WeddingSelectDancerItem dancer = Prefab("wedding_selectdancer_item").AddComponent<WeddingSelectDancerItem>();
+            dancer.gameObject.AddComponent<Image>();
+            Set(dancer, "m_SelectSign", Node("selected", dancer.transform));
+            Set(dancer, "m_TextTittle", Node<Text>("title", dancer.transform));
+            Set(dancer, "m_Icon", Node<Image>("icon", dancer.transform));
+            Set(dancer, "m_ButtonState", ButtonState(dancer.transform));
+
+            ContestStepItem move = Prefab("wedding_popup_selectstep_item").AddComponent<ContestStepItem>();
+            move.gameObject.AddComponent<Image>();
+            foreach (string image in new[] { "m_Icon", "m_DragIcon", "m_Progress" })
+                Set(move, image, Node<Image>(image, move.transform));
+            Set(move, "m_StandbyRoot", Node("standby", move.transform).transform);
+            Set(move, "m_StateControl", ButtonState(move.transform));
+            Set(move, "m_GreyArray", new Image[0]);
+            GameObject root = Prefab("wedding_popup_selectstep");
+            ContestStepControl picker = root.AddComponent<ContestStepControl>();
+            Set(picker, "m_BackButton", Node<CocoUINormalButton>("back", root.transform));
+            Set(picker, "m_GoButton", Node<ContestStepGoButton>("go", root.transform));
+            Set(picker, "m_LevelTrans", Node("level", root.transform).transform);
+            Set(picker, "m_SelectRoot", Node("slots", root.transform));
+            ScrollRect scroll = Node<ScrollRect>("scroll", root.transform);
+            Set(picker, "m_ScrollControl", scroll.gameObject.AddComponent<CocoScrollControl>());
+            Set(picker, "m_OriginRoot", Node("moves", scroll.transform).GetComponent<RectTransform>());
+            List<ContestStepSelectItem> slots = Nodes<ContestStepSelectItem>("slot", root.transform, 4).ToList();
+            foreach (ContestStepSelectItem slot in slots)
+            {
+                Set(slot, "m_ClearButton", Node("clear", slot.transform));
+                Set(slot, "m_ImageIcon", Node<Image>("icon", slot.transform));
+                Set(slot, "m_ImageBg", slot.GetComponent<Image>());
+                Set(slot, "m_DragRoot", root.transform);
+                ContestStepSelectState state = Node<ContestStepSelectState>("state", slot.transform);
+                Set(state, "m_Icon", state.gameObject.AddComponent<Image>());
+                Set(slot, "m_SelectState", state);
+            }
+            Set(picker, "m_SelectedList", slots);
+        }
+
+        private static ContestStepItem Move(Component picker, int index)
+        {
+            return picker.GetComponentsInChildren<ContestStepItem>().First(m => m.name == string.Format("item_{0:D3}", index));
+        }
+
+        /// <summary>Prefabs the ceremony loads by path: the dance HUD, the camera clips, the card and the card editor's items.</summary>
+        private static void ScenePrefabs(int cardIndex)
+        {
+            WeddingDanceUIControl hud = Prefab("wedding_dance_UI").AddComponent<WeddingDanceUIControl>();
+            Set(hud, "m_ButtonPause", Node<CocoUINormalButton>("pause", hud.transform));
+            ContestProcessControl process = Node<ContestProcessControl>("process", hud.transform);
+            ContestProcessItem[] bars = Nodes<ContestProcessItem>("bar", process.transform, 4);
+            foreach (ContestProcessItem bar in bars) Set(bar, "m_Image", bar.gameObject.AddComponent<Image>());
+            Set(process, "m_Items", bars.ToList());
+            Set(hud, "m_ProcessControl", process);
+            CardEditShootControl flash = Node<CardEditShootControl>("flash", hud.transform);
+            Set(flash, "m_MaskImage", Node<Image>("mask", flash.transform));
+            Set(flash, "m_ShowImagePrefabs", Node<CardEditShootShow>("show", flash.transform));
+            Set(hud, "m_ShootControl", flash);
+            CardEditShootButton photo = Node<CardEditShootButton>("photo", hud.transform);
+            Set(photo, "m_TextNumber", Node<Text>("count", photo.transform));
+            Set(hud, "m_ShootButton", photo);
+            GameCountdownControl countdown = Node<GameCountdownControl>("countdown", hud.transform);
+            Set(countdown, "m_Image", Node<Image>("digit", countdown.transform));
+            Set(countdown, "m_CountdownSpriteArray", new[] { "3", "2", "1" }.Select(n => Resources.Load<Sprite>("countdown_" + n)).ToArray());
+            Set(hud, "m_Countdown", countdown);
+
+            // One camera rig (a 1 s clip moving "camera" and "cameratarget") for every camera clip path.
+            GameObject rig = Prefab("camera/camera@dance_kiss");
+            Node("camera", rig.transform);
+            Node("cameratarget", rig.transform);
+            rig.AddComponent<Animation>().clip = new AnimationClip { name = "rig", length = 1f };
+            foreach (string clip in new[] { "s01", "s02", "ss01", "ss02" }.Select(s => "_part01_" + s).Concat(Enumerable.Range(1, 6).Select(i => "_part0" + i)))
+                Resources.AddPrefab("camera/cam@dance_c" + clip, rig);
+
+            CardMakerItem card = Prefab(string.Format("card/cardmaker_{0:D3}", Mathf.Clamp(cardIndex, 1, 12))).AddComponent<CardMakerItem>();
+            card.m_RawImageArray = Nodes<RawImage>("slot", card.transform, 3);
+            foreach (RawImage slot in card.m_RawImageArray) slot.rectTransform.sizeDelta = new Vector2(300, 200);
+            Set(card, "m_SignatureList", new List<Text> { Node<Text>("name", card.transform) });
+            Set(card, "m_MaskRoot", Node("masks", card.transform).transform);
+            CardEditDragButton drag = Prefab("cardedit_item").AddComponent<CardEditDragButton>();
+            Set(drag, "m_MaskTrans", Node<Image>("mask", drag.transform).rectTransform);
+            Set(drag, "m_RawIamge", Node<RawImage>("image", drag.transform));
+            Set(drag, "m_EmptyBG", Node("empty", drag.transform));
+            Set(drag, "m_GreyIcon", Node("grey", drag.transform));
+        }
+
+        /// <summary>The card editor as the dance scene holds it.</summary>
+        private static CardEditManager CardEditor(Transform parent)
+        {
+            CardEditManager editor = Node<CardEditManager>("CardEditManager", parent);
+            Transform root = editor.transform;
+            CardEditMaskItem mask = Node<CardEditMaskItem>("mask_item", root);
+            Set(mask, "m_RectTrans", Node<Image>("rect", mask.transform).rectTransform);
+            Set(mask, "m_RawIamge", Node<RawImage>("image", mask.transform));
+            RawImage maskDrag = Node<RawImage>("drag", mask.transform);
+            Set(mask, "m_DragRawImage", maskDrag);
+            Set(mask, "m_DragTrans", maskDrag.transform);
+            Set(mask, "m_DragParent", root);
+            CardEditCardItem editCard = Node<CardEditCardItem>("edit_card", root);
+            Set(editCard, "m_MakeItemPrefabs", mask);
+            Set(editor, "m_EditCardItem", editCard);
+            Set(editor, "m_ButtonRandom", Node<CocoUINormalButton>("random", root));
+            Set(editor, "m_ButtonOk", Node<GameUIScaleButton>("ok", root));
+            foreach (string name in new[] { "m_CardRoot", "m_DragRoot", "m_ShowRoot", "m_ButtonRoot", "m_Anchor_Left", "m_Anchor_Right" })
+                Set(editor, name, Node(name, root).transform);
+            foreach (string name in new[] { "m_Loading", "m_BG", "m_ButtonDisable" })
+                Set(editor, name, Node(name, root));
+            Set(editor, "m_DanceGrid", Node<GridLayoutGroup>("grid", root));
+            DragGuideControl guide = Node<DragGuideControl>("guide", root);
+            Set(guide, "_spriteAnimation", Node<SpriteAnimation>("hand", guide.transform));
+            Set(editor, "m_GuideControl", guide);
+            Set(editor, "m_UICamera", Node<Camera>("ui_camera", root));
+            return editor;
+        }
+
+        /// <summary>The dance scene as it is held: main camera, camera control, couple and dancer places, dance, shots, cake stage, test panel, banner.</summary>
+        private static WeddingDanceSceneManager DanceScene()
+        {
+            GameObject root = Node("WeddingDanceSceneManager", null);
+            root.SetActive(false);
+            Transform t = root.transform;
+            Camera main = Node<Camera>("Main Camera", t);
+            main.tag = "MainCamera";
+            WeddingCameraControl camera = Node<WeddingCameraControl>("camera", t);
+            Set(camera, "m_MainCamera", main);
+            Set(camera, "m_DefaultPalace", Node("default", t).transform);
+            WeddingRoleControl roles = Node<WeddingRoleControl>("roles", t);
+            Set(roles, "m_Flower", Node("flower", t));
+            foreach (string places in new[] { "m_MainPalace", "m_ClassicalArray", "m_ModernArray", "m_OpeningBoyArray", "m_OpeningGirlArray" })
+                Set(roles, places, Enumerable.Range(0, 6).Select(i => Node(places + i, t).transform).ToArray());
+            WeddingDanceControl dance = Node<WeddingDanceControl>("dance", t);
+            Set(dance, "m_RoleContrl", roles);
+            Set(dance, "m_CameraControl", camera);
+            Set(dance, "m_UIRoot", Node("danceUI", t).transform);
+            WeddingScreenShoot shots = Node<WeddingScreenShoot>("shots", t);
+            Set(shots, "m_CameraControl", camera);
+            Set(shots, "m_RoleControl", roles);
+            Set(shots, "m_Camera", main);
+            Set(shots, "m_CameraPosGirl", Node("girlShot", t).transform);
+            Set(shots, "m_CameraPosBoy", Node("boyShot", t).transform);
+            WeddingTest test = Node<WeddingTest>("test", t);
+            Set(test, "m_UIRoot", test.transform);
+            Set(test, "m_ResultButton", Node<WeddintTestSceneButton>("result", test.transform));
+            Set(test, "m_SkipDanceButton", Node<WeddintTestSceneButton>("skipDance", test.transform));
+            WeddingStartBanner banner = Node<WeddingStartBanner>("banner", t);
+            Set(banner, "_name", Node<Text>("name", banner.transform));
+            Transform cake = Node("cake", t).transform;
+            CakeStageControl stage = Node<CakeStageControl>("stage", cake);
+            MeshRenderer stageRender = stage.gameObject.AddComponent<MeshRenderer>();
+            stageRender.sharedMaterial = Resources.Load<Material>("stage/stage_cake");
+            Set(stage, "m_Render", stageRender);
+            Set(stage, "m_TextureArray", Enumerable.Range(0, 4).Select(i => new Texture2D(2, 2)).ToArray());
+
+            WeddingDanceSceneManager scene = root.AddComponent<WeddingDanceSceneManager>();
+            Set(scene, "m_CameraControl", camera);
+            Set(scene, "m_CompleteButton", Node<CocoUINormalButton>("complete", t));
+            Set(scene, "m_DanceControl", dance);
+            Set(scene, "m_CardEditManager", CardEditor(t));
+            Set(scene, "m_HideCamera", new[] { main });
+            Set(scene, "m_CakeParent", cake);
+            Set(scene, "m_BgRoot", Node("bg", t));
+            Set(scene, "m_StepUIRoot", Node("stepUI", t).transform);
+            Set(scene, "m_SceneRoot", Node("stage", t).transform);
+            Set(scene, "m_RoleControl", roles);
+            Set(scene, "m_ShootControl", shots);
+            Set(scene, "m_TestControl", test);
+            Set(scene, "_startBanner", banner);
+            root.SetActive(true);
+            return scene;
+        }
+
+        // J34: the ceremony as the program joins it: the kiss, then dance type, dancers and moves in the table's order; the dance
+        // asks the ad stand-in for the interstitial (none shown), counts down and plays the moves; the photos go into the card
+        // editor; the first mission skips the mini-game: the result data is set and the scene returns to Map.
+        [Fact]
+        public void J34_Ceremony_StepsInOrder_Interstitial_ResultSet_BackToMap()
+        {
+            TaskSystem mission = BootFirstMission();
+            Assert.Equal("Skip", mission.WeddingData.miniGameType);
+            GameSaveModule save = GameHost.Get<GameSaveModule>();
+            PickerPrefabs();
+            ScenePrefabs(mission.WeddingData.index_Card);
+            CocoMainController.EnterScene(CocoSceneID.WeddingDance);
+            WeddingSceneData data = GameHost.Get<WeddingSceneData>();
             List<WeddingSceneStep> steps = new List<WeddingSceneStep>();
-            Action<WeddingSceneStep> record = steps.Add;
-            WeddingSignals.StepCompleteSingal.AddListener(record);
-            Transform stepRoot = Node("stepUI", CocoMainController.Canvas_UI.transform).transform;
+            Action<WeddingSceneStep> record2 = steps.Add;
+            WeddingSignals.StepCompleteSingal.AddListener(record2);
             try
             {
-                GameObject typeRoot = Prefab("wedding_popup_selecttype");
-                WeddingSelectTypeView typeView = typeRoot.AddComponent<WeddingSelectTypeView>();
-                Set(typeView, "m_ScaleParent", Node("scale", typeRoot.transform));
-                Set(typeView, "m_SelectedSign", Node("selected", typeRoot.transform));
-                Set(typeView, "_item2LevelLock", Node("lock2", typeRoot.transform));
-                foreach (WeddingStepType type in new[] { WeddingStepType.Classical, WeddingStepType.Modern, WeddingStepType.Clap })
-                {
-                    WeddingSelectTypeItem item = Node<WeddingSelectTypeItem>(type.ToString(), typeRoot.transform);
-                    Set(item, "m_type", type);
-                    Set(item, "m_ButtonState", ButtonState(item.transform));
-                }
-
-                GameObject dancerRoot = Prefab("wedding_popup_selectdancer");
-                WeddingSelectDancerView dancerView = dancerRoot.AddComponent<WeddingSelectDancerView>();
-                Set(dancerView, "m_ScaleParent", Node("scale", dancerRoot.transform));
-                ScrollRect scroll = Node<ScrollRect>("scroll", dancerRoot.transform);
-                Set(dancerView, "m_ScrollControl", scroll.gameObject.AddComponent<CocoScrollControl>());
-                Set(dancerView, "m_ItemRoot", Node("items", scroll.transform).GetComponent<RectTransform>());
-                Set(dancerView, "m_LevelTrans", Node("level", dancerRoot.transform).GetComponent<RectTransform>());
-                WeddingSelectDancerItem dancer = Prefab("wedding_selectdancer_item").AddComponent<WeddingSelectDancerItem>();
-                dancer.gameObject.AddComponent<Image>();
-                Set(dancer, "m_SelectSign", Node("selected", dancer.transform));
-                Set(dancer, "m_TextTittle", Node<Text>("title", dancer.transform));
-                Set(dancer, "m_Icon", Node<Image>("icon", dancer.transform));
-                Set(dancer, "m_ButtonState", ButtonState(dancer.transform));
-
-                WeddingSelectTypeView.Create(stepRoot);
-                EngineLoop.RunSeconds(1f);
-                Click(stepRoot.GetComponentsInChildren<WeddingSelectTypeItem>().First(i => i.type == WeddingStepType.Clap));
-                EngineLoop.RunSeconds(1f);
-                Assert.Equal(WeddingStepType.Clap, scene.stepType);
-                Assert.Equal(new[] { WeddingSceneStep.SelectType }, steps);
-
-                WeddingSelectDancerView.Create(stepRoot);
-                EngineLoop.RunSeconds(1f);
-                WeddingSelectDancerItem[] dancers = stepRoot.GetComponentsInChildren<WeddingSelectDancerItem>();
-                Assert.Equal(3, dancers.Length);
-                Assert.All(dancers, d => Assert.False(d.ButtonState.IsLocked));
-                Click(dancers[1]);
-                EngineLoop.RunSeconds(1f);
-                Assert.Equal(2, scene.dancerIndex);
-                Assert.Equal(new[] { WeddingSceneStep.SelectType, WeddingSceneStep.SelectDancer }, steps);
-
-                // The dance, with the test panel in result mode (no moves played): interstitial first, then the Dance step ends.
-                GameObject panel = new GameObject("WeddingTest");
-                panel.SetActive(false);
-                WeddingTest test = panel.AddComponent<WeddingTest>();
-                WeddintTestSceneButton result = Node<WeddintTestSceneButton>("result", panel.transform);
-                result.SetSelected();
-                Set(test, "m_ResultButton", result);
-                scene.weddingTest = test;
-                WeddingDanceControl dance = new GameObject("dance").AddComponent<WeddingDanceControl>();
-                Set(dance, "m_CameraControl", Node<WeddingCameraControl>("camera", dance.transform));
-                Set(dance, "m_UIRoot", Node("danceUI", dance.transform).transform);
+                WeddingDanceSceneManager scene = DanceScene();
+                Transform stepUI = scene.transform.Find("stepUI");
+                Func<WeddingSceneStep> current = () => (WeddingSceneStep)typeof(WeddingDanceSceneManager)
+                    .GetField("m_CurStep", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(scene);
                 EngineLoop.RunFrames(2);
-                int asked = PsdkLog.Calls.Count(c => c.ToString().Contains("interstitial"));
-                dance.Play();
-                EngineLoop.RunFrames(6);
-                Assert.True(PsdkLog.Calls.Count(c => c.ToString().Contains("interstitial")) > asked);
-                Assert.Equal(WeddingSceneStep.Dance, steps.Last());
+                Assert.Equal(WeddingSceneStep.Opening, current());
+                Assert.Contains(GameHost.Get<GameCoupleControl>().Girl.Animation.PlayedAnimations, a => a.AnimName == "wedding_kiss");
+                EngineLoop.RunSeconds(10f);
+                Assert.Equal(WeddingSceneStep.SelectType, current());
+
+                Click(stepUI.GetComponentsInChildren<WeddingSelectTypeItem>().First(i => i.type == WeddingStepType.Clap));
+                EngineLoop.RunSeconds(1f);
+                Assert.Equal(WeddingSceneStep.SelectDancer, current());
+                EngineLoop.RunSeconds(1f);
+                Click(stepUI.GetComponentsInChildren<WeddingSelectDancerItem>()[1]);
+                EngineLoop.RunSeconds(1f);
+                Assert.Equal(WeddingSceneStep.SelectStep, current());
+                Assert.Equal(new { type = WeddingStepType.Clap, dancers = 2 }, new { type = data.stepType, dancers = data.dancerIndex });
+                EngineLoop.RunSeconds(1f);
+                ContestStepControl picker = stepUI.GetComponentInChildren<ContestStepControl>();
+                foreach (int move in new[] { 1, 2, 4, 5 }) Click(Move(picker, move));
+                int asked = PsdkLog.Find("LocationManager", "ReportLocation").Count;
+                Click(picker.GetComponentInChildren<ContestStepGoButton>());
+                Assert.Equal(WeddingSceneStep.Dance, current());
+                EngineLoop.RunFrames(2);
+                Assert.Equal(new object[] { "interstitial", false }, PsdkLog.Find("LocationManager", "ReportLocation").Skip(asked).Single().Args);
+                EngineLoop.RunSeconds(2f);
+                Assert.True(scene.GetComponentInChildren<WeddingDanceUIControl>().gameObject.activeSelf);
+                Assert.Equal(WeddingSceneStep.Dance, current());
+                EngineLoop.RunSeconds(20f);
+                EngineLoop.RunSeconds(3f);
+                Assert.Equal(WeddingSceneStep.EditPhoto_Dance, current());
+                Assert.Equal(new[] { WeddingSceneStep.SelectType, WeddingSceneStep.SelectDancer, WeddingSceneStep.SelectStep, WeddingSceneStep.Dance, WeddingSceneStep.DanceEnd }, steps);
+                Assert.Equal(WeddingDanceUIControl.SHOOT_MAXCOUNT, data.textureList.Count);
+
+                CardEditManager editor = data.cardEditManager;
+                Click(editor.transform.Find("random").GetComponent<CocoUINormalButton>());
+                Click(editor.transform.Find("ok").GetComponent<GameUIScaleButton>());
+                EngineLoop.RunFrames(2);
+                Assert.Equal(WeddingSceneStep.EditPhoto_Dance, steps.Last());
+                Assert.Equal(CocoSceneID.Map, GameHost.Get<GameGlobalData>().CurSceneID);
+                WeddingResultData result = save.WeddingResultData;
+                Assert.True(result.weddingFinishedEnable);
+                Assert.Same(mission, result.taskData);
+                Assert.Equal(mission.CustomerKey, result.roleName);
+                Assert.NotNull(result.HeadIcon_Girl);
+                Assert.NotNull(result.cardData);
+                Assert.Same(data.shootData, result.bgData);
+                Assert.True(System.IO.File.Exists(System.IO.Path.Combine(Application.persistentDataPath, "wedding_card", result.cardBigPath)));
+                Assert.Empty(EngineLoop.Exceptions);
             }
             finally
             {
-                WeddingSignals.StepCompleteSingal.RemoveListener(record);
+                WeddingSignals.StepCompleteSingal.RemoveListener(record2);
             }
         }
 
@@ -186,15 +386,11 @@ namespace Game.Tests
         [Fact]
         public void MovesPicker_UseLimitAndLocks_GoHandsMovesOn()
         {
-            PSDKMgr.Reset();
-            GameHost.Boot();
-            TaskRecordModel record = GameHost.Get<TaskRecordModel>();
-            record.CurSelectTask = record.CurTaskSystems[0];
-            GameHost.Get<GameSaveModule>().ScheduleData.CurDayNum = 1;
+            TaskSystem mission = BootFirstMission();
             WeddingSceneData scene = StartDanceModule();
             scene.stepType = WeddingStepType.Modern;
             scene.dancerIndex = 1;
-            GameHost.Get<GameCoupleControl>().GetOrCreateCouple(record.CurSelectTask, false);
+            GameHost.Get<GameCoupleControl>().GetOrCreateCouple(mission, false);
             GameObject stage = new GameObject("roles");
             stage.SetActive(false);
             WeddingRoleControl roles = stage.AddComponent<WeddingRoleControl>();
@@ -205,37 +401,7 @@ namespace Game.Tests
             roles.LoadMainRole();
             roles.LoadDancer();
             roles.LoadRoleAnimator();
-
-            ContestStepItem move = Prefab("wedding_popup_selectstep_item").AddComponent<ContestStepItem>();
-            move.gameObject.AddComponent<Image>();
-            foreach (string image in new[] { "m_Icon", "m_DragIcon", "m_Progress" })
-                Set(move, image, Node<Image>(image, move.transform));
-            Set(move, "m_StandbyRoot", Node("standby", move.transform).transform);
-            Set(move, "m_StateControl", ButtonState(move.transform));
-            Set(move, "m_GreyArray", new Image[0]);
-            GameObject root = Prefab("wedding_popup_selectstep");
-            ContestStepControl picker = root.AddComponent<ContestStepControl>();
-            Set(picker, "m_BackButton", Node<CocoUINormalButton>("back", root.transform));
-            Set(picker, "m_GoButton", Node<ContestStepGoButton>("go", root.transform));
-            Set(picker, "m_LevelTrans", Node("level", root.transform).transform);
-            Set(picker, "m_SelectRoot", Node("slots", root.transform));
-            ScrollRect scroll = Node<ScrollRect>("scroll", root.transform);
-            Set(picker, "m_ScrollControl", scroll.gameObject.AddComponent<CocoScrollControl>());
-            Set(picker, "m_OriginRoot", Node("moves", scroll.transform).GetComponent<RectTransform>());
-            List<ContestStepSelectItem> slots = new List<ContestStepSelectItem>();
-            for (int i = 0; i < 4; i++)
-            {
-                ContestStepSelectItem slot = Node<ContestStepSelectItem>("slot" + i, root.transform);
-                Set(slot, "m_ClearButton", Node("clear", slot.transform));
-                Set(slot, "m_ImageIcon", Node<Image>("icon", slot.transform));
-                Set(slot, "m_ImageBg", slot.GetComponent<Image>());
-                Set(slot, "m_DragRoot", root.transform);
-                ContestStepSelectState state = Node<ContestStepSelectState>("state", slot.transform);
-                Set(state, "m_Icon", state.gameObject.AddComponent<Image>());
-                Set(slot, "m_SelectState", state);
-                slots.Add(slot);
-            }
-            Set(picker, "m_SelectedList", slots);
+            PickerPrefabs();
             List<WeddingSceneStep> steps = new List<WeddingSceneStep>();
             Action<WeddingSceneStep> record2 = steps.Add;
             WeddingSignals.StepCompleteSingal.AddListener(record2);
@@ -244,20 +410,20 @@ namespace Game.Tests
                 ContestStepControl control = ContestStepControl.Create(CocoMainController.Canvas_UI.transform);
                 control.SetRoleControl(roles);
                 EngineLoop.RunSeconds(1f);
-                Func<int, ContestStepItem> item = n => control.GetComponentsInChildren<ContestStepItem>().First(m => m.name == string.Format("item_{0:D3}", n));
+                ContestStepSelectItem[] slots = control.GetComponentsInChildren<ContestStepSelectItem>();
                 ContestStepGoButton go = control.GetComponentInChildren<ContestStepGoButton>();
 
-                Click(item(3));
-                Click(item(6));
+                Click(Move(control, 3));
+                Click(Move(control, 6));
                 Assert.Null(slots[0].StepData);
-                Click(item(1));
-                Click(item(1));
-                Assert.False(item(1).UseEnable);
-                Click(item(1));
+                Click(Move(control, 1));
+                Click(Move(control, 1));
+                Assert.False(Move(control, 1).UseEnable);
+                Click(Move(control, 1));
                 Assert.Null(slots[2].StepData);
-                Click(item(2));
+                Click(Move(control, 2));
                 Assert.False(go.ButtonEnable);
-                Click(item(4));
+                Click(Move(control, 4));
                 Assert.True(go.ButtonEnable);
                 Click(go);
                 Assert.Equal(new[] { 1, 1, 2, 4 }, scene.danceStepList.Select(m => m.index));

@@ -358,8 +358,8 @@ namespace Game.Dressup
                         //获取目前存在的shirt
                         var itemList = RoleControl.CurRole.Dress.GetDressItemsByCategory("shirt");
                         // After the removal, the first shirt still worn decides which tie form is
-                        // used.
-                        var curExitsTemId = itemList[0].ItemHolder.id;
+                        // used; with no shirt left the plain tie is used.
+                        var curExitsTemId = itemList.Count > 0 ? itemList[0].ItemHolder.id : string.Empty;
                         Debug.LogError("shirt回退后的结果：" + curExitsTemId);
 
                         AddShirtThenCheckAndReplaceTie(curExitsTemId);
@@ -441,7 +441,7 @@ namespace Game.Dressup
             //只有副角色
             if (IsSecondaryRole)
             {
-                string[] careCategoryId = new string[] {"dress", "earrings", "shoes", "bouquets", "necklaces", "jacket", "pants", "shirt", "tie"};
+                string[] careCategoryId = new string[] {"dress", "earrings", "shoes", "bouquets", "necklaces", "jacket", "pants", "shirt", "tie", "tie_alt"};
                 foreach (var id in careCategoryId)
                 {
                     var ids = RoleControl.CurRole.Dress.GetDressIdsByCategory(id);
@@ -458,6 +458,8 @@ namespace Game.Dressup
                 var ids = RoleControl.CurRole.Dress.GetDressIdsByCategory(categoryId);
                 dressDatas.AddRange(ids);
             }
+            // The "_a" tie worn over a loose shirt is in category tie_alt, which no tab lists.
+            dressDatas.AddRange(RoleControl.CurRole.Dress.GetDressIdsByCategory("tie_alt"));
             return dressDatas;
         }
         

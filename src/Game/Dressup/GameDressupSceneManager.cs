@@ -446,6 +446,8 @@ namespace Game.Dressup
             yield return new WaitForEndOfFrame();
             yield return 0;
             TallenorDressItemModelSet dressItemModel = roleControl.CurRole.Dress.GetDressItem(id);
+            // A tie put on over a loose shirt is worn in its "_a" form, so the tapped id may not be worn.
+            if (dressItemModel == null) yield break;
             // Every renderer of the worn item gets its own skinned mesh effect.
             dressItemModel.ItemRenderers.ForEach(smr =>
             {

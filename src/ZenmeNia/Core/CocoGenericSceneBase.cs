@@ -40,6 +40,13 @@ namespace ZenmeNia
             initScene();
             initUI();
             initCharacter();
+            StartCoroutine(FinishLoading());
+        }
+
+        /// <summary>The load finishes the frame after the scene is built, once every Start has run.</summary>
+        private System.Collections.IEnumerator FinishLoading()
+        {
+            yield return null;
             OnLoadingFinished();
             sceneLoadingFinishSignal.Dispatch();
         }
