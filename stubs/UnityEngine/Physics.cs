@@ -61,7 +61,10 @@ namespace UnityEngine
         {
             hitInfo = default(RaycastHit);
             float distance;
-            if (!enabled || !gameObject.activeInHierarchy || !bounds.IntersectRay(ray, out distance) || distance > maxDistance) return false;
+            if (!enabled || !gameObject.activeInHierarchy) return false;
+            MeshCollider meshCollider = this as MeshCollider;
+            if (meshCollider != null && meshCollider.sharedMesh != null && meshCollider.sharedMesh.triangles.Length >= 3) return meshCollider.RaycastMesh(ray, out hitInfo, maxDistance);
+            if (!bounds.IntersectRay(ray, out distance) || distance > maxDistance) return false;
             hitInfo = new RaycastHit { point = ray.GetPoint(distance), distance = distance, collider = this };
             return true;
         }
@@ -92,6 +95,29 @@ namespace UnityEngine
     {
         public Mesh sharedMesh { get; set; }
         public bool convex { get; set; }
+        // A mesh is hit on its nearest triangle (in world space); the hit carries the triangle, its barycentric
+        // coordinate and the UV there, as the engine gives for a mesh collider.
+        internal bool RaycastMesh(Ray ray, out RaycastHit hitInfo, float maxDistance)
+        {
+            hitInfo = default(RaycastHit);
+            Vector3[] v = sharedMesh.vertices; int[] t = sharedMesh.triangles; Vector2[] uv = sharedMesh.uv;
+            bool found = false;
+            for (int i = 0; i + 2 < t.Length; i += 3)
+            {
+                Vector3 a = transform.TransformPoint(v[t[i]]), b = transform.TransformPoint(v[t[i + 1]]), c = transform.TransformPoint(v[t[i + 2]]);
+                Vector3 e1 = b - a, e2 = c - a, p = Vector3.Cross(ray.direction, e2);
+                float det = Vector3.Dot(e1, p);
+                if (Mathf.Abs(det) < 1e-9f) continue;
+                Vector3 s = ray.origin - a, q = Vector3.Cross(s, e1);
+                float bu = Vector3.Dot(s, p) / det, bv = Vector3.Dot(ray.direction, q) / det, d = Vector3.Dot(e2, q) / det;
+                if (bu < 0f || bv < 0f || bu + bv > 1f || d < 0f || d > maxDistance || (found && d >= hitInfo.distance)) continue;
+                Vector2 coord = uv.Length == v.Length ? uv[t[i]] * (1f - bu - bv) + uv[t[i + 1]] * bu + uv[t[i + 2]] * bv : Vector2.zero;
+                hitInfo = new RaycastHit { point = ray.GetPoint(d), distance = d, normal = Vector3.Cross(e1, e2).normalized, triangleIndex = i / 3,
+                    barycentricCoordinate = new Vector3(1f - bu - bv, bu, bv), textureCoord = coord, collider = this };
+                found = true;
+            }
+            return found;
+        }
         public override Bounds bounds { get { Bounds b = sharedMesh != null ? sharedMesh.bounds : new Bounds(Vector3.zero, Vector3.one); return new Bounds(transform.TransformPoint(b.center), Vector3.Scale(b.size, transform.lossyScale)); } }
     }
     public partial class PhysicMaterial : Object { public float bounciness { get; set; } public float dynamicFriction { get; set; } public float staticFriction { get; set; } }

@@ -179,7 +179,7 @@ namespace UnityEngine
         public override Bounds bounds { get { Transform t = rootBone != null ? rootBone : transform; return new Bounds(t.TransformPoint(localBounds.center), Vector3.Scale(localBounds.size, t.lossyScale)); } }
         public void SetBlendShapeWeight(int index, float value) { m_Weights[index] = value; }
         public float GetBlendShapeWeight(int index) { return m_Weights.TryGetValue(index, out float v) ? v : 0f; }
-        public void BakeMesh(Mesh mesh) { if (sharedMesh != null) { mesh.vertices = sharedMesh.vertices; mesh.triangles = sharedMesh.triangles; } }
+        public void BakeMesh(Mesh mesh) { if (sharedMesh != null) { mesh.vertices = sharedMesh.vertices; mesh.triangles = sharedMesh.triangles; mesh.uv = sharedMesh.uv; mesh.RecalculateBounds(); } }
     }
     public partial class SpriteRenderer : Renderer
     {
