@@ -379,6 +379,7 @@ namespace Game.Tests
             Assert.Equal(xp + 35, save.LevelData.CurLevelXpNum);
             Assert.True(mission.MissionComplete);
             Assert.Null(GameHost.Get<TaskRecordModel>().CurSelectTask);
+            Assert.Empty(EngineLoop.Exceptions);
         }
 
         // The moves picker: a tap drops a move into the first empty slot, a move fills at most two slots, a move behind a video
@@ -428,6 +429,7 @@ namespace Game.Tests
                 Click(go);
                 Assert.Equal(new[] { 1, 1, 2, 4 }, scene.danceStepList.Select(m => m.index));
                 Assert.Equal(new[] { WeddingSceneStep.SelectStep }, steps);
+                Assert.Empty(EngineLoop.Exceptions);
             }
             finally
             {
