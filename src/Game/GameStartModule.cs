@@ -31,6 +31,7 @@ namespace Game
             BindValue<ICocoAudioData>(new GameAudioData());
             Bind<CocoRoleControl>();
             Bind<CocoStoreControl>();
+            Bind<ICocoStoreConfigData, CocoStoreConfigData>();
             Bind<InventoryStateModel>();
             Bind<IAPConfigModel>();
             Bind<LeaderboardConfigModel>();
@@ -56,6 +57,7 @@ namespace Game
             Bind<RequestShowLeaderboardSignal>();
             Bind<RequestShowAchievementsSignal>();
             Bind<IAPPurchaseDoneSignal>();
+            Bind<StoreClickSignal>();
             Bind<IModalityManager, ModalityManager>();
             Bind<BackButtonService>();
             Bind<NetworkCheck>();

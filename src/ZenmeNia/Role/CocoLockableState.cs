@@ -124,6 +124,27 @@ namespace ZenmeNia
         [Inject]
         public CocoStoreControl storeControl { get; set; }
 
+        [Inject]
+        public CocoStoreUpdateStateSignal storeUpdateStateSignal { get; set; }
+
+        [Inject]
+        public UpdateRvStatusSignal updateRvStatusSignal { get; set; }
+
+        /// <summary>A purchase or a change in the ads shows at once on the label.</summary>
+        protected override void AddListeners()
+        {
+            base.AddListeners();
+            if (storeUpdateStateSignal != null) storeUpdateStateSignal.AddListener(UpdateState);
+            if (updateRvStatusSignal != null) updateRvStatusSignal.AddListener(UpdateState);
+        }
+
+        protected override void RemoveListeners()
+        {
+            if (storeUpdateStateSignal != null) storeUpdateStateSignal.RemoveListener(UpdateState);
+            if (updateRvStatusSignal != null) updateRvStatusSignal.RemoveListener(UpdateState);
+            base.RemoveListeners();
+        }
+
         [SerializeField] protected GameObject m_GetLabel;
         [SerializeField] protected GameObject m_PriceLabel;
         [SerializeField] protected GameObject m_LevelLabel;

@@ -3,6 +3,14 @@ using UnityEngine;
 /// <summary>Shortcuts on transforms: one local axis, a rect's size, removing the children.</summary>
 public static class CocoTransformExtensions
 {
+    /// <summary>Sets the world x (CardEditManager moves a photo button by it).</summary>
+    public static void Set_X(this Transform trans, float x)
+    {
+        Vector3 pos = trans.position;
+        pos.x = x;
+        trans.position = pos;
+    }
+
     public static void SetLocal_X(this Transform trans, float x)
     {
         Vector3 pos = trans.localPosition;
