@@ -1,16 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using Game.SaveModule;
 using Game.Task;
 using Game.Wedding;
-using TabTale.Plugins.PSDK;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 using ZenmeNia;
+using static Game.Tests.SceneHost;
 
 namespace Game.Tests
 {
@@ -18,85 +17,23 @@ namespace Game.Tests
     {
         // ---- the host's part: the objects the dance scene, the card prefabs and the album popup hold ----
 
-        static GameObject UI(string name, Transform parent = null, float w = 100, float h = 100)
-        {
-            GameObject go = new GameObject(name, typeof(RectTransform));
-            if (parent != null) go.transform.SetParent(parent, false);
-            ((RectTransform)go.transform).sizeDelta = new Vector2(w, h);
-            return go;
-        }
-
-        static T Add<T>(string name, Transform parent = null, float w = 100, float h = 100) where T : Component
-        {
-            return UI(name, parent, w, h).AddComponent<T>();
-        }
-
-        static void Set(object o, string field, object value)
-        {
-            for (Type t = o.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (f != null) { f.SetValue(o, value); return; }
-            }
-            throw new MissingFieldException(o.GetType().Name, field);
-        }
-
-        static T Get<T>(object o, string field)
-        {
-            for (Type t = o.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (f != null) return (T)f.GetValue(o);
-            }
-            throw new MissingFieldException(o.GetType().Name, field);
-        }
-
         static PointerEventData Pointer(Vector2 pos)
         {
             return new PointerEventData(EventSystem.current) { position = pos };
         }
 
-        static void Click(CocoUINormalButton button)
-        {
-            button.OnPointerClick(Pointer(Vector2.zero));
-        }
-
-        /// <summary>Boots with a wedding mission on card 1 and gives the prefabs "card/cardmaker_001" (three
-        /// 200x150 photo slots side by side) and "cardedit_item" (a photo button).</summary>
+        /// <summary>Boots with a wedding mission on card 1 and gives the card prefabs.</summary>
         static TaskSystem BootWedding()
         {
-            PSDKMgr.Reset();
-            GameHost.Boot();
-            var mission = new TaskSystem { CustomerKey = "Anna-Ben", TaskItemsList = new List<TaskItem> { new TaskItem(TaskType.ThanksCard) } };
-            mission.WeddingData = new WeddingSaveData { index_Card = 1 };
-            GameHost.Get<TaskRecordModel>().CurSelectTask = mission;
-
-            CardMakerItem card = Add<CardMakerItem>("cardmaker_001", null, 1000, 600);
-            var slots = new RawImage[3];
-            for (int i = 0; i < slots.Length; i++)
-            {
-                slots[i] = Add<RawImage>("photo" + i, card.transform, 200, 150);
-                slots[i].transform.localPosition = new Vector3(-300 + 300 * i, 0, 0);
-            }
-            card.m_RawImageArray = slots;
-            Set(card, "m_SignatureList", new List<Text> { Add<Text>("signature", card.transform) });
-            Set(card, "m_MaskRoot", UI("masks", card.transform).transform);
-            Resources.AddPrefab("card/cardmaker_001", card.gameObject);
-
-            CardEditDragButton button = Add<CardEditDragButton>("cardedit_item", null, 160, 160);
-            GameObject mask = UI("mask", button.transform, 140, 140);
-            Set(button, "m_MaskTrans", mask.transform);
-            Set(button, "m_RawIamge", Add<RawImage>("raw", mask.transform));
-            Set(button, "m_EmptyBG", UI("empty", button.transform));
-            Set(button, "m_GreyIcon", UI("grey", button.transform));
-            Set(button, "m_DragTrans", mask.transform);
-            Resources.AddPrefab("cardedit_item", button.gameObject);
+            TaskSystem mission = BootWithMission(new TaskItem(TaskType.ThanksCard));
+            mission.WeddingData.index_Card = 1;
+            CardPrefabs(1);
             return mission;
         }
 
         static Camera UICamera()
         {
-            Camera cam = new GameObject("UICamera").AddComponent<Camera>();
+            Camera cam = Node<Camera>("UICamera");
             cam.orthographic = true;
             cam.orthographicSize = Screen.height / 2f;
             cam.transform.position = new Vector3(0, 0, -10);
@@ -106,39 +43,9 @@ namespace Game.Tests
         /// <summary>The dance scene's card editor, as the scene holds it; LoadRightCard as the scene's start does.</summary>
         static CardEditManager Editor(Camera cam)
         {
-            GameObject root = UI("CardEditManager");
-            CardEditManager manager = root.AddComponent<CardEditManager>();
-            CardEditMaskItem maskItem = Add<CardEditMaskItem>("mask_item", root.transform);
-            Set(maskItem, "m_RectTrans", maskItem.transform);
-            Set(maskItem, "m_RawIamge", Add<RawImage>("raw", maskItem.transform));
-            GameObject drag = UI("drag", maskItem.transform);
-            Set(maskItem, "m_DragTrans", drag.transform);
-            Set(maskItem, "m_DragRawImage", drag.AddComponent<RawImage>());
-            Set(maskItem, "m_DragParent", root.transform);
-            CardEditCardItem editCard = Add<CardEditCardItem>("edit_card", root.transform);
-            Set(editCard, "m_MakeItemPrefabs", maskItem);
-
-            manager.SetUICamera(cam);
-            Set(manager, "m_EditCardItem", editCard);
-            Set(manager, "m_ButtonRandom", Add<CocoUINormalButton>("random", root.transform));
-            Set(manager, "m_ButtonOk", Add<GameUIScaleButton>("ok", root.transform));
-            foreach (string name in new[] { "m_CardRoot", "m_DragRoot", "m_ShowRoot", "m_ButtonRoot" })
-                Set(manager, name, UI(name, root.transform).transform);
-            Set(manager, "m_Anchor_Left", UI("left", root.transform).transform);
-            Set(manager, "m_Anchor_Right", UI("right", root.transform).transform);
+            CardEditManager manager = CardEditor(null, cam);
             Get<Transform>(manager, "m_Anchor_Left").position = new Vector3(-400, -300, 0);
             Get<Transform>(manager, "m_Anchor_Right").position = new Vector3(400, 300, 0);
-            Set(manager, "m_Loading", UI("loading", root.transform));
-            Set(manager, "m_BG", UI("bg", root.transform));
-            Set(manager, "m_ButtonDisable", UI("ok_disable", root.transform));
-            GridLayoutGroup grid = Add<GridLayoutGroup>("grid", root.transform);
-            Set(manager, "m_DanceGrid", grid);
-            Set(manager, "m_PhotoGrid", grid);
-            Set(manager, "m_GameGrid", grid);
-            DragGuideControl guide = Add<DragGuideControl>("guide", root.transform);
-            Set(guide, "_spriteAnimation", Add<SpriteAnimation>("hand", guide.transform));
-            Set(manager, "m_GuideControl", guide);
-
             manager.LoadRightCard("Anna-Ben");
             manager.gameObject.SetActive(false);
             return manager;
@@ -194,14 +101,13 @@ namespace Game.Tests
         public void J39_DancePhotos_CardEditor_SavesImageFiles()
         {
             BootWedding();
-            new GameObject("WeddingDanceModule").AddComponent<WeddingDanceModule>().StartModule();
-            WeddingSceneData sceneData = GameHost.Get<WeddingSceneData>();
+            WeddingSceneData sceneData = StartDanceModule();
             Camera cam = UICamera();
 
-            CardEditShootControl shoot = Add<CardEditShootControl>("shoot");
+            CardEditShootControl shoot = Node<CardEditShootControl>("shoot");
             shoot.SetShootCamera(cam);
-            Set(shoot, "m_MaskImage", Add<Image>("flash", shoot.transform));
-            Set(shoot, "m_ShowImagePrefabs", Add<CardEditShootShow>("show", shoot.transform));
+            Set(shoot, "m_MaskImage", Node<Image>("flash", shoot.transform));
+            Set(shoot, "m_ShowImagePrefabs", Node<CardEditShootShow>("show", shoot.transform));
             shoot.Init();
             int shots = 0;
             for (int i = 0; i < 3; i++)
@@ -274,26 +180,25 @@ namespace Game.Tests
 
         static AlbumPopupControl OpenAlbum()
         {
-            AlbumItem item = Add<AlbumItem>("Albumitem", null, 300, 200);
-            Set(item, "_mainImage", Add<RawImage>("image", item.transform, 300, 200));
-            Set(item, "_evaluateTip", Add<Image>("tip", item.transform));
-            Set(item, "_cardButton", Add<CocoUINormalButton>("button", item.transform));
-            Set(item, "_itemIndex", Add<Text>("index", item.transform));
-            Set(item, "m_ResultText", Add<Text>("result", item.transform));
-            Resources.AddPrefab("Albumitem", item.gameObject);
+            AlbumItem item = Sized(Prefab("Albumitem").AddComponent<AlbumItem>(), 300, 200);
+            Set(item, "_mainImage", Sized(Node<RawImage>("image", item.transform), 300, 200));
+            Set(item, "_evaluateTip", Node<Image>("tip", item.transform));
+            Set(item, "_cardButton", Node<CocoUINormalButton>("button", item.transform));
+            Set(item, "_itemIndex", Node<Text>("index", item.transform));
+            Set(item, "m_ResultText", Node<Text>("result", item.transform));
 
-            AlbumPopupControl popup = Add<AlbumPopupControl>("AlbumPopup");
-            GridLayoutGroup grid = Add<GridLayoutGroup>("grid", popup.transform);
+            AlbumPopupControl popup = Node<AlbumPopupControl>("AlbumPopup");
+            GridLayoutGroup grid = Node<GridLayoutGroup>("grid", popup.transform);
             grid.cellSize = new Vector2(300, 200);
             grid.spacing = new Vector2(20, 20);
             Set(popup, "_itemRoot", grid);
-            CardImageControl image = Add<CardImageControl>("card_image", popup.transform);
-            Set(image, "_closeButton", Add<CocoUINormalButton>("close", image.transform));
-            Set(image, "_closebg", Add<CocoUINormalButton>("close_bg", image.transform));
-            Set(image, "_mask", UI("mask", image.transform));
-            GameObject panel = UI("panel", image.transform);
+            CardImageControl image = Node<CardImageControl>("card_image", popup.transform);
+            Set(image, "_closeButton", Node<CocoUINormalButton>("close", image.transform));
+            Set(image, "_closebg", Node<CocoUINormalButton>("close_bg", image.transform));
+            Set(image, "_mask", Node("mask", image.transform));
+            GameObject panel = Node("panel", image.transform);
             Set(image, "_manPanel", panel);
-            Set(image, "_mainImage", Add<RawImage>("image", panel.transform, 600, 400));
+            Set(image, "_mainImage", Sized(Node<RawImage>("image", panel.transform), 600, 400));
             Set(popup, "_cardImageControl", image);
             EngineLoop.RunFrames(3);
             return popup;
@@ -313,9 +218,9 @@ namespace Game.Tests
             GameSaveModule save = GameHost.Get<GameSaveModule>();
             save.WeddingResultData = FinishedCard(mission);
 
-            CardMakerShowControl show = Add<CardMakerShowControl>("wedding_card_show");
-            Set(show, "m_TapButton", Add<CocoUINormalButton>("tap", show.transform));
-            RawImage rawCard = Add<RawImage>("card", show.transform);
+            CardMakerShowControl show = Node<CardMakerShowControl>("wedding_card_show");
+            Set(show, "m_TapButton", Node<CocoUINormalButton>("tap", show.transform));
+            RawImage rawCard = Node<RawImage>("card", show.transform);
             Set(show, "m_RawCard", rawCard);
             show.SetResultData(save.WeddingResultData);
             show.StartCoroutine(show.LoadCard());
@@ -423,9 +328,9 @@ namespace Game.Tests
             save.WeddingResultData.cardData.list.Add(new CardTextureItemData { index = 0, enable = true, path = "p0.jpg" });
             Assert.Equal("file://" + Path.Combine(photoDir, "p0.jpg"), WeddingSceneData.GetLoadPath("p0.jpg"));
 
-            CardMakerShowControl show = Add<CardMakerShowControl>("wedding_card_show");
-            Set(show, "m_TapButton", Add<CocoUINormalButton>("tap", show.transform));
-            Set(show, "m_RawCard", Add<RawImage>("card", show.transform));
+            CardMakerShowControl show = Node<CardMakerShowControl>("wedding_card_show");
+            Set(show, "m_TapButton", Node<CocoUINormalButton>("tap", show.transform));
+            Set(show, "m_RawCard", Node<RawImage>("card", show.transform));
             show.SetResultData(save.WeddingResultData);
             show.StartCoroutine(show.LoadCard());
             EngineLoop.RunFrames(10);

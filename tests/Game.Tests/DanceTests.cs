@@ -10,44 +10,16 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using ZenmeNia;
-using static Game.Tests.PlanningTests;
+using static Game.Tests.SceneHost;
 
 namespace Game.Tests
 {
     /// <summary>Area dance: the wedding ceremony's steps and the result on the map (J34-J35).</summary>
     public class DanceTests
     {
-        private static DancerButtonState ButtonState(Transform parent)
-        {
-            DancerButtonState state = Node<DancerButtonState>("state", parent);
-            GameObject level = Node<Text>("level", state.transform).gameObject;
-            Set(state, "m_LevelLabel", level);
-            Set(state, "m_LevelShowObj", level);
-            Set(state, "m_EffectPrefabs", Node("effect", state.transform));
-            return state;
-        }
-
         private static T[] Nodes<T>(string name, Transform parent, int count) where T : Component
         {
             return Enumerable.Range(0, count).Select(i => Node<T>(name + i, parent)).ToArray();
-        }
-
-        /// <summary>Boots as the Player does with the first scripted mission selected, on day 1.</summary>
-        private static TaskSystem BootFirstMission()
-        {
-            PSDKMgr.Reset();
-            GameHost.Boot();
-            TaskRecordModel record = GameHost.Get<TaskRecordModel>();
-            GameHost.Get<GameSaveModule>().ScheduleData.CurDayNum = 1;
-            return record.CurSelectTask = record.CurTaskSystems[0];
-        }
-
-        /// <summary>The dance scene's module as the scene holds it, with its scene data.</summary>
-        private static WeddingSceneData StartDanceModule()
-        {
-            WeddingDanceModule module = new GameObject("WeddingDanceModule").AddComponent<WeddingDanceModule>();
-            module.StartModule();
-            return GameHost.Get<WeddingSceneData>();
         }
 
         /// <summary>The step pickers' prefabs: dance type (three types), dancer (item prefab), moves (four slots).</summary>
@@ -144,45 +116,7 @@ namespace Game.Tests
             foreach (string clip in new[] { "s01", "s02", "ss01", "ss02" }.Select(s => "_part01_" + s).Concat(Enumerable.Range(1, 6).Select(i => "_part0" + i)))
                 Resources.AddPrefab("camera/cam@dance_c" + clip, rig);
 
-            CardMakerItem card = Prefab(string.Format("card/cardmaker_{0:D3}", Mathf.Clamp(cardIndex, 1, 12))).AddComponent<CardMakerItem>();
-            card.m_RawImageArray = Nodes<RawImage>("slot", card.transform, 3);
-            foreach (RawImage slot in card.m_RawImageArray) slot.rectTransform.sizeDelta = new Vector2(300, 200);
-            Set(card, "m_SignatureList", new List<Text> { Node<Text>("name", card.transform) });
-            Set(card, "m_MaskRoot", Node("masks", card.transform).transform);
-            CardEditDragButton drag = Prefab("cardedit_item").AddComponent<CardEditDragButton>();
-            Set(drag, "m_MaskTrans", Node<Image>("mask", drag.transform).rectTransform);
-            Set(drag, "m_RawIamge", Node<RawImage>("image", drag.transform));
-            Set(drag, "m_EmptyBG", Node("empty", drag.transform));
-            Set(drag, "m_GreyIcon", Node("grey", drag.transform));
-        }
-
-        /// <summary>The card editor as the dance scene holds it.</summary>
-        private static CardEditManager CardEditor(Transform parent)
-        {
-            CardEditManager editor = Node<CardEditManager>("CardEditManager", parent);
-            Transform root = editor.transform;
-            CardEditMaskItem mask = Node<CardEditMaskItem>("mask_item", root);
-            Set(mask, "m_RectTrans", Node<Image>("rect", mask.transform).rectTransform);
-            Set(mask, "m_RawIamge", Node<RawImage>("image", mask.transform));
-            RawImage maskDrag = Node<RawImage>("drag", mask.transform);
-            Set(mask, "m_DragRawImage", maskDrag);
-            Set(mask, "m_DragTrans", maskDrag.transform);
-            Set(mask, "m_DragParent", root);
-            CardEditCardItem editCard = Node<CardEditCardItem>("edit_card", root);
-            Set(editCard, "m_MakeItemPrefabs", mask);
-            Set(editor, "m_EditCardItem", editCard);
-            Set(editor, "m_ButtonRandom", Node<CocoUINormalButton>("random", root));
-            Set(editor, "m_ButtonOk", Node<GameUIScaleButton>("ok", root));
-            foreach (string name in new[] { "m_CardRoot", "m_DragRoot", "m_ShowRoot", "m_ButtonRoot", "m_Anchor_Left", "m_Anchor_Right" })
-                Set(editor, name, Node(name, root).transform);
-            foreach (string name in new[] { "m_Loading", "m_BG", "m_ButtonDisable" })
-                Set(editor, name, Node(name, root));
-            Set(editor, "m_DanceGrid", Node<GridLayoutGroup>("grid", root));
-            DragGuideControl guide = Node<DragGuideControl>("guide", root);
-            Set(guide, "_spriteAnimation", Node<SpriteAnimation>("hand", guide.transform));
-            Set(editor, "m_GuideControl", guide);
-            Set(editor, "m_UICamera", Node<Camera>("ui_camera", root));
-            return editor;
+            CardPrefabs(cardIndex);
         }
 
         /// <summary>The dance scene as it is held: main camera, camera control, couple and dancer places, dance, shots, cake stage, test panel, banner.</summary>
@@ -191,8 +125,7 @@ namespace Game.Tests
             GameObject root = Node("WeddingDanceSceneManager", null);
             root.SetActive(false);
             Transform t = root.transform;
-            Camera main = Node<Camera>("Main Camera", t);
-            main.tag = "MainCamera";
+            Camera main = MainCamera(t);
             WeddingCameraControl camera = Node<WeddingCameraControl>("camera", t);
             Set(camera, "m_MainCamera", main);
             Set(camera, "m_DefaultPalace", Node("default", t).transform);
@@ -321,9 +254,9 @@ namespace Game.Tests
         [Fact]
         public void J35_Result_ScoresRatingXp_CompletesMission()
         {
-            TaskItem cake = PlanningTests.Task(TaskType.Cake, new TaskTargetItem { TargetItem = "shop_001|cakedesign_shape_001", Complete = true });
-            TaskItem dj = PlanningTests.Task(TaskType.DJs, new TaskTargetItem { TargetItem = "choose_dj_01", Complete = true });
-            TaskItem venue = PlanningTests.Task(TaskType.Venue, new TaskTargetItem { TargetItem = "choose_vence_02" });
+            TaskItem cake = TaskWithTarget(TaskType.Cake, new TaskTargetItem { TargetItem = "shop_001|cakedesign_shape_001", Complete = true });
+            TaskItem dj = TaskWithTarget(TaskType.DJs, new TaskTargetItem { TargetItem = "choose_dj_01", Complete = true });
+            TaskItem venue = TaskWithTarget(TaskType.Venue, "choose_vence_02");
             cake.TaskCompleteState = dj.TaskCompleteState = true;
             TaskSystem mission = BootWithMission(cake, dj, venue);
             GameSaveModule save = GameHost.Get<GameSaveModule>();

@@ -13,85 +13,66 @@ using UnityEngine.UI;
 using Xunit;
 using ZenmeNia;
 using LabelState = ZenmeNia.CocoLockableStateControl.LabelState;
+using static Game.Tests.SceneHost;
 
 namespace Game.Tests
 {
     /// <summary>The host's part for the dress-up and makeup scenes: their prefabs and scene objects as they are held.</summary>
     internal static class DressHost
     {
-        /// <summary>Boots and selects today's mission (its couple as the game made it) with the given tasks; start is the task that opened the scene.</summary>
-        public static TaskSystem Mission(int start, params TaskItem[] tasks)
-        {
-            GameHost.Boot();
-            TaskRecordModel record = GameHost.Get<TaskRecordModel>();
-            TaskSystem mission = TaskRankHost.TodayMission();
-            mission.TaskItemsList = tasks.ToList();
-            record.CurSelectTask = mission;
-            record.CurStartTaskItem = tasks[start];
-            GameHost.Get<GameRoleStateModel>().IsFtueFinished = true;
-            return mission;
-        }
-
-        public static TaskItem Task(TaskType type, string target)
-        {
-            TaskItem item = new TaskItem(type);
-            item.TaskTargetItems.Add(new TaskTargetItem { TargetItem = target });
-            return item;
-        }
-
         /// <summary>A lock state child with its labels, as the item and category prefabs hold it.</summary>
         public static void LockState(Transform button)
         {
-            GameButtonStateControl state = TaskRankHost.Child<GameButtonStateControl>(button, "state");
-            TaskRankHost.Objects(state, "m_GetLabel", "m_PriceLabel", "m_LockLabel", "m_GetFreeLabel", "m_LevelShowObj");
-            TaskRankHost.Set(state, "m_LevelLabel", TaskRankHost.Child<Text>(state.transform, "level"));
+            GameButtonStateControl state = Node<GameButtonStateControl>("state", button);
+            Objects(state, "m_GetLabel", "m_PriceLabel", "m_LockLabel", "m_GetFreeLabel", "m_LevelShowObj");
+            Set(state, "m_LevelLabel", Node<Text>("level", state.transform));
         }
 
         /// <summary>The parts a popup prefab shares: item scroll, slide anchors, role tabs and the V button.</summary>
         public static void Popup(GameView popup, string category)
         {
-            TaskRankHost.Objects(popup, category, "_popupScaleParent", "_showTrans", "_hideTrans", "_vButtonGrey");
-            TaskRankHost.Set(popup, "_showTrans", TaskRankHost.Get<Transform>(popup, "_showTrans"));
-            CocoScrollControl scroll = TaskRankHost.Child<CocoScrollControl>(popup.transform, "_itemScroll");
+            Objects(popup, category, "_popupScaleParent", "_showTrans", "_hideTrans", "_vButtonGrey");
+            Set(popup, "_showTrans", Get<Transform>(popup, "_showTrans"));
+            CocoScrollControl scroll = Node<CocoScrollControl>("_itemScroll", popup.transform);
             scroll.gameObject.AddComponent<ScrollRect>();
-            TaskRankHost.Child<GridLayoutGroup>(scroll.transform, "grid").constraintCount = 3;
-            TaskRankHost.Set(popup, "_itemScroll", scroll);
+            Node<GridLayoutGroup>("grid", scroll.transform).constraintCount = 3;
+            Set(popup, "_itemScroll", scroll);
             foreach (string tab in new[] { "_girlButton", "_girlHideButton", "_boyButton", "_boyHideButton" })
             {
-                CocoUINormalButton button = ShellTests.Button<CocoUINormalButton>(tab.Contains("girl") ? "girl" : "boy", popup.transform);
+                CocoUINormalButton button = Node<CocoUINormalButton>(tab.Contains("girl") ? "girl" : "boy", popup.transform);
                 button.gameObject.SetActive(!tab.Contains("Hide"));
-                TaskRankHost.Set(popup, tab, button);
+                Set(popup, tab, button);
             }
-            TaskRankHost.Set(popup, "_vButton", ShellTests.Button<GameUIScaleButton>(popup is GameDressupPopupView ? "dressupVbutton" : "dressupClose", popup.transform));
+            Set(popup, "_vButton", Node<GameUIScaleButton>(popup is GameDressupPopupView ? "dressupVbutton" : "dressupClose", popup.transform));
         }
 
         public static void ItemButtonPrefab(string path)
         {
-            GameDressupItemButton item = TaskRankHost.Prefab(path).AddComponent<GameDressupItemButton>();
-            TaskRankHost.Fields<Image>(item, "_icon", "_iconOutline", "_selectIcon");
+            GameDressupItemButton item = Prefab(path).AddComponent<GameDressupItemButton>();
+            Fields<Image>(item, "_icon", "_iconOutline", "_selectIcon");
             LockState(item.transform);
         }
 
         public static void MakeupItemPrefab(string path)
         {
-            MakeupItemButton item = TaskRankHost.Prefab(path).AddComponent<MakeupItemButton>();
-            TaskRankHost.Fields<Image>(item, "m_Icons", "_iconsOutline", "m_selectedIcon");
+            MakeupItemButton item = Prefab(path).AddComponent<MakeupItemButton>();
+            Fields<Image>(item, "m_Icons", "_iconsOutline", "m_selectedIcon");
             LockState(item.transform);
         }
 
         public static void CategoryFields(Component button)
         {
-            TaskRankHost.Fields<Image>(button, "_icon", "_iconBg");
+            Fields<Image>(button, "_icon", "_iconBg");
             LockState(button.transform);
         }
 
         private static void DressupPrefabs()
         {
-            GameDressupPopupView popup = TaskRankHost.Prefab("dressupPopup").AddComponent<GameDressupPopupView>();
+            GameDressupPopupView popup = Prefab("dressupPopup").AddComponent<GameDressupPopupView>();
             Popup(popup, "_categoryScroll");
-            TaskRankHost.Set(popup, "_girlText", new[] { TaskRankHost.Child<Text>(popup.transform, "g0"), TaskRankHost.Child<Text>(popup.transform, "g1") });
-            TaskRankHost.Set(popup, "_boyText", new[] { TaskRankHost.Child<Text>(popup.transform, "b0"), TaskRankHost.Child<Text>(popup.transform, "b1") });
-            CategoryFields(TaskRankHost.Prefab("button/dressupCategory").AddComponent<GameDressupCategoryButton>());
+            Set(popup, "_girlText", new[] { Node<Text>("g0", popup.transform), Node<Text>("g1", popup.transform) });
+            Set(popup, "_boyText", new[] { Node<Text>("b0", popup.transform), Node<Text>("b1", popup.transform) });
+            CategoryFields(Prefab("button/dressupCategory").AddComponent<GameDressupCategoryButton>());
             ItemButtonPrefab("button/dressupItem");
             MakeupItemPrefab("prefabs/Dressupup_Item_Bouquets");
         }
@@ -101,44 +82,32 @@ namespace Game.Tests
         {
             CocoMainController.EnterScene(secondary ? CocoSceneID.DressUpSecondary : CocoSceneID.DressUp);
             DressupPrefabs();
-            GameObject root = TaskRankHost.Node("GameDressupSceneManager");
+            GameObject root = Node("GameDressupSceneManager");
             root.SetActive(false);
             GameDressupSceneManager scene = root.AddComponent<GameDressupSceneManager>();
-            DressupRoleControl roles = TaskRankHost.Child<DressupRoleControl>(root.transform, "roles");
-            TaskRankHost.Objects(roles, "_girlOriginPos", "_girlHidePos", "_boyOriginPos", "_boyHidePos", "_rotateCenter");
+            DressupRoleControl roles = Node<DressupRoleControl>("roles", root.transform);
+            Objects(roles, "_girlOriginPos", "_girlHidePos", "_boyOriginPos", "_boyHidePos", "_rotateCenter");
             Vector3[] path = { Vector3.zero, Vector3.left, Vector3.right, Vector3.zero };
-            foreach (string name in new[] { "_pointList1", "_pointList2", "_pointList1Reverse", "_pointList2Reverse" }) TaskRankHost.Set(roles, name, path);
-            TaskRankHost.Set(roles, "_isSecondaryRole", secondary);
-            DressupCameraControl camera = TaskRankHost.Node("Main Camera", root.transform).AddComponent<Camera>().gameObject.AddComponent<DressupCameraControl>();
-            TaskRankHost.Objects(camera, "_cameraPosShoesGirl", "_cameraPosShoesBoy", "_cameraPosEarrings", "_cameraPosTie");
-            TaskRankHost.Get<Transform>(camera, "_cameraPosShoesBoy").position = new Vector3(0, 0.2f, 2);
-            TaskRankHost.Get<Transform>(camera, "_cameraPosTie").position = new Vector3(0, 1.4f, 2);
-            TaskRankHost.Fields<Canvas>(camera, "_bgCanvas");
-            DressupBgControl bg = TaskRankHost.Child<DressupBgControl>(root.transform, "bg");
-            TaskRankHost.Objects(bg, "_bgFrontLeft", "_bgFrontRight", "_bgMiddleWall", "_bgFloor", "_bgBackWall", "_anchorLeft", "_anchorLeft_Hide",
+            foreach (string name in new[] { "_pointList1", "_pointList2", "_pointList1Reverse", "_pointList2Reverse" }) Set(roles, name, path);
+            Set(roles, "_isSecondaryRole", secondary);
+            DressupCameraControl camera = Node<Camera>("Main Camera", root.transform).gameObject.AddComponent<DressupCameraControl>();
+            Objects(camera, "_cameraPosShoesGirl", "_cameraPosShoesBoy", "_cameraPosEarrings", "_cameraPosTie");
+            Get<Transform>(camera, "_cameraPosShoesBoy").position = new Vector3(0, 0.2f, 2);
+            Get<Transform>(camera, "_cameraPosTie").position = new Vector3(0, 1.4f, 2);
+            Fields<Canvas>(camera, "_bgCanvas");
+            DressupBgControl bg = Node<DressupBgControl>("bg", root.transform);
+            Objects(bg, "_bgFrontLeft", "_bgFrontRight", "_bgMiddleWall", "_bgFloor", "_bgBackWall", "_anchorLeft", "_anchorLeft_Hide",
                 "_anchorRight", "_anchorRight_Hide", "_anchorMiddle_Right", "_anchorMiddle_Left", "_anchorBack_Right", "_anchorBack_Left");
-            TaskRankHost.Set(scene, "_dressupRoleControl", roles);
-            TaskRankHost.Set(scene, "_dressupCameraControl", camera);
-            TaskRankHost.Set(scene, "_dressupBgControl", bg);
-            TaskRankHost.Set(scene, "_mainCamera", camera);
-            TaskRankHost.Set(scene, "_uiCamera", TaskRankHost.Node("UICamera", root.transform).AddComponent<Camera>());
-            TaskRankHost.Set(scene, "_uiRoot", TaskRankHost.Node("UIRoot", root.transform));
-            TaskRankHost.Set(scene, "_isSecondaryRole", secondary);
+            Set(scene, "_dressupRoleControl", roles);
+            Set(scene, "_dressupCameraControl", camera);
+            Set(scene, "_dressupBgControl", bg);
+            Set(scene, "_mainCamera", camera);
+            Set(scene, "_uiCamera", Node<Camera>("UICamera", root.transform));
+            Set(scene, "_uiRoot", Node("UIRoot", root.transform));
+            Set(scene, "_isSecondaryRole", secondary);
             root.SetActive(true);
             EngineLoop.RunSeconds(2f);
             return scene;
-        }
-
-        public static T Button<T>(string name) where T : Component
-        {
-            return UnityEngine.Object.FindObjectsOfType<T>().Single(b => b.name == name);
-        }
-
-        /// <summary>A finger's tap on the button, then time for what it starts.</summary>
-        public static void Tap(CocoUINormalButton button, float seconds = 2f)
-        {
-            ShellTests.Click(button);
-            EngineLoop.RunSeconds(seconds);
         }
 
         public static string Saved()
@@ -149,21 +118,9 @@ namespace Game.Tests
 
     public class DressupTests : IDisposable
     {
-        /// <summary>Boots and selects a new mission holding the given tasks (SpaTests use it).</summary>
-        internal static TaskSystem BootWithMission(params TaskItem[] tasks)
-        {
-            GameHost.Boot();
-            TaskSystem mission = new TaskSystem { CustomerKey = "test", TaskItemsList = new List<TaskItem>(tasks) };
-            GameHost.Get<TaskRecordModel>().CurSelectTask = mission;
-            return mission;
-        }
-
-        internal static TaskItem Task(TaskType type, string target) => DressHost.Task(type, target);
-
         public void Dispose()
         {
-            var ex = EngineLoop.Exceptions.ToList(); EngineLoop.Reset();
-            Assert.True(ex.Count == 0, string.Join("\n---\n", ex.Select(e => e.ToString())));
+            CheckNoEngineExceptions();
         }
 
         // J26: the groom's task opens the scene on the groom; a category tab zooms the camera; a tapped item is worn,
@@ -172,37 +129,37 @@ namespace Game.Tests
         [Fact]
         public void J26_GroomTask_CategoryZoom_ItemWornSavedTicked_SwitchRole_Complete()
         {
-            TaskSystem mission = DressHost.Mission(0, DressHost.Task(TaskType.GroomSaloon, "shoes"), DressHost.Task(TaskType.BeautyArtist, "Lipstick"));
+            TaskSystem mission = Mission(0, TaskWithTarget(TaskType.GroomSaloon, "shoes"), TaskWithTarget(TaskType.BeautyArtist, "Lipstick"));
             DressHost.DressupScene();
             CocoRoleControl roles = GameHost.Get<CocoRoleControl>();
             CocoRoleEntity groom = GameHost.Get<GameCoupleControl>().Boy;
             Assert.Same(groom, roles.CurRole);
             Assert.Equal(new[] { "jacket", "pants", "shirt", "shoes", "tie" }, UnityEngine.Object.FindObjectsOfType<GameDressupCategoryButton>().Select(b => b.name).OrderBy(n => n));
 
-            DressHost.Tap(DressHost.Button<GameDressupCategoryButton>("shoes"));
+            Tap(FindNamed<GameDressupCategoryButton>("shoes"));
             Camera camera = UnityEngine.Object.FindObjectOfType<DressupCameraControl>().GetComponent<Camera>();
             Assert.Equal(new Vector3(0, 0.2f, 2), camera.transform.position);
 
-            GameDressupItemButton shoes = DressHost.Button<GameDressupItemButton>("bridegroom_shoes_001_01");
-            DressHost.Tap(shoes);
+            GameDressupItemButton shoes = FindNamed<GameDressupItemButton>("bridegroom_shoes_001_01");
+            Tap(shoes);
             Assert.True(groom.Dress.ItemIsDressed("bridegroom_shoes_001_01"));
             Assert.True(shoes.IsSelect);
             Assert.Contains("bridegroom_shoes_001_01", groom.GetComponent<CharacterBindInfo>().GameRoleDB.CharacterDressDatas);
             Assert.Contains("bridegroom_shoes_001_01", DressHost.Saved());
             Assert.True(mission.TaskItemsList[0].TaskTargetItems[0].Complete);
 
-            DressHost.Tap(DressHost.Button<CocoUINormalButton>("girl"), 3f);
+            Tap(FindNamed<CocoUINormalButton>("girl"), 3f);
             Assert.Same(GameHost.Get<GameCoupleControl>().Girl, roles.CurRole);
             Assert.Contains("veil", UnityEngine.Object.FindObjectsOfType<GameDressupCategoryButton>().Select(b => b.name));
 
-            DressHost.Tap(DressHost.Button<GameUIScaleButton>("dressupVbutton"));
+            Tap(FindNamed<GameUIScaleButton>("dressupVbutton"));
             Assert.True(mission.TaskItemsList[0].TaskCompleteState);
             Assert.Equal(CocoSceneID.MakeUp, GameHost.Get<GameGlobalData>().CurSceneID);
 
             // The next start builds the groom from the saved role data, in the shoes he was given.
             GameHost.Restart();
             GameCoupleControl couple = GameHost.Get<GameCoupleControl>();
-            couple.GetOrCreateCouple(TaskRankHost.TodayMission(), false);
+            couple.GetOrCreateCouple(TodayMission(), false);
             Assert.True(couple.Boy.Dress.ItemIsDressed("bridegroom_shoes_001_01"));
         }
 
@@ -211,36 +168,36 @@ namespace Game.Tests
         [Fact]
         public void J27_RvCategory_NeedsWatchedAd_IapItem_NeedsPurchase()
         {
-            DressHost.Mission(0, DressHost.Task(TaskType.GroomSaloon, "tie"));
+            Mission(0, TaskWithTarget(TaskType.GroomSaloon, "tie"));
             PsdkRewardedAdsService ads = PSDKMgr.Instance.GetRewardedAdsService();
             ads.AdAvailable = true;
             DressHost.DressupScene();
             CocoRoleEntity groom = GameHost.Get<CocoRoleControl>().CurRole;
-            GameDressupCategoryButton tie = DressHost.Button<GameDressupCategoryButton>("tie");
+            GameDressupCategoryButton tie = FindNamed<GameDressupCategoryButton>("tie");
             GameButtonStateControl tieLock = tie.GetComponentInChildren<GameButtonStateControl>();
             Assert.Equal(LabelState.GetFree, tieLock.CurLabelState);
 
-            DressHost.Tap(tie); // the video is shown but not watched to the end
+            Tap(tie); // the video is shown but not watched to the end
             Assert.False(ads.AdAvailable);
             Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<GameDressupItemButton>(), b => b.name.Contains("tie"));
 
             ads.AdAvailable = ads.NextAdWatched = true;
-            DressHost.Tap(tie);
+            Tap(tie);
             Assert.Equal(LabelState.None, tieLock.CurLabelState);
             Assert.Equal(new Vector3(0, 1.4f, 2), UnityEngine.Object.FindObjectOfType<DressupCameraControl>().transform.position);
-            DressHost.Tap(DressHost.Button<GameDressupItemButton>("bridegroom_tie_002_01"));
+            Tap(FindNamed<GameDressupItemButton>("bridegroom_tie_002_01"));
             Assert.True(groom.Dress.ItemIsDressed("bridegroom_tie_002_01"));
 
             // Jacket order 1 is an IAP item: the tap opens the store; it is worn after the purchase.
-            DressHost.Tap(DressHost.Button<GameDressupCategoryButton>("jacket"));
-            DressHost.Tap(DressHost.Button<GameDressupItemButton>("bridegroom_jacket_002_01"));
+            Tap(FindNamed<GameDressupCategoryButton>("jacket"));
+            Tap(FindNamed<GameDressupItemButton>("bridegroom_jacket_002_01"));
             Assert.True(CocoMainController.isPopupShowing);
             Assert.False(groom.Dress.ItemIsDressed("bridegroom_jacket_002_01"));
             PSDKMgr.Instance.GetBillingService().ApprovePurchases = true;
             GameHost.Get<CocoStoreControl>().Buy(CocoStoreID.OnceItemPack);
-            DressHost.Tap(DressHost.Button<GameDressupCategoryButton>("pants"));
-            DressHost.Tap(DressHost.Button<GameDressupCategoryButton>("jacket"));
-            DressHost.Tap(DressHost.Button<GameDressupItemButton>("bridegroom_jacket_002_01"));
+            Tap(FindNamed<GameDressupCategoryButton>("pants"));
+            Tap(FindNamed<GameDressupCategoryButton>("jacket"));
+            Tap(FindNamed<GameDressupItemButton>("bridegroom_jacket_002_01"));
             Assert.True(groom.Dress.ItemIsDressed("bridegroom_jacket_002_01"));
 
             GroupItemStateModel group = GameHost.Get<GroupItemStateModel>();
@@ -253,24 +210,24 @@ namespace Game.Tests
         [Fact]
         public void TieFollowsShirtFit()
         {
-            DressHost.Mission(0, DressHost.Task(TaskType.GroomSaloon, "tie"));
+            Mission(0, TaskWithTarget(TaskType.GroomSaloon, "tie"));
             PSDKMgr.Instance.GetBillingService().ApprovePurchases = true;
             GameHost.Get<CocoStoreControl>().Buy(CocoStoreID.NoAds);
             DressHost.DressupScene();
             CocoRoleEntity groom = GameHost.Get<CocoRoleControl>().CurRole;
-            DressHost.Tap(DressHost.Button<GameDressupCategoryButton>("shirt"));
-            DressHost.Tap(DressHost.Button<GameDressupItemButton>("bridegroom_shirt_001"));
-            DressHost.Tap(DressHost.Button<GameDressupCategoryButton>("tie"));
-            GameDressupItemButton tie = DressHost.Button<GameDressupItemButton>("bridegroom_tie_001_01");
-            DressHost.Tap(tie);
+            Tap(FindNamed<GameDressupCategoryButton>("shirt"));
+            Tap(FindNamed<GameDressupItemButton>("bridegroom_shirt_001"));
+            Tap(FindNamed<GameDressupCategoryButton>("tie"));
+            GameDressupItemButton tie = FindNamed<GameDressupItemButton>("bridegroom_tie_001_01");
+            Tap(tie);
             Assert.Equal(new[] { "bridegroom_shirt_001", "bridegroom_tie_001_a_01" }, groom.Dress.GetAllDressIds().Where(id => id.Contains("shirt") || id.Contains("tie")));
             Assert.True(tie.IsSelect);
             Assert.Contains("bridegroom_tie_001_a_01", groom.GetComponent<CharacterBindInfo>().GameRoleDB.CharacterDressDatas);
 
-            DressHost.Tap(DressHost.Button<GameDressupCategoryButton>("shirt"));
-            DressHost.Tap(DressHost.Button<GameDressupItemButton>("bridegroom_shirt_002"));
+            Tap(FindNamed<GameDressupCategoryButton>("shirt"));
+            Tap(FindNamed<GameDressupItemButton>("bridegroom_shirt_002"));
             Assert.Equal(new[] { "bridegroom_shirt_002", "bridegroom_tie_001_01" }, groom.Dress.GetAllDressIds().Where(id => id.Contains("shirt") || id.Contains("tie")));
-            DressHost.Tap(DressHost.Button<GameDressupItemButton>("bridegroom_shirt_002"));
+            Tap(FindNamed<GameDressupItemButton>("bridegroom_shirt_002"));
             Assert.Equal(new[] { "bridegroom_tie_001_01" }, groom.Dress.GetAllDressIds().Where(id => id.Contains("shirt") || id.Contains("tie")));
         }
 
@@ -279,7 +236,7 @@ namespace Game.Tests
         [Fact]
         public void J26_Secondary_BridesmaidBouquetAndDress()
         {
-            TaskSystem mission = DressHost.Mission(0, DressHost.Task(TaskType.Bridesmaids, "bouquets"), DressHost.Task(TaskType.BestMan, "shoes"));
+            TaskSystem mission = Mission(0, TaskWithTarget(TaskType.Bridesmaids, "bouquets"), TaskWithTarget(TaskType.BestMan, "shoes"));
             PSDKMgr.Instance.GetBillingService().ApprovePurchases = true;
             GameHost.Get<CocoStoreControl>().Buy(CocoStoreID.NoAds);
             DressHost.DressupScene(true);
@@ -287,12 +244,12 @@ namespace Game.Tests
             Assert.NotSame(GameHost.Get<GameCoupleControl>().Girl, maid);
 
             GameDressupItemButton dress = UnityEngine.Object.FindObjectsOfType<GameDressupItemButton>().First(b => !b.IsSelect && b.DressupItemData.order % 2 == 0);
-            DressHost.Tap(dress);
+            Tap(dress);
             Assert.True(maid.Dress.ItemIsDressed(dress.name));
             Assert.Contains(dress.name, mission.GameSecondaryRoleDb.BridesmaidData.CharacterDressDatas);
 
-            DressHost.Tap(DressHost.Button<GameDressupCategoryButton>("bouquets"));
-            DressHost.Tap(DressHost.Button<MakeupItemButton>("Bouquets_2"));
+            Tap(FindNamed<GameDressupCategoryButton>("bouquets"));
+            Tap(FindNamed<MakeupItemButton>("Bouquets_2"));
             Assert.Equal("bouquets_002", Assert.Single(maid.Body.GetBone(CocoRoleBoneID.Hand_Right).Cast<Transform>()).name);
             Assert.Equal(2, mission.BouquetIndex);
             Assert.Contains("\"BouquetIndex\":2", DressHost.Saved());

@@ -40,7 +40,8 @@ namespace Game.Tests
             return Boot(frames, DataPath, seed);
         }
 
-        private static CocoMainController Start(int frames)
+        /// <summary>Starts the game on the current data folder, as Boot does after its clean.</summary>
+        public static CocoMainController Start(int frames = 3)
         {
             GameObject main = new GameObject("MainController");
             CocoMainController controller = main.AddComponent<CocoMainController>();

@@ -6,6 +6,7 @@ using Game.Task;
 using UnityEngine;
 using Xunit;
 using ZenmeNia;
+using static Game.Tests.SceneHost;
 
 namespace Game.Tests
 {
@@ -13,35 +14,34 @@ namespace Game.Tests
     {
         public void Dispose()
         {
-            var ex = EngineLoop.Exceptions.ToList(); EngineLoop.Reset();
-            Assert.True(ex.Count == 0, string.Join("\n---\n", ex.Select(e => e.ToString())));
+            CheckNoEngineExceptions();
         }
 
         /// <summary>Enters the makeup scene as the task does and creates it as it is held; runs until the partner's popup is in.</summary>
         private static GameMakeupSceneManager MakeupScene()
         {
             CocoMainController.EnterScene(CocoSceneID.MakeUp);
-            GameMakeupPopupView popup = TaskRankHost.Prefab("makeup/MakeupPopup").AddComponent<GameMakeupPopupView>();
+            GameMakeupPopupView popup = Prefab("makeup/MakeupPopup").AddComponent<GameMakeupPopupView>();
             DressHost.Popup(popup, "_categoryScrollGrid");
-            MakeupEffectControl effect = TaskRankHost.Child<MakeupEffectControl>(popup.transform, "effect");
-            TaskRankHost.Fields<ParticleSystem>(effect, "_makeupEyeParticle", "_makeupLipParticle", "_paintingParticle", "_hairParticle", "_fingerParticle");
-            TaskRankHost.Set(popup, "_effectControl", effect);
-            DressHost.CategoryFields(TaskRankHost.Prefab("prefabs/Makeup_Category").AddComponent<MakeupCategoryButton>());
+            MakeupEffectControl effect = Node<MakeupEffectControl>("effect", popup.transform);
+            Fields<ParticleSystem>(effect, "_makeupEyeParticle", "_makeupLipParticle", "_paintingParticle", "_hairParticle", "_fingerParticle");
+            Set(popup, "_effectControl", effect);
+            DressHost.CategoryFields(Prefab("prefabs/Makeup_Category").AddComponent<MakeupCategoryButton>());
             foreach (string item in new[] { "Eyecolor", "EyeLash", "Lipstick", "Beard", "Eyebrow", "Moustache" }) DressHost.MakeupItemPrefab("prefabs/Makeup_Item_" + item);
             DressHost.ItemButtonPrefab("button/dressupItem");
 
-            GameObject root = TaskRankHost.Node("GameMakeupSceneManager");
+            GameObject root = Node("GameMakeupSceneManager");
             root.SetActive(false);
             GameMakeupSceneManager scene = root.AddComponent<GameMakeupSceneManager>();
-            MakeupRoleControl roles = TaskRankHost.Child<MakeupRoleControl>(root.transform, "roles");
-            TaskRankHost.Objects(roles, "_girlRoot", "_boyRoot");
-            MakeupCameraControl camera = TaskRankHost.Node("Main Camera", root.transform).AddComponent<Camera>().gameObject.AddComponent<MakeupCameraControl>();
-            TaskRankHost.Objects(camera, "_girlCameraPos", "_boyCameraPos", "_cameraOriginPos");
-            TaskRankHost.Get<Transform>(camera, "_boyCameraPos").position = new Vector3(1, 1.5f, 1);
-            TaskRankHost.Set(scene, "_makeupRoleControl", roles);
-            TaskRankHost.Set(scene, "_makeupCameraControl", camera);
-            TaskRankHost.Set(scene, "_mainCamera", camera);
-            TaskRankHost.Set(scene, "_uiRoot", TaskRankHost.Node("UIRoot", root.transform));
+            MakeupRoleControl roles = Node<MakeupRoleControl>("roles", root.transform);
+            Objects(roles, "_girlRoot", "_boyRoot");
+            MakeupCameraControl camera = Node<Camera>("Main Camera", root.transform).gameObject.AddComponent<MakeupCameraControl>();
+            Objects(camera, "_girlCameraPos", "_boyCameraPos", "_cameraOriginPos");
+            Get<Transform>(camera, "_boyCameraPos").position = new Vector3(1, 1.5f, 1);
+            Set(scene, "_makeupRoleControl", roles);
+            Set(scene, "_makeupCameraControl", camera);
+            Set(scene, "_mainCamera", camera);
+            Set(scene, "_uiRoot", Node("UIRoot", root.transform));
             root.SetActive(true);
             EngineLoop.RunSeconds(5f);
             return scene;
@@ -59,7 +59,7 @@ namespace Game.Tests
         [Fact]
         public void J29_GroomMakeup_AppliedSavedReported_SwitchPartner_Close_Replayed()
         {
-            TaskSystem mission = DressHost.Mission(0, DressHost.Task(TaskType.BeautyArtist_boy, "Beard"), DressHost.Task(TaskType.GroomSaloon, "shoes"));
+            TaskSystem mission = Mission(0, TaskWithTarget(TaskType.BeautyArtist_boy, "Beard"), TaskWithTarget(TaskType.GroomSaloon, "shoes"));
             mission.TaskItemsList[0].TaskTargetItems.Add(new TaskTargetItem { TargetItem = "HairBoy" });
             MakeupScene();
             CocoRoleEntity groom = GameHost.Get<GameCoupleControl>().Boy;
@@ -68,41 +68,41 @@ namespace Game.Tests
             Assert.Equal(new Vector3(1, 1.5f, 1), UnityEngine.Object.FindObjectOfType<MakeupCameraControl>().transform.position);
             Assert.Equal(new[] { "Beard", "Eyebrow", "HairBoy", "Moustache" }, Names<MakeupCategoryButton>());
 
-            DressHost.Tap(DressHost.Button<MakeupCategoryButton>("Beard"));
-            DressHost.Tap(DressHost.Button<MakeupItemButton>("Beard_1"));
+            Tap(FindNamed<MakeupCategoryButton>("Beard"));
+            Tap(FindNamed<MakeupItemButton>("Beard_1"));
             Assert.True(groom.Dress.ItemIsDressed("boy_beards_001"));
             Assert.Equal(1, groom.GetComponent<CharacterBindInfo>().GameRoleDB.MakeUpData.GetItemData(GameMakeupCategory.Beard).index);
             Assert.Contains("\"category\":" + (int)GameMakeupCategory.Beard + ",\"index\":1", DressHost.Saved());
             Assert.True(mission.TaskItemsList[0].TaskTargetItems[0].Complete);
             Assert.NotNull(groom.Body.GetBone(CocoRoleBoneID.Head).Find("particle_lip"));
 
-            DressHost.Tap(DressHost.Button<MakeupItemButton>("Beard_0"));
+            Tap(FindNamed<MakeupItemButton>("Beard_0"));
             Assert.False(groom.Dress.ItemIsDressed("boy_beards_001"));
-            DressHost.Tap(DressHost.Button<MakeupItemButton>("Beard_2")); // IAP: the store opens
+            Tap(FindNamed<MakeupItemButton>("Beard_2")); // IAP: the store opens
             Assert.True(CocoMainController.isPopupShowing);
             Assert.Empty(groom.Dress.GetDressIdsByCategory("beards"));
-            DressHost.Tap(DressHost.Button<MakeupItemButton>("Beard_3"));
+            Tap(FindNamed<MakeupItemButton>("Beard_3"));
             Assert.True(groom.Dress.ItemIsDressed("boy_beards_003"));
 
-            DressHost.Tap(DressHost.Button<MakeupCategoryButton>("HairBoy"));
-            DressHost.Tap(DressHost.Button<GameDressupItemButton>("boy_hair_003_001"));
+            Tap(FindNamed<MakeupCategoryButton>("HairBoy"));
+            Tap(FindNamed<GameDressupItemButton>("boy_hair_003_001"));
             Assert.True(groom.Dress.ItemIsDressed("boy_hair_003_001"));
             Assert.True(mission.TaskItemsList[0].TaskTargetItems[1].Complete);
 
-            DressHost.Tap(DressHost.Button<CocoUINormalButton>("girl"), 5f);
+            Tap(FindNamed<CocoUINormalButton>("girl"), 5f);
             Assert.Same(GameHost.Get<GameCoupleControl>().Girl, GameHost.Get<CocoRoleControl>().CurRole);
             Assert.Equal(new[] { "Eyecolor", "Eyelash", "Hair", "Lipstick" }, Names<MakeupCategoryButton>());
-            DressHost.Tap(DressHost.Button<MakeupCategoryButton>("Lipstick"));
+            Tap(FindNamed<MakeupCategoryButton>("Lipstick"));
             Assert.DoesNotContain("Lipstick_1", Names<MakeupItemButton>());
 
-            DressHost.Tap(DressHost.Button<GameUIScaleButton>("dressupClose"));
+            Tap(FindNamed<GameUIScaleButton>("dressupClose"));
             Assert.True(mission.TaskItemsList[0].TaskCompleteState);
             Assert.Equal(CocoSceneID.DressUp, GameHost.Get<GameGlobalData>().CurSceneID);
             Assert.False(groom.Dress.ItemIsDressed("spa_bathrobe_boy"));
 
             GameHost.Restart();
             GameCoupleControl couple = GameHost.Get<GameCoupleControl>();
-            couple.GetOrCreateCouple(TaskRankHost.TodayMission(), false);
+            couple.GetOrCreateCouple(TodayMission(), false);
             Assert.True(couple.Boy.Dress.ItemIsDressed("boy_beards_003"));
         }
 

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Reflection;
 using Cinemachine;
-using Game;
 using Game.SaveModule;
 using Game.Wedding;
 using TabTale;
@@ -12,6 +11,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using ZenmeNia;
 using Xunit;
+using static Game.Tests.SceneHost;
 
 namespace Game.Tests
 {
@@ -20,15 +20,7 @@ namespace Game.Tests
     {
         public void Dispose()
         {
-            var ex = EngineLoop.Exceptions.ToList(); EngineLoop.Reset();
-            Assert.True(ex.Count == 0, string.Join("\n---\n", ex.Select(e => e.ToString())));
-        }
-
-        private static GameObject Child(Transform parent, string name)
-        {
-            GameObject go = new GameObject(name);
-            go.transform.SetParent(parent, false);
-            return go;
+            CheckNoEngineExceptions();
         }
 
         /// <summary>The prefabs the office loads: the two baked camera paths, the mission card, the task cards, the venue picker.</summary>
@@ -36,95 +28,54 @@ namespace Game.Tests
         {
             foreach (string path in new[] { "camera_01", "camera_02" })
             {
-                GameObject cam = TaskRankHost.Prefab(path);
-                TaskRankHost.Node("move", cam.transform);
-                TaskRankHost.Node("look", cam.transform);
+                GameObject cam = Prefab(path);
+                Node("move", cam.transform);
+                Node("look", cam.transform);
                 cam.AddComponent<Animation>().clip = new AnimationClip { name = path };
                 cam.AddComponent<GameCameraAniControl>();
             }
-            TaskRankHost.WantItemPrefabs();
-            TaskSystemItemControl card = TaskRankHost.Prefab("TaskSystemItem").AddComponent<TaskSystemItemControl>();
-            TaskRankHost.Fields<Image>(card, "_envelope");
-            TaskRankHost.Fields<Text>(card, "_customName", "_addHeartNum");
-            TaskRankHost.Fields<GameUINormalButton>(card, "_meetButton");
-            TaskRankHost.Objects(card, "_grid");
-            foreach (string path in new[] { "taskElement", "bounsTaskElement" })
-            {
-                GameObject go = TaskRankHost.Prefab(path);
-                TaskElement e = path == "taskElement" ? go.AddComponent<TaskElement>() : go.AddComponent<BounsTaskElement>();
-                TaskRankHost.Objects(e, "_normalBg", "_check");
-                TaskRankHost.Fields<CanvasGroup>(e, "_completeBg");
-                TaskRankHost.Fields<Image>(e, "_contentIcon");
-                TaskRankHost.Fields<Text>(e, "_title");
-                TaskRankHost.Fields<ParticleSystem>(e, "_effect");
-                if (e is BounsTaskElement) TaskRankHost.Objects(e, "_lockTip");
-            }
-            WeddingSelectVenueView venue = TaskRankHost.Prefab("wedding_popup_selectvenue").AddComponent<WeddingSelectVenueView>();
-            TaskRankHost.Objects(venue, "m_ScaleRoot", "m_SelectObj", "m_ItemRoot");
-            TaskRankHost.Fields<GameUIScaleButton>(venue, "m_ButtonOK");
-            TaskRankHost.Set(venue, "m_TaskTip", PlanningTests.Tip(venue.transform));
+            TaskCardPrefabs();
+            TaskElementPrefabs();
+            WeddingSelectVenueView venue = Prefab("wedding_popup_selectvenue").AddComponent<WeddingSelectVenueView>();
+            Objects(venue, "m_ScaleRoot", "m_SelectObj", "m_ItemRoot");
+            Fields<GameUIScaleButton>(venue, "m_ButtonOK");
+            Set(venue, "m_TaskTip", Tip(venue.transform));
         }
 
         /// <summary>The office scene as it is held: manager, task and meeting panels, menu, the three virtual cameras and the brain.</summary>
         private static MapSceneManager CreateMap()
         {
             MapPrefabs();
-            GameObject root = TaskRankHost.Node("MapSceneManager");
+            GameObject root = Node("MapSceneManager");
             root.SetActive(false);
             root.AddComponent<CanvasBounds>();
-            new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>().gameObject.AddComponent<CinemachineBrain>();
+            MainCamera().gameObject.AddComponent<CinemachineBrain>();
             MapSceneManager map = root.AddComponent<MapSceneManager>();
-            ShellTests.SetField(map, "_designerRoot", Child(root.transform, "designer").transform);
-            ShellTests.SetField(map, "_cupAnimation", Child(root.transform, "cup").AddComponent<Animation>());
+            Objects(map, "_designerRoot", "_debugButton", "_screenPopupParent");
+            Set(map, "_cupAnimation", Node<Animation>("cup", root.transform));
             foreach (string cam in new[] { "_normalStateCameraPos", "_meetStateCameraPos", "_selectTaskPos" })
-                ShellTests.SetField(map, cam, Child(root.transform, cam).AddComponent<CinemachineVirtualCamera>());
-            ShellTests.SetField(map, "_cinemachineBrain", Camera.main.GetComponent<CinemachineBrain>());
-            ShellTests.SetField(map, "_gyroscopeControl", Child(root.transform, "gyro").AddComponent<GyroscopeControl>());
-            ShellTests.SetField(map, "_debugButton", Child(root.transform, "debug"));
-            ShellTests.SetField(map, "_screenPopupParent", Child(root.transform, "screenPopups").transform);
+                Set(map, cam, Node<CinemachineVirtualCamera>(cam, root.transform));
+            Set(map, "_cinemachineBrain", Camera.main.GetComponent<CinemachineBrain>());
+            Set(map, "_gyroscopeControl", Node<GyroscopeControl>("gyro", root.transform));
 
-            TaskPanelControl tasks = TaskRankHost.Child<TaskPanelControl>(root.transform, "TaskPanel");
-            TaskRankHost.Objects(tasks, "_mask", "_mainPanel");
-            TaskRankHost.Fields<GameUINormalButton>(tasks, "_closeButton");
-            TaskRankHost.Fields<VerticalLayoutGroup>(tasks, "_grid");
-            TaskRankHost.Fields<ScrollRect>(tasks, "_scroll");
-            TaskRankHost.Set(tasks, "_animTime", 0.3f);
-            ShellTests.SetField(map, "_taskPanelControl", tasks);
+            Set(map, "_taskPanelControl", TaskPanel(root.transform));
+            Set(map, "_meetingPanelControl", MeetingPanel(root.transform));
 
-            MeetingPanelControl meeting = TaskRankHost.Child<MeetingPanelControl>(root.transform, "MeetingPanel");
-            TaskRankHost.Objects(meeting, "_thinkBubble", "_bottomPanel", "_specialButton", "_shieldObject", "_gridRectTransform");
-            TaskRankHost.Fields<HorizontalLayoutGroup>(meeting, "_thinkLayout", "_taskElementsLayout");
-            TaskRankHost.Fields<GameUINormalButton>(meeting, "_closeButton");
-            TaskRankHost.Fields<Image>(meeting, "_tipBg");
-            WeddingTimeButton wedding = TaskRankHost.Child<WeddingTimeButton>(meeting.transform, "_weedingButton");
-            TaskRankHost.Objects(wedding, "_normalState", "_effectRing");
-            TaskRankHost.Fields<CanvasGroup>(wedding, "_completeState");
-            TaskRankHost.Fields<ParticleSystem>(wedding, "_effect");
-            TaskRankHost.Set(meeting, "_weedingButton", wedding);
-            ShellTests.SetField(map, "_meetingPanelControl", meeting);
-
-            GameObject menu = Child(root.transform, "NormalUI");
+            GameObject menu = Node("NormalUI", root.transform);
             NormalUIControl normal = menu.AddComponent<NormalUIControl>();
-            foreach (string button in new[] { "_profileButton", "_specialButton", "_albumButton", "_rankButton", "_storeButton", "_taskButton" })
-                ShellTests.SetField(normal, button, Child(menu.transform, button));
-            ShellTests.SetField(normal, "_taskNum", Child(menu.transform, "taskNum").AddComponent<Text>());
-            ShellTests.SetField(normal, "_tweenAnim", Child(menu.transform, "tween").AddComponent<CocoTweenScale>());
-            ShellTests.SetField(map, "_normalUiControl", normal);
-            ShellTests.Button<CocoUINormalButton>("TaskTip", menu.transform);
+            Objects(normal, "_profileButton", "_specialButton", "_albumButton", "_rankButton", "_storeButton", "_taskButton");
+            Set(normal, "_taskNum", Node<Text>("taskNum", menu.transform));
+            Set(normal, "_tweenAnim", Node<CocoTweenScale>("tween", menu.transform));
+            Set(map, "_normalUiControl", normal);
+            Node<CocoUINormalButton>("TaskTip", menu.transform);
             root.SetActive(true);
             return map;
-        }
-
-        private static T Private<T>(object target, string name)
-        {
-            return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
         }
 
         [Fact]
         public void J22_Office_SelectTask_Meeting_Screen_Back_ReturnResumesMeeting()
         {
-            GameHost.Boot();
-            CocoMainController.EnterScene(CocoSceneID.Map);
+            BootIntoScene(CocoSceneID.Map);
             MapSceneManager map = CreateMap();
             EngineLoop.RunSeconds(1f);
             MapSceneData data = GameHost.Get<MapSceneData>();
@@ -133,15 +84,15 @@ namespace Game.Tests
             Assert.Equal(GameHost.Get<ScheduleManager>().GetCurMissionCount().ToString(), map.GetComponentsInChildren<Text>().First(t => t.name == "taskNum").text);
 
             // TaskTip: mission selection, the camera blends to the task pose and the task panel slides in.
-            ShellTests.Click(map.GetComponentsInChildren<CocoUINormalButton>().First(b => b.name == "TaskTip"));
+            Click(map.GetComponentsInChildren<CocoUINormalButton>().First(b => b.name == "TaskTip"));
             Assert.Equal(MeetingState.SelectTask, data.CurMeetingState);
-            Assert.Equal(1, Private<CinemachineVirtualCamera>(map, "_selectTaskPos").Priority);
-            Assert.Equal(0, Private<CinemachineVirtualCamera>(map, "_normalStateCameraPos").Priority);
+            Assert.Equal(1, Get<CinemachineVirtualCamera>(map, "_selectTaskPos").Priority);
+            Assert.Equal(0, Get<CinemachineVirtualCamera>(map, "_normalStateCameraPos").Priority);
             EngineLoop.RunSeconds(3f);
-            TaskPanelControl tasks = Private<TaskPanelControl>(map, "_taskPanelControl");
+            TaskPanelControl tasks = Get<TaskPanelControl>(map, "_taskPanelControl");
             Assert.True(tasks.IsShow);
             // The designer idles: two standbys, then a pose (DesingerAnimdata).
-            var designerClips = Private<CocoRoleEntity>(map, "_designer").Animation.PlayedAnimations.Select(a => a.AnimName).ToList();
+            var designerClips = Get<CocoRoleEntity>(map, "_designer").Animation.PlayedAnimations.Select(a => a.AnimName).ToList();
             Assert.Equal(new[] { "standby01", "standby01", "standby01" }, designerClips.Take(3));
             Assert.Contains(designerClips[3], new[] { "standby02", "pose02", "pose03" });
 
@@ -150,7 +101,7 @@ namespace Game.Tests
             GameHost.Get<MeetingSignal>().Dispatch(mission);
             EngineLoop.RunSeconds(3f);
             Assert.Equal(MeetingState.Meeting, data.CurMeetingState);
-            MeetingPanelControl meeting = Private<MeetingPanelControl>(map, "_meetingPanelControl");
+            MeetingPanelControl meeting = Get<MeetingPanelControl>(map, "_meetingPanelControl");
             Assert.True(meeting.gameObject.activeSelf);
             CocoRoleEntity girl = GameHost.Get<GameCoupleControl>().Girl;
             Assert.True(girl.gameObject.activeSelf);
@@ -192,8 +143,7 @@ namespace Game.Tests
         [Fact]
         public void J23_AfterWedding_FtueEnds_ThenSpecialOfferOnce_ThenRateUsEveryThirdClose()
         {
-            GameHost.Boot();
-            CocoMainController.EnterScene(CocoSceneID.Map);
+            BootIntoScene(CocoSceneID.Map);
             MapSceneManager map = CreateMap();
             EngineLoop.RunSeconds(1f);
             Action resultClosed = () => typeof(MapSceneManager).GetMethod("OnResultClose", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(map, null);
@@ -246,7 +196,7 @@ namespace Game.Tests
 
         private static GameGenericSceneBase CreateScene()
         {
-            GameGenericSceneBase scene = new GameObject("Scene").AddComponent<GameGenericSceneBase>();
+            GameGenericSceneBase scene = Node<GameGenericSceneBase>("Scene");
             EngineLoop.RunFrames(2);
             return scene;
         }
@@ -254,8 +204,7 @@ namespace Game.Tests
         [Fact]
         public void J24_SceneMusic_NotRestartedForSameClip_ResumedAfterAd_CompleteGoesOn()
         {
-            GameHost.Boot();
-            CocoMainController.EnterScene(CocoSceneID.Map);
+            BootIntoScene(CocoSceneID.Map);
             CreateScene();
             Assert.Equal("bgm/dream_wedding_planner_map_dressup_music", CocoAudio.CurBgMusicID);
             Assert.NotNull(GameSoundControl.Instance);
@@ -285,9 +234,9 @@ namespace Game.Tests
             Assert.Equal(1, refreshed);
 
             // Complete goes to the next scene.
-            CocoUINormalButton complete = ShellTests.Button<CocoUINormalButton>("complete", scene.transform);
+            CocoUINormalButton complete = Node<CocoUINormalButton>("complete", scene.transform);
             complete.ButtonID = CocoUIButtonID.Common_Complete;
-            ShellTests.Click(complete);
+            Click(complete);
             Assert.Equal(CocoSceneID.Map, GameHost.Get<GameGlobalData>().CurSceneID);
         }
 
@@ -312,17 +261,15 @@ namespace Game.Tests
         [Fact]
         public void J25_Spa_LockedUntilBought_PopupCloseUnlocks()
         {
-            GameHost.Boot();
-            CocoMainController.EnterScene(CocoSceneID.Spa);
+            BootIntoScene(CocoSceneID.Spa);
             GameGenericSceneBase scene = CreateScene();
-            Func<CocoGenericPopupBase> lockPopup = () => CocoMainController.Canvas_UI.GetComponentsInChildren<CocoGenericPopupBase>().FirstOrDefault(p => p.PopupKey == "SceneLock");
-            Assert.NotNull(lockPopup());
-            Assert.True(Private<bool>(scene, "m_SceneLock"));
+            Assert.NotNull(ShownPopup("SceneLock"));
+            Assert.True(Get<bool>(scene, "m_SceneLock"));
 
             // Closed unpaid: still locked.
-            lockPopup().CloseBtnClick();
+            ShownPopup("SceneLock").CloseBtnClick();
             EngineLoop.RunFrames(1);
-            Assert.True(Private<bool>(scene, "m_SceneLock"));
+            Assert.True(Get<bool>(scene, "m_SceneLock"));
             Assert.True(GameHost.Get<GameGlobalData>().IsSceneLock(CocoSceneID.Spa));
 
             // The player buys the Spa pack, then the store popup closes: the scene unlocks.
@@ -332,7 +279,7 @@ namespace Game.Tests
             CocoMainController.Instance.ShowMainStorePopup(Vector3.zero);
             CocoMainController.Canvas_UI.GetComponentsInChildren<CocoGenericPopupBase>().First(p => p.PopupKey == "MainStore").CloseBtnClick();
             EngineLoop.RunFrames(1);
-            Assert.False(Private<bool>(scene, "m_SceneLock"));
+            Assert.False(Get<bool>(scene, "m_SceneLock"));
         }
 
         [Fact]

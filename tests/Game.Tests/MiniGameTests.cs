@@ -6,51 +6,16 @@ using Game.Task;
 using Game.Wedding;
 using Game.WeddingGame;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 using ZenmeNia;
+using static Game.Tests.SceneHost;
 
 namespace Game.Tests
 {
     /// <summary>Area minigames: bouquet toss, guessing, photo session (J36-J38), each loaded into the wedding scene.</summary>
     public class MiniGameTests
     {
-        static void Set(object target, string name, object value)
-        {
-            FieldInfo field = null;
-            for (Type type = target.GetType(); type != null && field == null; type = type.BaseType)
-                field = type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            field.SetValue(target, value);
-        }
-
-        static T Get<T>(object target, string name)
-        {
-            FieldInfo field = null;
-            for (Type type = target.GetType(); type != null && field == null; type = type.BaseType)
-                field = type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            return (T)field.GetValue(target);
-        }
-
-        static GameObject Obj(string name, Transform parent)
-        {
-            GameObject go = new GameObject(name);
-            if (parent != null) go.transform.SetParent(parent, false);
-            return go;
-        }
-
-        static T Add<T>(string name, Transform parent) where T : Component
-        {
-            GameObject go = Obj(name, parent);
-            if (typeof(Graphic).IsAssignableFrom(typeof(T))) go.AddComponent<RectTransform>();
-            return go.AddComponent<T>();
-        }
-
-        static void Click(CocoUINormalButton button)
-        {
-            button.OnPointerClick(new PointerEventData(null));
-        }
-
         static RuntimeAnimatorController Clips(string name, params object[] nameAndLength)
         {
             List<AnimationClip> clips = new List<AnimationClip>();
@@ -65,66 +30,17 @@ namespace Game.Tests
         /// </summary>
         static WeddingSceneData BootWedding()
         {
-            GameHost.Boot();
-            TaskRecordModel tasks = GameHost.Get<TaskRecordModel>();
-            tasks.CurSelectTask = tasks.CurTaskSystems[0];
-            new GameObject("WeddingDanceModule").AddComponent<WeddingDanceModule>().StartModule();
+            TaskSystem mission = BootFirstMission();
+            WeddingSceneData data = StartDanceModule();
             GameHost.Get<GameSaveModule>().WeddingResultData = new WeddingResultData();
             GameSoundControl.SetInstance(CocoMainController.Instance.gameObject.AddComponent<GameSoundControl>());
-
-            Transform prefabs = Obj("Prefabs", null).transform;
-            prefabs.gameObject.SetActive(false);
-            CardMakerItem card = Add<CardMakerItem>("cardmaker", prefabs);
-            RawImage[] slots = new RawImage[3];
-            for (int i = 0; i < slots.Length; i++)
-            {
-                slots[i] = Add<RawImage>("slot" + i, card.transform);
-                slots[i].rectTransform.sizeDelta = new Vector2(300, 200);
-            }
-            Set(card, "m_RawImageArray", slots);
-            Set(card, "m_SignatureList", new List<Text> { Add<Text>("name", card.transform) });
-            Set(card, "m_MaskRoot", Obj("masks", card.transform).transform);
-            int cardIndex = Mathf.Clamp(tasks.CurSelectTask.WeddingData.index_Card, 1, 12);
-            Resources.AddPrefab(string.Format("card/cardmaker_{0:D3}", cardIndex), card.gameObject);
-
-            CardEditDragButton drag = Add<CardEditDragButton>("cardedit_item", prefabs);
-            Set(drag, "m_MaskTrans", Add<Image>("mask", drag.transform).rectTransform);
-            Set(drag, "m_RawIamge", Add<RawImage>("image", drag.transform));
-            Set(drag, "m_EmptyBG", Obj("empty", drag.transform));
-            Set(drag, "m_GreyIcon", Obj("grey", drag.transform));
-            Resources.AddPrefab("cardedit_item", drag.gameObject);
-
-            CardEditMaskItem mask = Add<CardEditMaskItem>("mask_item", prefabs);
-            Set(mask, "m_RectTrans", Add<Image>("rect", mask.transform).rectTransform);
-            Set(mask, "m_RawIamge", Add<RawImage>("image", mask.transform));
-            Set(mask, "m_DragRawImage", Add<RawImage>("drag", mask.transform));
-
-            GameObject editorObject = Obj("CardEditManager", null);
-            editorObject.SetActive(false);
-            Transform root = editorObject.transform;
-            CardEditManager editor = editorObject.AddComponent<CardEditManager>();
-            CardEditCardItem editCard = Add<CardEditCardItem>("edit_card", root);
-            Set(editCard, "m_MakeItemPrefabs", mask);
-            Set(editor, "m_EditCardItem", editCard);
-            Set(editor, "m_ButtonRandom", Add<CocoUINormalButton>("random", root));
-            Set(editor, "m_ButtonOk", Add<GameUIScaleButton>("ok", root));
-            foreach (string name in new[] { "m_CardRoot", "m_DragRoot", "m_ShowRoot", "m_ButtonRoot", "m_Anchor_Left", "m_Anchor_Right" })
-                Set(editor, name, Obj(name, root).transform);
-            foreach (string name in new[] { "m_Loading", "m_BG", "m_ButtonDisable" })
-                Set(editor, name, Obj(name, root));
-            Set(editor, "m_DanceGrid", Add<GridLayoutGroup>("grid", root));
-            DragGuideControl guide = Add<DragGuideControl>("guide", root);
-            Set(guide, "_spriteAnimation", Add<SpriteAnimation>("hand", guide.transform));
-            Set(editor, "m_GuideControl", guide);
-            Set(editor, "m_UICamera", Add<Camera>("ui_camera", root));
-            editorObject.SetActive(true);
+            CardPrefabs(mission.WeddingData.index_Card);
 
             // WeddingDanceSceneManager.LoadCard and LoadGame.
-            WeddingSceneData data = GameHost.Get<WeddingSceneData>();
-            data.cardEditManager = editor;
-            editor.LoadRightCard(tasks.CurSelectTask.CustomerKey);
-            editor.gameObject.SetActive(false);
-            data.cardItem = editor.CardItem;
+            data.cardEditManager = CardEditor(null);
+            data.cardEditManager.LoadRightCard(mission.CustomerKey);
+            data.cardEditManager.gameObject.SetActive(false);
+            data.cardItem = data.cardEditManager.CardItem;
 
             s_Finished = 0;
             WeddingSignals.WiddingGameFinishSingal.RemoveListener(OnFinished);
@@ -138,14 +54,14 @@ namespace Game.Tests
         /// <summary>The snapshot part every mini-game holds: the flash mask, the shoot camera and the editor's camera.</summary>
         static WGCardMakerControl CardMaker(Transform parent)
         {
-            WGCardMakerControl maker = Add<WGCardMakerControl>("CardMaker", parent);
-            CardMakerShoot shoot = Add<CardMakerShoot>("shoot", maker.transform);
-            shoot.SetCamera(Add<Camera>("shoot_camera", maker.transform));
+            WGCardMakerControl maker = Node<WGCardMakerControl>("CardMaker", parent);
+            CardMakerShoot shoot = Node<CardMakerShoot>("shoot", maker.transform);
+            shoot.SetCamera(Node<Camera>("shoot_camera", maker.transform));
             Set(maker, "m_ShootControl", shoot);
-            Set(maker, "m_MaskImage", Add<Image>("flash", maker.transform));
-            Set(maker, "m_ShowImage", Add<RawImage>("show", maker.transform));
-            Set(maker, "m_TextureShow", Add<CardEditShootShow>("texture_show", maker.transform));
-            Set(maker, "m_UICamera", Add<Camera>("ui_camera", maker.transform));
+            Set(maker, "m_MaskImage", Node<Image>("flash", maker.transform));
+            Set(maker, "m_ShowImage", Node<RawImage>("show", maker.transform));
+            Set(maker, "m_TextureShow", Node<CardEditShootShow>("texture_show", maker.transform));
+            Set(maker, "m_UICamera", Node<Camera>("ui_camera", maker.transform));
             return maker;
         }
 
@@ -162,51 +78,51 @@ namespace Game.Tests
 
         static WGFlowerSceneManager FlowerScene(out WGFlowerPlayButton ring, out GameObject good, out GameObject bad)
         {
-            GameObject sceneRoot = Obj("WGFlowerScene", null);
+            GameObject sceneRoot = Node("WGFlowerScene");
             sceneRoot.SetActive(false);
             Transform root = sceneRoot.transform;
             WGFlowerSceneManager scene = sceneRoot.AddComponent<WGFlowerSceneManager>();
 
-            WGFlowerControl flower = Add<WGFlowerControl>("flower", root);
-            GameObject moveRoot = Obj("move_root", root);
+            WGFlowerControl flower = Node<WGFlowerControl>("flower", root);
+            GameObject moveRoot = Node("move_root", root);
             Set(flower, "m_MoveRoot", moveRoot);
-            Set(flower, "m_MoveParent", Obj("move_parent", moveRoot.transform));
-            Animator flowerAnimator = Add<Animator>("flower_animator", flower.transform);
+            Set(flower, "m_MoveParent", Node("move_parent", moveRoot.transform));
+            Animator flowerAnimator = Node<Animator>("flower_animator", flower.transform);
             flowerAnimator.runtimeAnimatorController = Clips("flower_animator", "standby", 1f, "flower", 3f);
             Set(flower, "m_FlowerAnimator", flowerAnimator);
 
-            WGFlowerRoleControl roles = Add<WGFlowerRoleControl>("roles", root);
+            WGFlowerRoleControl roles = Node<WGFlowerRoleControl>("roles", root);
             Set(roles, "m_Flower", flower);
-            Set(roles, "m_MainPalace", Obj("main", root).transform);
-            Set(roles, "m_DesignPalace", Obj("designer", root).transform);
+            Set(roles, "m_MainPalace", Node("main", root).transform);
+            Set(roles, "m_DesignPalace", Node("designer", root).transform);
             Transform[] places = new Transform[4];
             for (int i = 0; i < 4; i++)
             {
-                places[i] = Obj("maid" + i, root).transform;
+                places[i] = Node("maid" + i, root).transform;
                 places[i].position = new Vector3(i - 1.5f, 0, 2);
             }
             Set(roles, "m_RolePalace", places);
-            Set(roles, "m_End", Obj("end", Obj("end_parent", root).transform).transform);
+            Set(roles, "m_End", Node("end", Node("end_parent", root).transform).transform);
 
-            GameCountdownControl countdown = Add<GameCountdownControl>("countdown", root);
-            Set(countdown, "m_Image", Add<Image>("digit", countdown.transform));
+            GameCountdownControl countdown = Node<GameCountdownControl>("countdown", root);
+            Set(countdown, "m_Image", Node<Image>("digit", countdown.transform));
             Set(countdown, "m_CountdownSpriteArray", new Sprite[] { Resources.Load<Sprite>("3"), Resources.Load<Sprite>("2"), Resources.Load<Sprite>("1") });
 
-            Transform ringRoot = Obj("ring_root", root).transform;
-            ring = Add<WGFlowerPlayButton>("ring", ringRoot);
-            Set(ring, "m_ProcessImage", Add<Image>("process", ring.transform));
-            Set(ring, "m_RotateRoot", Obj("rotate", ring.transform));
-            Set(ring, "m_ScaleRoot", Obj("scale", ring.transform));
-            Set(ring, "m_Line01", Add<Image>("line01", ring.transform));
-            Set(ring, "m_Line02", Add<Image>("line02", ring.transform));
+            Transform ringRoot = Node("ring_root", root).transform;
+            ring = Node<WGFlowerPlayButton>("ring", ringRoot);
+            Set(ring, "m_ProcessImage", Node<Image>("process", ring.transform));
+            Set(ring, "m_RotateRoot", Node("rotate", ring.transform));
+            Set(ring, "m_ScaleRoot", Node("scale", ring.transform));
+            Set(ring, "m_Line01", Node<Image>("line01", ring.transform));
+            Set(ring, "m_Line02", Node<Image>("line02", ring.transform));
 
-            good = Obj("good", root);
-            bad = Obj("bad", root);
+            good = Node("good", root);
+            bad = Node("bad", root);
             Set(scene, "m_RoleControl", roles);
             Set(scene, "m_CardMakerControl", CardMaker(root));
             Set(scene, "m_Countdown", countdown);
             Set(scene, "m_PlayButton", ring);
-            Set(scene, "m_FinishButton", Add<CocoUINormalButton>("finish", root));
+            Set(scene, "m_FinishButton", Node<CocoUINormalButton>("finish", root));
             Set(scene, "m_Good", good);
             Set(scene, "m_Bad", bad);
             sceneRoot.SetActive(true);
@@ -279,7 +195,7 @@ namespace Game.Tests
         {
             Controller("cake_girl_animator", "game_cake_win", 1.5f, "game_cake_lose", 1.5f, "game_cake_01", 3f, "game_cake_02", 3f);
             Controller("cake_boy_animator", "game_cake_win", 1.5f, "game_cake_lose", 1.5f, "game_cake_01", 3f, "game_cake_02", 3f);
-            GameObject sceneRoot = Obj("WGGuessingScene", null);
+            GameObject sceneRoot = Node("WGGuessingScene");
             sceneRoot.SetActive(false);
             Transform root = sceneRoot.transform;
             WGGuessingSceneManager scene = sceneRoot.AddComponent<WGGuessingSceneManager>();
@@ -287,40 +203,40 @@ namespace Game.Tests
             Sprite[] icons = { Resources.Load<Sprite>("scissors"), Resources.Load<Sprite>("rock"), Resources.Load<Sprite>("paper") };
             foreach (string name in new[] { "m_PlayButton", "m_ButtonRandom" })
             {
-                WGGPlayButton hand = Add<WGGPlayButton>(name, root);
-                Set(hand, "m_Icon", Add<Image>("icon", hand.transform));
-                Set(hand, "m_End", Obj("end", root).transform);
+                WGGPlayButton hand = Node<WGGPlayButton>(name, root);
+                Set(hand, "m_Icon", Node<Image>("icon", hand.transform));
+                Set(hand, "m_End", Node("end", root).transform);
                 Set(hand, "m_SpriteArray", icons);
                 hand.gameObject.SetActive(false);
                 Set(scene, name, hand);
             }
-            GameObject buttonRoot = Obj("buttons", root);
+            GameObject buttonRoot = Node("buttons", root);
             picks = new Dictionary<WGGuessingType, WGGuessingItemButtom>();
             foreach (WGGuessingType type in new[] { WGGuessingType.Scissors, WGGuessingType.Rock, WGGuessingType.Paper })
             {
-                picks[type] = Add<WGGuessingItemButtom>(type.ToString(), buttonRoot.transform);
+                picks[type] = Node<WGGuessingItemButtom>(type.ToString(), buttonRoot.transform);
                 picks[type].ButtonData = type;
             }
             Set(scene, "m_ButtonRoot", buttonRoot);
 
-            WGGRoleControl roles = Add<WGGRoleControl>("roles", root);
-            Set(roles, "m_RolePalace", Obj("place", root).transform);
-            Set(roles, "m_CakeRoot", Obj("cake", root).transform);
-            Set(roles, "m_CakeAnimator", Add<Animator>("cake_animator", root));
-            Animation eat = Add<Animation>("cake_eat", root);
+            WGGRoleControl roles = Node<WGGRoleControl>("roles", root);
+            Set(roles, "m_RolePalace", Node("place", root).transform);
+            Set(roles, "m_CakeRoot", Node("cake", root).transform);
+            Set(roles, "m_CakeAnimator", Node<Animator>("cake_animator", root));
+            Animation eat = Node<Animation>("cake_eat", root);
             eat.clip = new AnimationClip { name = "cake_eat", length = 5f };
             Set(roles, "m_CakeEatAnimation", eat);
             foreach (string name in new[] { "m_GirlMask", "m_BoyMask" })
             {
-                GameObject faceMask = Obj(name, root);
-                Add<SkinnedMeshRenderer>("face", faceMask.transform).material = new Material(Shader.Find("Standard"));
+                GameObject faceMask = Node(name, root);
+                Node<SkinnedMeshRenderer>("face", faceMask.transform).material = new Material(Shader.Find("Standard"));
                 Set(roles, name, faceMask);
             }
             Set(scene, "m_RoleControl", roles);
             Set(scene, "m_CardMaker", CardMaker(root));
-            Set(scene, "m_CompleteButton", Add<GameUIScaleButton>("complete", root));
+            Set(scene, "m_CompleteButton", Node<GameUIScaleButton>("complete", root));
             foreach (string name in new[] { "m_LeftPalace", "m_RightPalace", "m_IamgeDraw", "m_ImageWin", "m_Tittle" })
-                Set(scene, name, Obj(name, root));
+                Set(scene, name, Node(name, root));
             Set(scene, "_targetTrans", picks[WGGuessingType.Rock].transform);
             sceneRoot.SetActive(true);
             EngineLoop.RunFrames(2);
@@ -363,70 +279,69 @@ namespace Game.Tests
             for (int i = 1; i <= 3; i++)
                 foreach (string who in new[] { "girl", "boy" })
                     Controller("wgphoto_002_" + who + "_animator", string.Format("photopose_002_{0:D3}", i), 3f);
-            Transform prefabs = Obj("CameraPrefabs", null).transform;
+            Transform prefabs = Node("CameraPrefabs").transform;
             prefabs.gameObject.SetActive(false);
-            CameraAnimationControl cameraAnimation = Add<CameraAnimationControl>("camera@camera_pose_01", prefabs);
+            CameraAnimationControl cameraAnimation = Node<CameraAnimationControl>("camera@camera_pose_01", prefabs);
             cameraAnimation.gameObject.AddComponent<Animation>().clip = new AnimationClip { name = "camera_pose_01", length = 2f };
-            Obj("camera", cameraAnimation.transform);
-            Obj("cameratarget", cameraAnimation.transform);
+            Node("camera", cameraAnimation.transform);
+            Node("cameratarget", cameraAnimation.transform);
             Resources.AddPrefab("camera@camera_pose_01", cameraAnimation.gameObject);
-            GameObject sceneRoot = Obj("WGPhotoScene", null);
+            GameObject sceneRoot = Node("WGPhotoScene");
             sceneRoot.SetActive(false);
             Transform root = sceneRoot.transform;
             WGPhotoSceneManager scene = sceneRoot.AddComponent<WGPhotoSceneManager>();
 
-            WGPhotoRoleControl roles = Add<WGPhotoRoleControl>("roles", root);
-            Set(roles, "m_MainPalace", Obj("main", root).transform);
-            Set(roles, "m_RolePalace", Obj("attendants", root).transform);
-            Set(roles, "m_CameramanRoot", Obj("cameraman", root));
-            Animator photoAnimation = Add<Animator>("photo_animation", root);
+            WGPhotoRoleControl roles = Node<WGPhotoRoleControl>("roles", root);
+            Set(roles, "m_MainPalace", Node("main", root).transform);
+            Set(roles, "m_RolePalace", Node("attendants", root).transform);
+            Set(roles, "m_CameramanRoot", Node("cameraman", root));
+            Animator photoAnimation = Node<Animator>("photo_animation", root);
             Set(roles, "m_PhotoAnimation", photoAnimation);
             Set(scene, "m_PhotoAnimation", photoAnimation);
             Set(scene, "m_RoleControl", roles);
 
-            WeddingCameraControl cameraControl = Add<WeddingCameraControl>("camera_control", root);
-            Camera main = Add<Camera>("main_camera", root);
+            WeddingCameraControl cameraControl = Node<WeddingCameraControl>("camera_control", root);
+            Camera main = Node<Camera>("main_camera", root);
             Set(cameraControl, "m_MainCamera", main);
-            Set(cameraControl, "m_DefaultPalace", Obj("default", root).transform);
+            Set(cameraControl, "m_DefaultPalace", Node("default", root).transform);
             Set(scene, "m_CameraControl", cameraControl);
             Set(scene, "m_MainCamera", main);
-            Set(scene, "m_ShootCamera", Add<Camera>("shoot_camera", root));
+            Set(scene, "m_ShootCamera", Node<Camera>("shoot_camera", root));
 
-            GameObject uiRoot = Obj("poses", root);
+            GameObject uiRoot = Node("poses", root);
             poses = new List<WGPhotoItemButton>();
             WGPhotoType[] types = { WGPhotoType.Type_02, WGPhotoType.Type_02, WGPhotoType.Type_02, WGPhotoType.Type_06, WGPhotoType.Type_0104, WGPhotoType.Type_0204 };
             int[] indexes = { 1, 2, 3, 1, 1, 1 };
             for (int i = 0; i < types.Length; i++)
             {
-                WGPhotoItemButton pose = Add<WGPhotoItemButton>("pose" + i, uiRoot.transform);
-                pose.gameObject.AddComponent<Image>();
+                WGPhotoItemButton pose = Node<WGPhotoItemButton>("pose" + i, uiRoot.transform);
                 pose.ButtonData = new WGPhotoItemData { type = types[i], index = indexes[i], sortIndex = i + 1 };
-                Set(pose, "m_SelectedObj", Obj("selected", pose.transform));
+                Set(pose, "m_SelectedObj", Node("selected", pose.transform));
                 Set(pose, "m_GreyMat", new Material(Shader.Find("Standard")));
                 poses.Add(pose);
             }
             Set(scene, "m_UIRoot", uiRoot);
             Transform[] spots = new Transform[7];
-            for (int i = 0; i < spots.Length; i++) spots[i] = Obj("spot" + i, root).transform;
+            for (int i = 0; i < spots.Length; i++) spots[i] = Node("spot" + i, root).transform;
             Set(scene, "m_CameraShootPositionArray", spots);
-            Set(scene, "m_DefaultTrans", Obj("default_view", root).transform);
-            Set(scene, "m_ShootTrans", Obj("shoot_view", root).transform);
-            Set(scene, "m_CameraRoot", Obj("camera_root", root));
-            Set(scene, "m_ButtonPhoto", Add<CocoUINormalButton>("photo", root));
-            Set(scene, "m_ButtonFinish", Add<GameUIScaleButton>("finish", root));
+            Set(scene, "m_DefaultTrans", Node("default_view", root).transform);
+            Set(scene, "m_ShootTrans", Node("shoot_view", root).transform);
+            Set(scene, "m_CameraRoot", Node("camera_root", root));
+            Set(scene, "m_ButtonPhoto", Node<CocoUINormalButton>("photo", root));
+            Set(scene, "m_ButtonFinish", Node<GameUIScaleButton>("finish", root));
             Set(scene, "m_CardMakerControl", CardMaker(root));
 
-            PhotoSelectTypeView select = Add<PhotoSelectTypeView>("select_type", root);
-            GameObject kindRoot = Obj("kinds", select.transform);
+            PhotoSelectTypeView select = Node<PhotoSelectTypeView>("select_type", root);
+            GameObject kindRoot = Node("kinds", select.transform);
             kinds = new PhotoSelectTypeItem[2];
             for (int i = 0; i < 2; i++)
             {
-                kinds[i] = Add<PhotoSelectTypeItem>("kind" + i, kindRoot.transform);
+                kinds[i] = Node<PhotoSelectTypeItem>("kind" + i, kindRoot.transform);
                 kinds[i].ButtonData = i == 0 ? PhotoType.Double : PhotoType.Friends;
             }
-            Set(select, "m_ShowRoot", Obj("show", select.transform));
+            Set(select, "m_ShowRoot", Node("show", select.transform));
             Set(select, "m_ButtonRoot", kindRoot);
-            Set(select, "m_SelectObj", Obj("selected", select.transform));
+            Set(select, "m_SelectObj", Node("selected", select.transform));
             Set(scene, "m_SelectTypeView", select);
             sceneRoot.SetActive(true);
             EngineLoop.RunFrames(2);
@@ -483,7 +398,7 @@ namespace Game.Tests
         [Fact]
         public void Guessing_ResultTable()
         {
-            WGGuessingSceneManager scene = new GameObject("guessing").AddComponent<WGGuessingSceneManager>();
+            WGGuessingSceneManager scene = Node<WGGuessingSceneManager>("guessing");
             MethodInfo result = typeof(WGGuessingSceneManager).GetMethod("GetResult", BindingFlags.Instance | BindingFlags.NonPublic);
             WGGuessingType[] all = { WGGuessingType.Scissors, WGGuessingType.Rock, WGGuessingType.Paper };
             string[] table = { "Draw Right Left", "Left Draw Right", "Right Left Draw" };

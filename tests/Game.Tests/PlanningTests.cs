@@ -1,111 +1,20 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Game.Cake;
 using Game.Task;
 using Game.Wedding;
-using TabTale.Plugins.PSDK;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 using ZenmeNia;
+using static Game.Tests.SceneHost;
 
 namespace Game.Tests
 {
     /// <summary>Area planning: the cake designer and the venue, DJ and card pickers on the map (J32-J33).</summary>
     public class PlanningTests
     {
-        private static GameObject _holder;
-
-        /// <summary>An object standing for the prefab at path, kept under an inactive holder so its own scripts never run.</summary>
-        internal static GameObject Prefab(string path)
-        {
-            if (!_holder)
-            {
-                _holder = new GameObject("PlanningPrefabs");
-                _holder.SetActive(false);
-                UnityEngine.Object.DontDestroyOnLoad(_holder);
-            }
-            GameObject go = Node(path, _holder.transform);
-            Resources.AddPrefab(path, go);
-            return go;
-        }
-
-        internal static GameObject Node(string name, Transform parent)
-        {
-            GameObject go = new GameObject(name, typeof(RectTransform));
-            if (parent != null) go.transform.SetParent(parent, false);
-            return go;
-        }
-
-        internal static T Node<T>(string name, Transform parent) where T : Component
-        {
-            GameObject go = Node(name, parent);
-            if (typeof(CocoUINormalButton).IsAssignableFrom(typeof(T))) go.AddComponent<Image>();
-            return go.AddComponent<T>();
-        }
-
-        internal static void Set(object target, string name, object value)
-        {
-            for (Type t = target.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (f != null) { f.SetValue(target, value); return; }
-            }
-            throw new ArgumentException(name);
-        }
-
-        internal static void Click(CocoUINormalButton button)
-        {
-            button.OnPointerClick(new PointerEventData(null));
-        }
-
-        /// <summary>Boots as the Player does and selects a mission holding the given tasks, its wedding data drawn.</summary>
-        internal static TaskSystem BootWithMission(params TaskItem[] tasks)
-        {
-            PSDKMgr.Reset();
-            GameHost.Boot();
-            WeddingSaveData wedding = new WeddingSaveData();
-            wedding.Init();
-            TaskSystem mission = new TaskSystem
-            {
-                CustomerKey = "Anna-Ben",
-                WeddingData = wedding,
-                CustomersRoleData = new List<GameRoleDB>(),
-                GameSecondaryRoleDb = new GameSecondaryRoleDb(),
-                TaskItemsList = new List<TaskItem>(tasks)
-            };
-            GameHost.Get<TaskRecordModel>().CurSelectTask = mission;
-            return mission;
-        }
-
-        internal static TaskItem Task(TaskType type, TaskTargetItem target)
-        {
-            TaskItem item = new TaskItem(type);
-            if (target != null) item.TaskTargetItems.Add(target);
-            return item;
-        }
-
-        /// <summary>A task tip control as a popup holds it: its tip item prefab (done mark, item icon).</summary>
-        internal static TaskTipControl Tip(Transform parent)
-        {
-            TaskTipControl control = Node<TaskTipControl>("tip", parent);
-            GameObject prefab = Resources.Load<GameObject>("taskTipitem");
-            if (prefab == null)
-            {
-                TaskTip tip = Prefab("taskTipitem").AddComponent<TaskTip>();
-                Set(tip, "_completeTip", Node("done", tip.transform));
-                WantitemTip icon = Node<WantitemTip>("icon", tip.transform);
-                Set(icon, "_image", icon.gameObject.AddComponent<Image>());
-                Set(tip, "_itemTip", icon);
-                prefab = tip.gameObject;
-            }
-            Set(control, "_tipPrefab", prefab);
-            return control;
-        }
-
         /// <summary>The parts every picker prefab holds: slide root, task tip, OK (Wedding_Popup_OK), select mark, item root.</summary>
         private static T Picker<T>(string path, GameObject root, out Transform items) where T : Component
         {
@@ -187,7 +96,7 @@ namespace Game.Tests
         public void J32_CakeDesigner_TicksTarget_TurnsPreview_SavesCakeOnOk()
         {
             string targetId = WeddingTaskConfigData.GetTaskCakeID(2, CakeCategory.Ribbon, 3);
-            TaskItem cake = Task(TaskType.Cake, new TaskTargetItem { TargetItem = targetId });
+            TaskItem cake = TaskWithTarget(TaskType.Cake, targetId);
             TaskSystem mission = BootWithMission(cake);
             CakePrefabs(2);
             Transform screen = Node("screenPopups", CocoMainController.Canvas_UI.transform).transform;
@@ -249,9 +158,9 @@ namespace Game.Tests
         [Fact]
         public void J33_VenueDjCardPickers_StoreChoice_OkCompletesAndGoesOn()
         {
-            TaskItem dj = Task(TaskType.DJs, WeddingTaskConfigData.CreateDJItem(2));
-            TaskItem venue = Task(TaskType.Venue, WeddingTaskConfigData.CreateVenueItem(3));
-            TaskItem card = Task(TaskType.ThanksCard, null);
+            TaskItem dj = TaskWithTarget(TaskType.DJs, WeddingTaskConfigData.CreateDJItem(2));
+            TaskItem venue = TaskWithTarget(TaskType.Venue, WeddingTaskConfigData.CreateVenueItem(3));
+            TaskItem card = new TaskItem(TaskType.ThanksCard);
             TaskSystem mission = BootWithMission(dj, venue, card);
             GameTaskManager manager = GameHost.Get<GameTaskManager>();
             Transform screen = Node("screenPopups", CocoMainController.Canvas_UI.transform).transform;
@@ -293,12 +202,7 @@ namespace Game.Tests
                 WeddingCardItem item = Node<WeddingCardItem>("card" + i, items);
                 item.ButtonData = i;
                 Set(item, "m_Selected", Node("selected", item.transform));
-                DancerButtonState state = Node<DancerButtonState>("state", item.transform);
-                GameObject level = Node<Text>("level", state.transform).gameObject;
-                Set(state, "m_LevelLabel", level);
-                Set(state, "m_LevelShowObj", level);
-                Set(state, "m_EffectPrefabs", Node("effect", state.transform));
-                Set(item, "m_ButtonState", state);
+                Set(item, "m_ButtonState", ButtonState(item.transform));
             }
             // Cards open by day: card 1 from day 2.
             GameHost.Get<Game.SaveModule.GameSaveModule>().ScheduleData.CurDayNum = 2;

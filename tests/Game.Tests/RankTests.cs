@@ -10,6 +10,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using ZenmeNia;
+using static Game.Tests.SceneHost;
 
 namespace Game.Tests
 {
@@ -17,25 +18,25 @@ namespace Game.Tests
     {
         public void Dispose()
         {
-            var ex = EngineLoop.Exceptions.ToList(); EngineLoop.Reset(); Assert.True(ex.Count == 0, string.Join("\n---\n", ex.Select(e => e.ToString())));
+            CheckNoEngineExceptions();
         }
 
         private static void RankPrefabs()
         {
-            RankItemControl row = TaskRankHost.Prefab("rankItem").AddComponent<RankItemControl>();
-            TaskRankHost.Fields<Image>(row, "_itemBg", "_roleIcon", "_rankMedalIcon", "_nameEditIcon");
-            TaskRankHost.Fields<Text>(row, "_roleName", "_rankText", "_levelText", "_scoreText");
-            TaskRankHost.Get<Text>(row, "_roleName").gameObject.AddComponent<CocoUINormalButton>().ButtonKey = "nameEdit";
+            RankItemControl row = Prefab("rankItem").AddComponent<RankItemControl>();
+            Fields<Image>(row, "_itemBg", "_roleIcon", "_rankMedalIcon", "_nameEditIcon");
+            Fields<Text>(row, "_roleName", "_rankText", "_levelText", "_scoreText");
+            Get<Text>(row, "_roleName").gameObject.AddComponent<CocoUINormalButton>().ButtonKey = "nameEdit";
 
-            RankPopupControl popup = TaskRankHost.Prefab(RankPopupControl.PopupPath).AddComponent<RankPopupControl>();
-            TaskRankHost.Objects(popup, "_grid");
-            TaskRankHost.Fields<RankProfileButton>(popup, "_profileButton");
+            RankPopupControl popup = Prefab(RankPopupControl.PopupPath).AddComponent<RankPopupControl>();
+            Objects(popup, "_grid");
+            Fields<RankProfileButton>(popup, "_profileButton");
 
-            RoleNameSetPopupView name = TaskRankHost.Prefab("nameEdittPopup").AddComponent<RoleNameSetPopupView>();
+            RoleNameSetPopupView name = Prefab("nameEdittPopup").AddComponent<RoleNameSetPopupView>();
             name.PopupKey = "nameEdit";
-            TaskRankHost.Fields<InputField>(name, "_inputFieldName");
-            TaskRankHost.Objects(name, "_vButtonGrey");
-            TaskRankHost.Child<CocoUINormalButton>(name.transform, "saveName");
+            Fields<InputField>(name, "_inputFieldName");
+            Objects(name, "_vButtonGrey");
+            Node<CocoUINormalButton>("saveName", name.transform);
         }
 
         private static List<GLDLeaderboardRoleRankData> Rivals()
@@ -83,9 +84,9 @@ namespace Game.Tests
             Assert.Equal(1, uiUpdates);
             RankItemControl mine = popup.Items[expected - 1];
             Assert.True(mine.isMainData);
-            Assert.Equal(GameHost.Get<GameRoleStateModel>().MainRoleName, TaskRankHost.Get<Text>(mine, "_roleName").text);
-            Assert.Equal(Rivals()[expected - 1].RoleId, TaskRankHost.Get<Text>(popup.Items[expected], "_roleName").text);
-            Assert.Equal((expected + 1).ToString(), TaskRankHost.Get<Text>(popup.Items[expected], "_rankText").text);
+            Assert.Equal(GameHost.Get<GameRoleStateModel>().MainRoleName, Get<Text>(mine, "_roleName").text);
+            Assert.Equal(Rivals()[expected - 1].RoleId, Get<Text>(popup.Items[expected], "_roleName").text);
+            Assert.Equal((expected + 1).ToString(), Get<Text>(popup.Items[expected], "_rankText").text);
 
             // The rank is now the saved one: a schedule update no longer asks for the rank popup.
             int rankUpdates = 0;
@@ -141,17 +142,17 @@ namespace Game.Tests
             EngineLoop.RunFrames(2);
             RankItemControl mine = rank.Items.Single(i => i.isMainData);
 
-            TaskRankHost.Click(TaskRankHost.Get<RankProfileButton>(rank, "_profileButton"));
+            Click(Get<RankProfileButton>(rank, "_profileButton"));
             EngineLoop.RunFrames(2);
             RoleNameSetPopupView popup = UnityEngine.Object.FindObjectOfType<RoleNameSetPopupView>();
             Assert.NotNull(popup);
             var closed = new List<string>();
             GameHost.Get<TallenorPopupClosedSignal>().AddListener(closed.Add);
-            TaskRankHost.Get<InputField>(popup, "_inputFieldName").text = "Alice";
-            TaskRankHost.Click(popup.transform.Find("saveName").GetComponent<CocoUINormalButton>());
+            Get<InputField>(popup, "_inputFieldName").text = "Alice";
+            Click(popup.transform.Find("saveName").GetComponent<CocoUINormalButton>());
             EngineLoop.RunFrames(5);
 
-            Assert.Equal("Alice", TaskRankHost.Get<Text>(mine, "_roleName").text);
+            Assert.Equal("Alice", Get<Text>(mine, "_roleName").text);
             Assert.Equal(new[] { "nameEdit" }, closed);
             Assert.False(popup);
             GameHost.Restart();

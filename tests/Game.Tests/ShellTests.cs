@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
-using Game;
 using TabTale;
 using TabTale.Plugins.PSDK;
 using UnityEngine;
@@ -9,6 +7,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using ZenmeNia;
 using Xunit;
+using static Game.Tests.SceneHost;
 
 namespace Game.Tests
 {
@@ -17,42 +16,19 @@ namespace Game.Tests
     {
         public void Dispose()
         {
-            var ex = EngineLoop.Exceptions.ToList(); EngineLoop.Reset();
-            Assert.True(ex.Count == 0, string.Join("\n---\n", ex.Select(e => e.ToString())));
-        }
-
-        internal static void SetField(object target, string name, object value)
-        {
-            Type type = target.GetType();
-            FieldInfo field = null;
-            for (; type != null && field == null; type = type.BaseType)
-                field = type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            field.SetValue(target, value);
-        }
-
-        internal static T Button<T>(string key, Transform parent = null) where T : CocoUINormalButton
-        {
-            GameObject go = new GameObject(key);
-            if (parent != null) go.transform.SetParent(parent, false);
-            go.AddComponent<Image>();
-            return go.AddComponent<T>();
-        }
-
-        internal static void Click(CocoUINormalButton button)
-        {
-            button.OnPointerClick(new PointerEventData(null));
+            CheckNoEngineExceptions();
         }
 
         /// <summary>The cover scene as the scene holds it: the manager with its Start and Intro buttons.</summary>
         private static GameCoverSceneManage CreateCover(out CocoUITweenScaleButton start, out GameObject intro)
         {
-            GameObject root = new GameObject("GameCoverSceneManage");
+            GameObject root = Node("GameCoverSceneManage");
             root.SetActive(false);
             GameCoverSceneManage cover = root.AddComponent<GameCoverSceneManage>();
-            start = Button<CocoUITweenScaleButton>("StartGame", root.transform);
-            intro = Button<CocoUINormalButton>("Intro", root.transform).gameObject;
-            SetField(cover, "_btnStart", start);
-            SetField(cover, "_introBtn", intro);
+            start = Node<CocoUITweenScaleButton>("StartGame", root.transform);
+            intro = Node<CocoUINormalButton>("Intro", root.transform).gameObject;
+            Set(cover, "_btnStart", start);
+            Set(cover, "_introBtn", intro);
             root.SetActive(true);
             return cover;
         }
@@ -98,7 +74,7 @@ namespace Game.Tests
             CocoMainController.EnterScene(CocoSceneID.CoverPage);
             cover = CreateCover(out start, out intro);
             EngineLoop.RunSeconds(2f);
-            Click(Button<CocoUINormalButton>("Store", cover.transform));
+            Click(Node<CocoUINormalButton>("Store", cover.transform));
             CocoGenericPopupBase store = CocoMainController.Canvas_UI.GetComponentsInChildren<CocoGenericPopupBase>().Single(p => p.PopupKey == "MainStore");
             store.CloseBtnClick();
             EngineLoop.RunFrames(2);
@@ -113,29 +89,23 @@ namespace Game.Tests
             popup.SetActive(false);
             popup.AddComponent<Canvas>();
             GameAgeGateManagerView view = popup.AddComponent<GameAgeGateManagerView>();
-            GameObject scroll = new GameObject("scroll");
-            scroll.transform.SetParent(popup.transform, false);
-            GameObject roller = new GameObject("roller");
-            roller.transform.SetParent(scroll.transform, false);
-            GameObject item = new GameObject("ageItem");
+            GameObject scroll = Node("scroll", popup.transform);
+            GameObject roller = Node("roller", scroll.transform);
+            GameObject item = Node("ageItem");
             item.SetActive(false);
-            item.AddComponent<RectTransform>();
             item.AddComponent<GameAgeGateDragView>();
-            new GameObject("Text").AddComponent<Text>().transform.SetParent(item.transform, false);
-            GameObject bg = new GameObject("bg");
-            bg.transform.SetParent(popup.transform, false);
-            bg.AddComponent<Image>();
+            Node<Text>("Text", item.transform);
+            GameObject bg = Node<Image>("bg", popup.transform).gameObject;
             bg.AddComponent<GameAgeGateDragView>();
-            GameObject disableOk = new GameObject("disableOk");
-            disableOk.transform.SetParent(popup.transform, false);
+            GameObject disableOk = Node("disableOk", popup.transform);
             view.minAge = 1;
             view.scrollRect = scroll;
             view.itemPrefab = item;
             view.dragRolerTrans = roller.transform;
             view.disableOkButton = disableOk;
             view.imageBgUI = bg;
-            Button<CocoUINormalButton>("AgeGateOK", popup.transform);
-            Button<CocoUINormalButton>("age_skip", popup.transform);
+            Node<CocoUINormalButton>("AgeGateOK", popup.transform);
+            Node<CocoUINormalButton>("age_skip", popup.transform);
             item.SetActive(true);
             popup.SetActive(true);
             return view;
@@ -208,29 +178,29 @@ namespace Game.Tests
         /// and the prefabs it loads: the camera rig (animator with its two anchors), the flower, the think bubble.</summary>
         private static IntroSceneManager CreateIntro()
         {
-            CameraFollow rig = TaskRankHost.Prefab("camera@intro_sc01").AddComponent<CameraFollow>();
-            Animator camAnim = TaskRankHost.Child<Animator>(rig.transform, "rig");
-            TaskRankHost.Node("camera", camAnim.transform);
-            TaskRankHost.Node("cameratarget", camAnim.transform);
-            SetField(rig, "camAnim", camAnim);
-            TaskRankHost.Prefab("flower@model").AddComponent<Animation>();
-            BubblePopup bubble = TaskRankHost.Prefab("thinkBubble").AddComponent<BubblePopup>();
-            bubble.BgWhite = TaskRankHost.Child<Image>(bubble.transform, "BgWhite");
-            bubble.BgWhiteCloud = TaskRankHost.Child<Image>(bubble.transform, "BgWhiteCloud");
-            SetField(bubble, "_buttonItem", new[] { "a", "b", "c" }.Select(n => TaskRankHost.Node(n, bubble.transform)).ToArray());
-            new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
+            CameraFollow rig = Prefab("camera@intro_sc01").AddComponent<CameraFollow>();
+            Animator camAnim = Node<Animator>("rig", rig.transform);
+            Node("camera", camAnim.transform);
+            Node("cameratarget", camAnim.transform);
+            Set(rig, "camAnim", camAnim);
+            Prefab("flower@model").AddComponent<Animation>();
+            BubblePopup bubble = Prefab("thinkBubble").AddComponent<BubblePopup>();
+            bubble.BgWhite = Node<Image>("BgWhite", bubble.transform);
+            bubble.BgWhiteCloud = Node<Image>("BgWhiteCloud", bubble.transform);
+            Set(bubble, "_buttonItem", new[] { "a", "b", "c" }.Select(n => Node(n, bubble.transform)).ToArray());
+            MainCamera();
 
-            GameObject root = new GameObject("IntroSceneManager");
+            GameObject root = Node("IntroSceneManager");
             root.SetActive(false);
             IntroSceneManager intro = root.AddComponent<IntroSceneManager>();
             foreach (string name in new[] { "_originPos", "_girlPos", "_boyPos", "_maidsPos1", "_maidsPos2", "_maidsPos3", "_maidsPos4", "_uiRoot" })
-                SetField(intro, name, TaskRankHost.Node(name, root.transform).transform);
+                Set(intro, name, Node(name, root.transform).transform);
             foreach (string name in new[] { "_buildingImage", "_3DSceneHotel", "_3DSceneOffice", "_pauseGuide", "_hummmBubble", "_coverMask" })
-                SetField(intro, name, TaskRankHost.Node(name, root.transform));
-            Image cover = TaskRankHost.Child<Image>(root.transform, "_pageCoverImage");
-            SetField(intro, "_pageCoverImage", cover);
-            SetField(intro, "_pageCoverText", TaskRankHost.Child<Text>(cover.transform, "_pageCoverText"));
-            Button<CocoUINormalButton>("introContinue", root.transform);
+                Set(intro, name, Node(name, root.transform));
+            Image cover = Node<Image>("_pageCoverImage", root.transform);
+            Set(intro, "_pageCoverImage", cover);
+            Set(intro, "_pageCoverText", Node<Text>("_pageCoverText", cover.transform));
+            Node<CocoUINormalButton>("introContinue", root.transform);
             root.SetActive(true);
             return intro;
         }
@@ -238,21 +208,20 @@ namespace Game.Tests
         /// <summary>The clips the designer has played, in order (the intro's pace).</summary>
         private static string[] DesignerClips(IntroSceneManager intro)
         {
-            CocoRoleEntity designer = TaskRankHost.Get<CocoRoleEntity>(intro, "_designerPlayer");
+            CocoRoleEntity designer = Get<CocoRoleEntity>(intro, "_designerPlayer");
             return designer.Animation.PlayedAnimations.Select(a => a.AnimName).ToArray();
         }
 
         [Fact]
         public void J19_Intro_ClipsInOrder_DriveOthers_ThenMap()
         {
-            GameHost.Boot();
-            CocoMainController.EnterScene(CocoSceneID.Intro);
+            BootIntoScene(CocoSceneID.Intro);
             IntroSceneManager intro = CreateIntro();
             int story = 0, sessions = 0;
             GameHost.Get<FTUEStorySignal>().AddListener(step => story++);
             GameHost.Get<PsdkSessionStartSignal>().AddListener(() => sessions++);
             EngineLoop.RunFrames(1);
-            Animator camAnim = TaskRankHost.Get<CameraFollow>(intro, "_cameraFollow").GetComponentInChildren<Animator>();
+            Animator camAnim = Get<CameraFollow>(intro, "_cameraFollow").GetComponentInChildren<Animator>();
             for (int i = 0; i < 1200 && GameHost.Get<GameGlobalData>().CurSceneID != CocoSceneID.Map; i++)
                 EngineLoop.RunFrames(1);
 
@@ -262,7 +231,7 @@ namespace Game.Tests
             // Each clip start drove the camera rig and the bride.
             Assert.Equal(new[] { "intro_sc01", "intro_sc02", "intro_sc0304", "intro_sc05", "intro_sc06" }, camAnim.PlayedStates.Take(5));
             Assert.Equal("intro_sc09", camAnim.PlayedStates.Last());
-            Assert.Contains("intro_sc08", TaskRankHost.Get<CocoRoleEntity>(intro, "_bridePlayer").Animation.PlayedAnimations.Select(a => a.AnimName));
+            Assert.Contains("intro_sc08", Get<CocoRoleEntity>(intro, "_bridePlayer").Animation.PlayedAnimations.Select(a => a.AnimName));
             Assert.True(story > 0);
             Assert.Equal(1, sessions);
         }
@@ -270,8 +239,7 @@ namespace Game.Tests
         [Fact]
         public void J19_Intro_SkipJumpsToClip07()
         {
-            GameHost.Boot();
-            CocoMainController.EnterScene(CocoSceneID.Intro);
+            BootIntoScene(CocoSceneID.Intro);
             IntroSceneManager intro = CreateIntro();
             EngineLoop.RunFrames(3);
             Click(intro.GetComponentsInChildren<CocoUINormalButton>().First(b => b.name == "introContinue"));
@@ -316,9 +284,9 @@ namespace Game.Tests
                 go.SetActive(false);
                 Image icon = go.AddComponent<Image>();
                 GameSoundButton b = go.AddComponent<GameSoundButton>();
-                SetField(b, "_iconImage", icon);
-                SetField(b, "_onSprite", on);
-                SetField(b, "_offSprite", off);
+                Set(b, "_iconImage", icon);
+                Set(b, "_onSprite", on);
+                Set(b, "_offSprite", off);
                 go.SetActive(true);
                 return b;
             };
@@ -352,8 +320,8 @@ namespace Game.Tests
                 Button button = go.AddComponent<Button>();
                 PrivacySettingsButton privacy = go.AddComponent<PrivacySettingsButton>();
                 button.onClick.AddListener(privacy.OnClick);
-                SetField(privacy, "m_OriginPrivacyPolicy", new GameObject("policy"));
-                SetField(privacy, "m_OriginTermsofUes", new GameObject("terms"));
+                Set(privacy, "m_OriginPrivacyPolicy", new GameObject("policy"));
+                Set(privacy, "m_OriginTermsofUes", new GameObject("terms"));
                 go.SetActive(true);
                 EngineLoop.RunFrames(1);
                 return privacy;

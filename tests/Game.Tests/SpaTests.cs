@@ -8,7 +8,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 using ZenmeNia;
-using H = Game.Tests.TaskRankHost;
+using static Game.Tests.SceneHost;
 
 namespace Game.Tests
 {
@@ -18,8 +18,7 @@ namespace Game.Tests
         public void Dispose()
         {
             PSDKMgr.Instance.GetBillingService().ApprovePurchases = false;
-            var ex = EngineLoop.Exceptions.ToList(); EngineLoop.Reset();
-            Assert.True(ex.Count == 0, string.Join("\n---\n", ex.Select(e => e.ToString())));
+            CheckNoEngineExceptions();
         }
 
         static GameObject _ui;
@@ -28,14 +27,7 @@ namespace Game.Tests
         static TaskSystem Mission(params TaskItem[] tasks)
         {
             SpaData.Instance.Clean();
-            GameHost.Boot();
-            TaskRecordModel record = GameHost.Get<TaskRecordModel>();
-            TaskSystem mission = H.TodayMission();
-            mission.TaskItemsList = tasks.ToList();
-            record.CurSelectTask = mission;
-            record.CurStartTaskItem = tasks[0];
-            GameHost.Get<GameRoleStateModel>().IsFtueFinished = true;
-            return mission;
+            return SceneHost.Mission(0, tasks);
         }
 
         static TaskItem Task(TaskType type, List<SpaCategory> steps)
@@ -48,62 +40,62 @@ namespace Game.Tests
         /// <summary>A drag tool as the plant prefabs hold it: icon, the point the icon follows, the drag root.</summary>
         static T Tool<T>(Transform plant, SpaCategory category) where T : SpaDragButton
         {
-            T tool = H.Child<T>(plant, category.ToString());
-            Transform iconPos = H.Node("iconPos", tool.transform).transform;
-            H.Set(tool, "m_Icon", H.Node("icon", tool.transform));
-            H.Set(tool, "m_IconPos", iconPos.gameObject);
-            H.Set(tool, "m_DragTrans", iconPos);
-            H.Set(tool, "m_DragRoot", plant);
-            H.Set(tool, "m_category", category);
-            foreach (string f in new[] { "m_Shadow", "iconImage" }) try { H.Set(tool, f, H.Node(f, tool.transform)); } catch (ArgumentException) { }
-            foreach (string f in new[] { "brushMask", "canvasMask" }) try { H.Set(tool, f, new Texture2D(31, 31)); } catch (ArgumentException) { }
+            T tool = Node<T>(category.ToString(), plant);
+            Transform iconPos = Node("iconPos", tool.transform).transform;
+            Set(tool, "m_Icon", Node("icon", tool.transform));
+            Set(tool, "m_IconPos", iconPos.gameObject);
+            Set(tool, "m_DragTrans", iconPos);
+            Set(tool, "m_DragRoot", plant);
+            Set(tool, "m_category", category);
+            foreach (string f in new[] { "m_Shadow", "iconImage" }) try { Set(tool, f, Node(f, tool.transform)); } catch (ArgumentException) { }
+            foreach (string f in new[] { "brushMask", "canvasMask" }) try { Set(tool, f, new Texture2D(31, 31)); } catch (ArgumentException) { }
             return tool;
         }
 
         static void Bar(Component tool, string field)
         {
-            H.Set(tool, field, H.Child<Image>(H.Node("bar", tool.transform).transform, "fill"));
+            Set(tool, field, Node<Image>("fill", Node("bar", tool.transform).transform));
         }
 
         static void Prefabs()
         {
-            SpaCategoryButton category = H.Prefab("spa_category").AddComponent<SpaCategoryButton>();
-            H.Objects(category, "m_BgImage", "m_FinishedObj");
-            H.Fields<Image>(category, "m_Icon", "_bgImage");
-            H.Prefab("particle_spa_face");
+            SpaCategoryButton category = Prefab("spa_category").AddComponent<SpaCategoryButton>();
+            Objects(category, "m_BgImage", "m_FinishedObj");
+            Fields<Image>(category, "m_Icon", "_bgImage");
+            Prefab("particle_spa_face");
 
-            Tool<SpaCleanserButton>(H.Prefab("spa_plant/cleaner").transform, SpaCategory.Cleanser);
+            Tool<SpaCleanserButton>(Prefab("spa_plant/cleaner").transform, SpaCategory.Cleanser);
 
-            GameObject mask = H.Prefab("spa_plant/mask");
+            GameObject mask = Prefab("spa_plant/mask");
             SpaMaskControl maskControl = mask.AddComponent<SpaMaskControl>();
-            H.Objects(maskControl, "m_CucumberParent", "m_MaskParent");
-            SpaTrayView tray = H.Child<SpaTrayView>(mask.transform, "tray");
-            H.Set(tray, "m_IconPosTranses", new[] { H.Node("slot0", tray.transform).transform, H.Node("slot1", tray.transform).transform });
-            H.Set(tray, "m_StartPos", new Vector3(0, -300, 0));
-            H.Set(maskControl, "m_TrayPrefab", tray);
+            Objects(maskControl, "m_CucumberParent", "m_MaskParent");
+            SpaTrayView tray = Node<SpaTrayView>("tray", mask.transform);
+            Set(tray, "m_IconPosTranses", new[] { Node("slot0", tray.transform).transform, Node("slot1", tray.transform).transform });
+            Set(tray, "m_StartPos", new Vector3(0, -300, 0));
+            Set(maskControl, "m_TrayPrefab", tray);
             Tool<SpaCleanserButton>(mask.transform, SpaCategory.Mask);
-            for (int i = 0; i < 2; i++) H.Fields<Image>(H.Child<SpaPasteButton>(mask.transform, "cucumber" + i), "m_IconImage");
+            for (int i = 0; i < 2; i++) Fields<Image>(Node<SpaPasteButton>("cucumber" + i, mask.transform), "m_IconImage");
 
-            Transform mix = H.Prefab("spa_plant/mix").transform;
+            Transform mix = Prefab("spa_plant/mix").transform;
             SpaSteamButton steam = Tool<SpaSteamButton>(mix, SpaCategory.Steam);
             Bar(steam, "m_Progress");
-            H.Fields<Image>(steam, "m_IconImage");
-            H.Set(steam, "m_ParticlePos", H.Get<GameObject>(steam, "m_IconPos").transform);
-            H.Fields<ParticleSystem>(Tool<SpaConcealerButton>(mix, SpaCategory.Concealer), "m_Particle");
+            Fields<Image>(steam, "m_IconImage");
+            Set(steam, "m_ParticlePos", Get<GameObject>(steam, "m_IconPos").transform);
+            Fields<ParticleSystem>(Tool<SpaConcealerButton>(mix, SpaCategory.Concealer), "m_Particle");
             SpaPerfumeButton perfume = Tool<SpaPerfumeButton>(mix, SpaCategory.Perfume);
             Bar(perfume, "m_Progress");
-            H.Set(perfume, "m_ParticlePos", H.Get<GameObject>(perfume, "m_IconPos").transform);
+            Set(perfume, "m_ParticlePos", Get<GameObject>(perfume, "m_IconPos").transform);
         }
 
         static SpaCharacterControl Partner(Transform root, string name)
         {
-            SpaCharacterControl control = H.Child<SpaCharacterControl>(root, name);
-            H.Objects(control, "_effectRoot");
+            SpaCharacterControl control = Node<SpaCharacterControl>(name, root);
+            Objects(control, "_effectRoot");
             foreach (string guide in new[] { "m_GirlPimpleGuide", "m_BoyPimpleGuide", "m_GirlPouchGuide", "m_BoyPouchGuide" })
             {
-                SpaGuide g = H.Child<SpaGuide>(control.transform, guide);
-                H.Set(g, "m_Icons", Enumerable.Range(0, 6).Select(i => H.Node("icon" + i, g.transform)).ToList());
-                H.Set(control, guide, g);
+                SpaGuide g = Node<SpaGuide>(guide, control.transform);
+                Set(g, "m_Icons", Enumerable.Range(0, 6).Select(i => Node("icon" + i, g.transform)).ToList());
+                Set(control, guide, g);
             }
             return control;
         }
@@ -113,50 +105,49 @@ namespace Game.Tests
         {
             CocoMainController.EnterScene(CocoSceneID.Spa);
             Prefabs();
-            GameObject root = H.Node("SpaSceneManager");
+            GameObject root = Node("SpaSceneManager");
             root.SetActive(false);
-            Camera main = H.Node("Main Camera", root.transform).AddComponent<Camera>();
-            main.tag = "MainCamera";
+            Camera main = MainCamera(root.transform);
             main.transform.position = new Vector3(0, 0, -2);
             SpaParticleControl particles = main.gameObject.AddComponent<SpaParticleControl>();
-            H.Fields<ParticleSystem>(particles, "m_pimple", "m_Steam", "m_Perfume");
+            Fields<ParticleSystem>(particles, "m_pimple", "m_Steam", "m_Perfume");
 
             // The UI lies 100 in front of the UI camera, as the canvas plane.
-            _ui = H.Node("ui", root.transform);
+            _ui = Node("ui", root.transform);
             _ui.transform.position = new Vector3(0, 0, 100);
             _ui.AddComponent<Canvas>().worldCamera = CocoMainController.UICamera;
 
             SpaSceneManager scene = root.AddComponent<SpaSceneManager>();
             SpaSceneUIControl ui = root.AddComponent<SpaSceneUIControl>();
-            H.Objects(ui, "_UIPanel", "_selectButtons");
+            Objects(ui, "_UIPanel", "_selectButtons");
             SpaCategoryControl categories = root.AddComponent<SpaCategoryControl>();
-            H.Set(categories, "m_UICollider", H.Node("uiBlock", root.transform).AddComponent<BoxCollider>());
-            H.Get<BoxCollider>(categories, "m_UICollider").transform.position = new Vector3(1000, 0, 0);
-            CocoScrollControl scroll = H.Child<CocoScrollControl>(_ui.transform, "categoryScroll");
-            H.Set(scroll, "m_ScrollRect", scroll.gameObject.AddComponent<ScrollRect>());
-            H.Set(scroll, "m_GridGroup", H.Child<GridLayoutGroup>(scroll.transform, "grid"));
-            H.Set(categories, "m_CategoryScroll", scroll);
-            H.Set(categories, "UICamera", CocoMainController.UICamera);
+            Set(categories, "m_UICollider", Node<BoxCollider>("uiBlock", root.transform));
+            Get<BoxCollider>(categories, "m_UICollider").transform.position = new Vector3(1000, 0, 0);
+            CocoScrollControl scroll = Node<CocoScrollControl>("categoryScroll", _ui.transform);
+            Set(scroll, "m_ScrollRect", scroll.gameObject.AddComponent<ScrollRect>());
+            Set(scroll, "m_GridGroup", Node<GridLayoutGroup>("grid", scroll.transform));
+            Set(categories, "m_CategoryScroll", scroll);
+            Set(categories, "UICamera", CocoMainController.UICamera);
 
-            SpaPlantControl plant = H.Child<SpaPlantControl>(_ui.transform, "plant");
-            H.Set(plant, "m_HidePos", new Vector3(0, -300, 0));
-            H.Fields<Mask>(plant, "_ItemPanelMask");
-            DragGuideControl guide = H.Child<DragGuideControl>(_ui.transform, "dragGuide");
-            H.Set(guide, "_spriteAnimation", H.Child<SpriteAnimation>(guide.transform, "hand"));
-            H.Set(plant, "_dragGuideControl", guide);
-            H.Objects(plant, "m_mask", "_guideEndPos");
-            H.Set(categories, "m_PlantControl", plant);
+            SpaPlantControl plant = Node<SpaPlantControl>("plant", _ui.transform);
+            Set(plant, "m_HidePos", new Vector3(0, -300, 0));
+            Fields<Mask>(plant, "_ItemPanelMask");
+            DragGuideControl guide = Node<DragGuideControl>("dragGuide", _ui.transform);
+            Set(guide, "_spriteAnimation", Node<SpriteAnimation>("hand", guide.transform));
+            Set(plant, "_dragGuideControl", guide);
+            Objects(plant, "m_mask", "_guideEndPos");
+            Set(categories, "m_PlantControl", plant);
 
-            GameSpaNozzleItemView nozzle = H.Node("nozzle", root.transform).AddComponent<GameSpaNozzleItemView>();
+            GameSpaNozzleItemView nozzle = Node<GameSpaNozzleItemView>("nozzle", root.transform);
             nozzle.gameObject.AddComponent<BoxCollider>().size = Vector3.one * 0.05f;
-            H.Child<ParticleSystem>(nozzle.transform, "water").gameObject.AddComponent<CocoMakeupShowerhead>();
+            Node<ParticleSystem>("water", nozzle.transform).gameObject.AddComponent<CocoMakeupShowerhead>();
             nozzle.eraseMask = new Texture2D(32, 32);
             plant.nozzle = nozzle;
             categories.m_NozzleView = nozzle;
 
-            H.Set(scene, "characterController_girl", Partner(root.transform, "girl"));
-            H.Set(scene, "characterController_boy", Partner(root.transform, "boy"));
-            CocoUINormalButton complete = H.Child<CocoUINormalButton>(_ui.transform, "complete");
+            Set(scene, "characterController_girl", Partner(root.transform, "girl"));
+            Set(scene, "characterController_boy", Partner(root.transform, "boy"));
+            CocoUINormalButton complete = Node<CocoUINormalButton>("complete", _ui.transform);
             complete.ButtonID = CocoUIButtonID.Common_Complete;
             scene.nextButton = complete.gameObject;
             root.SetActive(true);
@@ -181,7 +172,7 @@ namespace Game.Tests
 
         static T Tool<T>(SpaCategory category) where T : Component
         {
-            return UnityEngine.Object.FindObjectsOfType<T>().Single(t => t.name == category.ToString());
+            return FindNamed<T>(category.ToString());
         }
 
         /// <summary>A finger presses the tool, drags it over the screen points (a frame each), holds, and lets go.</summary>
@@ -290,7 +281,7 @@ namespace Game.Tests
             Assert.True(SpaData.Instance.CompleteAllTask(SpaData.Instance.m_CharacterControl_girl));
             Assert.True(scene.nextButton.activeSelf);
 
-            ShellTests.Click(scene.nextButton.GetComponent<CocoUINormalButton>());
+            Click(scene.nextButton.GetComponent<CocoUINormalButton>());
             EngineLoop.RunSeconds(1f);
             Assert.True(bride.TaskCompleteState);
             Assert.Equal(CocoSceneID.DressUp, GameHost.Get<GameGlobalData>().CurSceneID);
@@ -305,8 +296,8 @@ namespace Game.Tests
             Mission(groom, new TaskItem(TaskType.GroomSaloon));
             PSDKMgr.Instance.GetBillingService().ApprovePurchases = true;
             GameHost.Get<CocoStoreControl>().Buy(CocoStoreID.Spa);
-            Tool<SpaCleanserButton>(H.Prefab("spa_plant/cleaner_boy").transform, SpaCategory.Cleanser_Boy);
-            H.Prefab("spa_plant/pimple");
+            Tool<SpaCleanserButton>(Prefab("spa_plant/cleaner_boy").transform, SpaCategory.Cleanser_Boy);
+            Prefab("spa_plant/pimple");
             SpaSceneManager scene = SpaScene();
             EngineLoop.RunSeconds(4f);
             Assert.False(SpaData.Instance.CurRoleIsGirl);
@@ -320,7 +311,7 @@ namespace Game.Tests
             Assert.True(Ticked(groom, SpaCategory.Cleanser_Boy));
             Assert.Equal(SpaCategory.Pimple, scene.GetComponent<SpaCategoryControl>().m_SelectedButton.Category);
 
-            ShellTests.Click(scene.nextButton.GetComponent<CocoUINormalButton>());
+            Click(scene.nextButton.GetComponent<CocoUINormalButton>());
             EngineLoop.RunSeconds(1f);
             Assert.True(groom.TaskCompleteState);
             Assert.Equal(CocoSceneID.DressUp, GameHost.Get<GameGlobalData>().CurSceneID);
@@ -332,9 +323,8 @@ namespace Game.Tests
         {
             Mission(Task(TaskType.Spa, SpaData.girl_Category));
             SpaScene();
-            Func<CocoGenericPopupBase> lockPopup = () => CocoMainController.Canvas_UI.GetComponentsInChildren<CocoGenericPopupBase>().FirstOrDefault(p => p.PopupKey == "SceneLock");
-            Assert.NotNull(lockPopup());
-            lockPopup().CloseBtnClick();
+            Assert.NotNull(ShownPopup("SceneLock"));
+            ShownPopup("SceneLock").CloseBtnClick();
             EngineLoop.RunSeconds(3f);
             Assert.True(GameHost.Get<GameGlobalData>().IsSceneLock(CocoSceneID.Spa));
             Assert.False(SpaData.Instance.HaveSelectRole);
@@ -344,7 +334,7 @@ namespace Game.Tests
         [Fact]
         public void StepOrder_PerPartner()
         {
-            SpaCharacterControl girl = new GameObject("girl").AddComponent<SpaCharacterControl>(), boy = new GameObject("boy").AddComponent<SpaCharacterControl>();
+            SpaCharacterControl girl = Node<SpaCharacterControl>("girl"), boy = Node<SpaCharacterControl>("boy");
             typeof(SpaCharacterControl).GetField("isGirl", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(girl, true);
             girl.finishList = new List<SpaCategory>();
             boy.finishList = new List<SpaCategory>();

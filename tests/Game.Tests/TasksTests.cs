@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using DeltaDNA;
 using Game.Schedule;
 using Game.SaveModule;
@@ -12,108 +11,10 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using ZenmeNia;
+using static Game.Tests.SceneHost;
 
 namespace Game.Tests
 {
-    /// <summary>The host's part for the tasks and rank views: objects as their prefabs hold them.</summary>
-    internal static class TaskRankHost
-    {
-        private static GameObject _holder;
-
-        /// <summary>An object standing for the prefab at path: kept under an inactive holder, so its
-        /// own scripts never run; what the game instantiates from it is live.</summary>
-        public static GameObject Prefab(string path)
-        {
-            if (!_holder)
-            {
-                _holder = new GameObject("PrefabHolder");
-                _holder.SetActive(false);
-                UnityEngine.Object.DontDestroyOnLoad(_holder);
-            }
-            GameObject go = Node(path, _holder.transform);
-            Resources.AddPrefab(path, go);
-            return go;
-        }
-
-        public static GameObject Node(string name, Transform parent = null)
-        {
-            GameObject go = new GameObject(name, typeof(RectTransform));
-            if (parent != null) go.transform.SetParent(parent, false);
-            return go;
-        }
-
-        public static T Child<T>(Transform parent, string name) where T : Component
-        {
-            T component = Node(name, parent).AddComponent<T>();
-            if (component is GameUINormalButton button) button.targetEvent = new UnityEngine.Events.UnityEvent();
-            return component;
-        }
-
-        /// <summary>A serialized field as the prefab holds it (an object or one of its components, as the field's type asks).</summary>
-        public static void Set(object target, string field, object value)
-        {
-            for (Type t = target.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (f == null) continue;
-                if (value != null && !f.FieldType.IsInstanceOfType(value))
-                {
-                    GameObject go = value as GameObject ?? ((Component)value).gameObject;
-                    value = f.FieldType == typeof(GameObject) ? go : (object)go.GetComponent(f.FieldType);
-                }
-                f.SetValue(target, value);
-                return;
-            }
-            throw new ArgumentException(target.GetType().Name + " has no field " + field);
-        }
-
-        public static T Get<T>(object target, string field)
-        {
-            for (Type t = target.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (f != null) return (T)f.GetValue(target);
-            }
-            throw new ArgumentException(target.GetType().Name + " has no field " + field);
-        }
-
-        /// <summary>Sets each named field to a new child object carrying T.</summary>
-        public static void Fields<T>(Component target, params string[] names) where T : Component
-        {
-            foreach (string name in names) Set(target, name, Child<T>(target.transform, name));
-        }
-
-        public static void Objects(Component target, params string[] names)
-        {
-            foreach (string name in names) Set(target, name, Node(name, target.transform));
-        }
-
-        /// <summary>Starts the game on the current data folder, as GameHost.Boot does after its clean.</summary>
-        public static void Start()
-        {
-            new GameObject("MainController").AddComponent<CocoMainController>();
-            EngineLoop.RunFrames(3);
-        }
-
-        public static void Click(CocoUINormalButton button)
-        {
-            button.OnPointerClick(null);
-        }
-
-        public static void WantItemPrefabs()
-        {
-            WantitemTip tip = Prefab("taskItem").AddComponent<WantitemTip>();
-            Fields<Image>(tip, "_image");
-            WantItemNumTip num = Prefab("taskItemextra").AddComponent<WantItemNumTip>();
-            Fields<Text>(num, "_text");
-        }
-
-        public static TaskSystem TodayMission()
-        {
-            return GameHost.Get<ScheduleManager>().GetCurDayMission()[0];
-        }
-    }
-
     public class TasksTests : IDisposable
     {
         public TasksTests()
@@ -126,16 +27,7 @@ namespace Game.Tests
         {
             CocoDebugSettingsData.Instance.IsDebugStoreMode = false;
             TabTale.Plugins.PSDK.PSDKMgr.Instance.GetBillingService().ApprovePurchases = false;
-            var ex = EngineLoop.Exceptions.ToList(); EngineLoop.Reset(); Assert.True(ex.Count == 0, string.Join("\n---\n", ex.Select(e => e.ToString())));
-        }
-
-        private static TaskSystem SelectMission(params TaskType[] types)
-        {
-            TaskRecordModel record = GameHost.Get<TaskRecordModel>();
-            TaskSystem mission = TaskRankHost.TodayMission();
-            mission.TaskItemsList = types.Select(t => new TaskItem(t)).ToList();
-            record.CurSelectTask = mission;
-            return mission;
+            CheckNoEngineExceptions();
         }
 
         // J5: a used item ticks the matching target (saved), a cancel un-ticks it, CompleteTask marks the task.
@@ -234,7 +126,7 @@ namespace Game.Tests
             ScheduleManager schedule = GameHost.Get<ScheduleManager>();
             int day = save.ScheduleData.CurDayNum;
             Assert.Equal(1, schedule.GetCurMissionCount());
-            TaskSystem mission = TaskRankHost.TodayMission();
+            TaskSystem mission = TodayMission();
             mission.missionID = 7;
             GameHost.Get<TaskRecordModel>().CurSelectTask = mission;
             int scheduleUpdates = 0;
@@ -261,36 +153,35 @@ namespace Game.Tests
 
         private static void SchedulePrefabs()
         {
-            ScheduleItem day = TaskRankHost.Prefab("scheduleItem").AddComponent<ScheduleItem>();
-            TaskRankHost.Fields<Text>(day, "_title");
-            TaskRankHost.Fields<Image>(day, "_bgImage", "_titleBg");
-            TaskRankHost.Objects(day, "_missionGrid", "_bannerGrid", "_todadyTip", "_stickGroup");
-            Transform sticks = TaskRankHost.Get<Transform>(day, "_stickGroup");
-            for (int i = 0; i < 4; i++) TaskRankHost.Node("stick" + i, sticks).SetActive(false);
+            ScheduleItem day = Prefab("scheduleItem").AddComponent<ScheduleItem>();
+            Fields<Text>(day, "_title");
+            Fields<Image>(day, "_bgImage", "_titleBg");
+            Objects(day, "_missionGrid", "_bannerGrid", "_todadyTip", "_stickGroup");
+            Transform sticks = Get<Transform>(day, "_stickGroup");
+            for (int i = 0; i < 4; i++) Node("stick" + i, sticks).SetActive(false);
 
-            MissionItem mission = TaskRankHost.Prefab("missionItem").AddComponent<MissionItem>();
-            TaskRankHost.Fields<Text>(mission, "_customName");
-            TaskRankHost.Fields<Image>(mission, "_bgImage");
-            TaskRankHost.Fields<CocoUITweenScaleButton>(mission, "_button");
-            TaskRankHost.Objects(mission, "_completeTip", "_completeBg");
+            MissionItem mission = Prefab("missionItem").AddComponent<MissionItem>();
+            Fields<Text>(mission, "_customName");
+            Fields<Image>(mission, "_bgImage");
+            Fields<CocoUITweenScaleButton>(mission, "_button");
+            Objects(mission, "_completeTip", "_completeBg");
 
-            BannerItem banner = TaskRankHost.Prefab("bannerItem").AddComponent<BannerItem>();
-            TaskRankHost.Fields<Image>(banner, "_bgImage", "_iconImage");
-            TaskRankHost.Fields<Text>(banner, "_describe");
+            BannerItem banner = Prefab("bannerItem").AddComponent<BannerItem>();
+            Fields<Image>(banner, "_bgImage", "_iconImage");
+            Fields<Text>(banner, "_describe");
 
-            SchedulePopup popup = TaskRankHost.Prefab("Schedule").AddComponent<SchedulePopup>();
-            TaskRankHost.Objects(popup, "_dayGrid");
-            ScheduleEndTip end = TaskRankHost.Child<ScheduleEndTip>(popup.transform, "endTip");
-            TaskRankHost.Fields<Text>(end, "_dayText", "_tipText");
-            TaskRankHost.Set(popup, "_endTip", end);
+            SchedulePopup popup = Prefab("Schedule").AddComponent<SchedulePopup>();
+            Objects(popup, "_dayGrid");
+            ScheduleEndTip end = Node<ScheduleEndTip>("endTip", popup.transform);
+            Fields<Text>(end, "_dayText", "_tipText");
+            Set(popup, "_endTip", end);
         }
 
         // J8: the calendar shows the cycle's day cards; tapping today's open mission sends MeetingSignal.
         [Fact]
         public void SchedulePopup_ShowsDays_TodayMissionSendsMeeting()
         {
-            GameHost.Boot();
-            CocoMainController.EnterScene(CocoSceneID.Map);
+            BootIntoScene(CocoSceneID.Map);
             EngineLoop.RunFrames(2);
             SchedulePrefabs();
             ScheduleData data = GameHost.Get<ScheduleManager>().ScheduleData;
@@ -300,64 +191,39 @@ namespace Game.Tests
             SchedulePopup popup = SchedulePopup.Instane;
             Assert.NotNull(popup);
             Assert.Equal(data.ScheduleElements.Count, popup.Items.Count);
-            Assert.Equal("Day 1", TaskRankHost.Get<Text>(popup.Items[0], "_title").text);
-            Assert.Equal("Day " + data.EndDay, TaskRankHost.Get<Text>(TaskRankHost.Get<ScheduleEndTip>(popup, "_endTip"), "_dayText").text);
+            Assert.Equal("Day 1", Get<Text>(popup.Items[0], "_title").text);
+            Assert.Equal("Day " + data.EndDay, Get<Text>(Get<ScheduleEndTip>(popup, "_endTip"), "_dayText").text);
             Assert.NotEmpty(popup.Items[1].GetComponentsInChildren<BannerItem>()); // day 2 has its banner
 
             TaskSystem sent = null;
             GameHost.Get<MeetingSignal>().AddListener(t => sent = t);
             MissionItem future = popup.Items[1].GetComponentInChildren<MissionItem>();
-            TaskRankHost.Click(TaskRankHost.Get<CocoUITweenScaleButton>(future, "_button"));
+            Click(Get<CocoUITweenScaleButton>(future, "_button"));
             Assert.Null(sent);
             MissionItem today = popup.Items[0].GetComponentInChildren<MissionItem>();
-            TaskRankHost.Click(TaskRankHost.Get<CocoUITweenScaleButton>(today, "_button"));
-            Assert.Same(TaskRankHost.TodayMission(), sent);
+            Click(Get<CocoUITweenScaleButton>(today, "_button"));
+            Assert.Same(TodayMission(), sent);
             EngineLoop.RunFrames(1);
             Assert.Null(SchedulePopup.Instane);
-        }
-
-        private static void TaskCardPrefab()
-        {
-            TaskRankHost.WantItemPrefabs();
-            TaskSystemItemControl card = TaskRankHost.Prefab("TaskSystemItem").AddComponent<TaskSystemItemControl>();
-            TaskRankHost.Fields<Image>(card, "_envelope");
-            TaskRankHost.Fields<Text>(card, "_customName", "_addHeartNum");
-            TaskRankHost.Fields<GameUINormalButton>(card, "_meetButton");
-            TaskRankHost.Objects(card, "_grid");
-        }
-
-        private static TaskPanelControl CreateTaskPanel()
-        {
-            TaskCardPrefab();
-            GameObject root = TaskRankHost.Node("TaskPanel");
-            root.SetActive(false);
-            TaskPanelControl panel = root.AddComponent<TaskPanelControl>();
-            TaskRankHost.Objects(panel, "_mask", "_mainPanel");
-            TaskRankHost.Fields<GameUINormalButton>(panel, "_closeButton");
-            TaskRankHost.Fields<VerticalLayoutGroup>(panel, "_grid");
-            TaskRankHost.Fields<ScrollRect>(panel, "_scroll");
-            TaskRankHost.Set(panel, "_animTime", 0.3f);
-            root.SetActive(true);
-            return panel;
         }
 
         // J9: the task panel lists today's open missions; Meet picks one for the meeting.
         [Fact]
         public void TaskPanel_ListsOpenMissions_MeetSelects()
         {
-            GameHost.Boot();
-            CocoMainController.EnterScene(CocoSceneID.Map);
+            BootIntoScene(CocoSceneID.Map);
             EngineLoop.RunFrames(2);
-            TaskPanelControl panel = CreateTaskPanel();
+            TaskCardPrefabs();
+            TaskPanelControl panel = TaskPanel(null);
             EngineLoop.RunFrames(2);
-            Transform grid = TaskRankHost.Get<Transform>(panel, "_grid");
+            Transform grid = Get<Transform>(panel, "_grid");
             TaskSystemItemControl card = Assert.Single(grid.GetComponentsInChildren<TaskSystemItemControl>());
-            TaskSystem mission = TaskRankHost.TodayMission();
+            TaskSystem mission = TodayMission();
             Assert.Same(mission, card.ItemInfo);
 
             panel.Show();
             EngineLoop.RunSeconds(1);
-            TaskRankHost.Click(TaskRankHost.Get<GameUINormalButton>(card, "_meetButton"));
+            Click(Get<GameUINormalButton>(card, "_meetButton"));
             Assert.Same(mission, GameHost.Get<TaskRecordModel>().CurSelectTask);
             Assert.Equal(MeetingState.Meeting, GameHost.Get<MapSceneData>().CurMeetingState);
             Assert.Equal(1, mission.missionID);
@@ -369,77 +235,47 @@ namespace Game.Tests
         public void TaskCard_FiveTasks_TwoIconsAndPlusThree()
         {
             GameHost.Boot();
-            TaskCardPrefab();
-            Transform parent = TaskRankHost.Node("grid").transform;
-            TaskSystem mission = TaskRankHost.TodayMission();
+            TaskCardPrefabs();
+            Transform parent = Node("grid").transform;
+            TaskSystem mission = TodayMission();
             mission.TaskItemsList = new[] { TaskType.BridalSaloon, TaskType.GroomSaloon, TaskType.Venue, TaskType.DJs, TaskType.Cake }
                 .Select(t => new TaskItem(t)).ToList();
             TaskSystemItemControl card = TaskSystemItemControl.CreateItem(parent, mission, null);
-            Transform slots = TaskRankHost.Get<Transform>(card, "_grid");
+            Transform slots = Get<Transform>(card, "_grid");
             Assert.Equal(2, slots.GetComponentsInChildren<WantitemTip>().Length);
             WantItemNumTip extra = Assert.Single(slots.GetComponentsInChildren<WantItemNumTip>());
-            Assert.Equal("+3", TaskRankHost.Get<Text>(extra, "_text").text);
-        }
-
-        private static void TaskElementPrefab(string path, bool bonus)
-        {
-            GameObject go = TaskRankHost.Prefab(path);
-            TaskElement e = bonus ? go.AddComponent<BounsTaskElement>() : go.AddComponent<TaskElement>();
-            TaskRankHost.Objects(e, "_normalBg", "_check");
-            TaskRankHost.Fields<CanvasGroup>(e, "_completeBg");
-            TaskRankHost.Fields<Image>(e, "_contentIcon");
-            TaskRankHost.Fields<Text>(e, "_title");
-            TaskRankHost.Fields<ParticleSystem>(e, "_effect");
-            if (bonus) TaskRankHost.Objects(e, "_lockTip");
+            Assert.Equal("+3", Get<Text>(extra, "_text").text);
         }
 
         private static MeetingPanelControl CreateMeetingPanel()
         {
-            TaskRankHost.WantItemPrefabs();
-            TaskElementPrefab("taskElement", false);
-            TaskElementPrefab("bounsTaskElement", true);
-            GameObject canvas = TaskRankHost.Node("Canvas");
-            canvas.AddComponent<CanvasBounds>();
-            GameObject root = TaskRankHost.Node("MeetingPanel", canvas.transform);
-            root.SetActive(false);
-            MeetingPanelControl panel = root.AddComponent<MeetingPanelControl>();
-            TaskRankHost.Objects(panel, "_thinkBubble", "_bottomPanel", "_specialButton", "_shieldObject");
-            TaskRankHost.Fields<HorizontalLayoutGroup>(panel, "_thinkLayout", "_taskElementsLayout");
-            TaskRankHost.Fields<GameUINormalButton>(panel, "_closeButton");
-            TaskRankHost.Fields<Image>(panel, "_tipBg");
-            TaskRankHost.Objects(panel, "_gridRectTransform");
-            WeddingTimeButton wedding = TaskRankHost.Child<WeddingTimeButton>(root.transform, "wedding");
-            TaskRankHost.Objects(wedding, "_normalState", "_effectRing");
-            TaskRankHost.Fields<CanvasGroup>(wedding, "_completeState");
-            TaskRankHost.Fields<ParticleSystem>(wedding, "_effect");
-            TaskRankHost.Set(panel, "_weedingButton", wedding);
-            root.SetActive(true);
-            return panel;
+            WantItemPrefabs();
+            TaskElementPrefabs();
+            return MeetingPanel(Node<CanvasBounds>("Canvas").transform);
         }
 
         // J10: the meeting panel shows the couple's task cards; a map card opens its screen, a scene card enters it.
         [Fact]
         public void MeetingPanel_TaskCards_OpenScreenOrScene()
         {
-            GameHost.Boot();
-            CocoMainController.EnterScene(CocoSceneID.Map);
+            BootIntoScene(CocoSceneID.Map);
             EngineLoop.RunFrames(2);
             MeetingPanelControl panel = CreateMeetingPanel();
             TaskSystem mission = SelectMission(TaskType.GroomSaloon, TaskType.Venue, TaskType.Cake);
             panel.ShowUIWithAnim();
             EngineLoop.RunSeconds(1);
-            TaskElement[] cards = TaskRankHost.Get<HorizontalLayoutGroup>(panel, "_taskElementsLayout").GetComponentsInChildren<TaskElement>();
+            TaskElement[] cards = Get<HorizontalLayoutGroup>(panel, "_taskElementsLayout").GetComponentsInChildren<TaskElement>();
             Assert.Equal(3, cards.Length);
             BounsTaskElement cake = Assert.IsType<BounsTaskElement>(cards[2]);
             Assert.True(cake.IsLock);
-            Assert.True(TaskRankHost.Get<GameObject>(cake, "_lockTip").activeSelf);
+            Assert.True(Get<GameObject>(cake, "_lockTip").activeSelf);
 
             var opened = new List<TaskType>();
             GameHost.Get<ScreenTaskOpenSignal>().AddListener(opened.Add);
-            TaskRankHost.Click(cards[1]);
+            Click(cards[1]);
             Assert.Equal(new[] { TaskType.Venue }, opened);
             Assert.Same(mission.TaskItemsList[1], GameHost.Get<TaskRecordModel>().CurStartTaskItem);
-            TaskRankHost.Click(cards[0]);
+            Click(cards[0]);
             Assert.Equal(CocoSceneID.DressUp, GameHost.Get<GameGlobalData>().CurSceneID);
         }
 
@@ -447,8 +283,7 @@ namespace Game.Tests
         [Fact]
         public void BonusCard_UnlocksWhenPackBought()
         {
-            GameHost.Boot();
-            CocoMainController.EnterScene(CocoSceneID.Map);
+            BootIntoScene(CocoSceneID.Map);
             EngineLoop.RunFrames(2);
             MeetingPanelControl panel = CreateMeetingPanel();
             SelectMission(TaskType.BridalSaloon, TaskType.Cake);
@@ -471,18 +306,18 @@ namespace Game.Tests
             mission.TaskItemsList[0].TaskTargetItems.Add(new TaskTargetItem { TargetItem = "veil_01", IconName = "i1" });
             mission.TaskItemsList[0].TaskTargetItems.Add(new TaskTargetItem { TargetItem = "shoes_02", IconName = "i2" });
             GameHost.Get<GameGlobalData>().CurSceneID = CocoSceneID.DressUp;
-            TaskRankHost.WantItemPrefabs();
-            TaskTip tipPrefab = TaskRankHost.Prefab("taskTipitem").AddComponent<TaskTip>();
-            TaskRankHost.Objects(tipPrefab, "_completeTip");
-            TaskRankHost.Set(tipPrefab, "_itemTip", TaskRankHost.Child<WantitemTip>(tipPrefab.transform, "item"));
-            TaskTipControl control = TaskRankHost.Node("TaskTip").AddComponent<TaskTipControl>();
+            WantItemPrefabs();
+            TaskTip tipPrefab = Prefab("taskTipitem").AddComponent<TaskTip>();
+            Objects(tipPrefab, "_completeTip");
+            Set(tipPrefab, "_itemTip", Node<WantitemTip>("item", tipPrefab.transform));
+            TaskTipControl control = Node<TaskTipControl>("TaskTip");
 
             TaskItem task = GameHost.Get<GameTaskManager>().GetCurSceneTaskItem(true);
             Assert.Same(mission.TaskItemsList[0], task);
             control.ShowTip(task);
             EngineLoop.RunSeconds(0.5f);
             Assert.Equal(2, control.Tips.Count);
-            GameObject done = TaskRankHost.Get<GameObject>(control.Tips[0], "_completeTip");
+            GameObject done = Get<GameObject>(control.Tips[0], "_completeTip");
             Assert.False(done.activeSelf);
             GameHost.Get<UseItemSignal>().Dispatch(TaskType.BridalSaloon, "veil_01");
             Assert.True(done.activeSelf);
@@ -496,10 +331,10 @@ namespace Game.Tests
 
         private static ScorePanleControl CreateHud()
         {
-            GameObject root = TaskRankHost.Node("ScorePanel");
+            GameObject root = Node("ScorePanel");
             root.SetActive(false);
             ScorePanleControl hud = root.AddComponent<ScorePanleControl>();
-            TaskRankHost.Fields<Text>(hud, "_levelText", "_ScoreText", "_scoreTip", "_rankLevel");
+            Fields<Text>(hud, "_levelText", "_ScoreText", "_scoreTip", "_rankLevel");
             root.SetActive(true);
             return hud;
         }
@@ -512,28 +347,28 @@ namespace Game.Tests
             GameSaveModule save = GameHost.Get<GameSaveModule>();
             ScorePanleControl hud = CreateHud();
             EngineLoop.RunFrames(2);
-            Assert.Equal("1", TaskRankHost.Get<Text>(hud, "_levelText").text);
-            Assert.Equal("50th", TaskRankHost.Get<Text>(hud, "_rankLevel").text);
-            Assert.Equal("0", TaskRankHost.Get<Text>(hud, "_ScoreText").text);
+            Assert.Equal("1", Get<Text>(hud, "_levelText").text);
+            Assert.Equal("50th", Get<Text>(hud, "_rankLevel").text);
+            Assert.Equal("0", Get<Text>(hud, "_ScoreText").text);
 
             GameHost.Get<AddScoreSignal>().Dispatch(40);
             EngineLoop.RunSeconds(0.5f);
-            int mid = int.Parse(TaskRankHost.Get<Text>(hud, "_ScoreText").text);
+            int mid = int.Parse(Get<Text>(hud, "_ScoreText").text);
             Assert.InRange(mid, 1, 39);
             EngineLoop.RunSeconds(1);
-            Assert.Equal("40", TaskRankHost.Get<Text>(hud, "_ScoreText").text);
+            Assert.Equal("40", Get<Text>(hud, "_ScoreText").text);
 
-            LevelUpEffectPopup levelUp = TaskRankHost.Prefab("LevelUp").AddComponent<LevelUpEffectPopup>();
-            TaskRankHost.Fields<Text>(levelUp, "_levelNum");
-            TaskRankHost.Objects(levelUp, "_hidePos", "_heart");
+            LevelUpEffectPopup levelUp = Prefab("LevelUp").AddComponent<LevelUpEffectPopup>();
+            Fields<Text>(levelUp, "_levelNum");
+            Objects(levelUp, "_hidePos", "_heart");
             save.LevelData.LevelNum = 3;
             LevelUpEffectPopup popup = (LevelUpEffectPopup)CocoMainController.ShowPopup("LevelUp");
             EngineLoop.RunFrames(2);
-            Assert.Equal("3", TaskRankHost.Get<Text>(popup, "_levelNum").text);
-            Assert.Equal("1", TaskRankHost.Get<Text>(hud, "_levelText").text);
+            Assert.Equal("3", Get<Text>(popup, "_levelNum").text);
+            Assert.Equal("1", Get<Text>(hud, "_levelText").text);
             EngineLoop.RunSeconds(3.5f);
             Assert.False(popup);
-            Assert.Equal("3", TaskRankHost.Get<Text>(hud, "_levelText").text);
+            Assert.Equal("3", Get<Text>(hud, "_levelText").text);
         }
 
         // J13: the HUD countdown runs while nothing is bought and hides once the full version is; the popup shows the time left.
@@ -543,20 +378,20 @@ namespace Game.Tests
             GameHost.Boot();
             GameSaveModule save = GameHost.Get<GameSaveModule>();
             save.SpecialInfo.SaveTime = CCTool.RecordCurTime(); // shown now: 2 days left
-            GameObject root = TaskRankHost.Node("SpecialOff");
+            GameObject root = Node("SpecialOff");
             root.SetActive(false);
             SpecialOffState state = root.AddComponent<SpecialOffState>();
-            TaskRankHost.Fields<Text>(state, "_hours", "_tips", "_minutes");
+            Fields<Text>(state, "_hours", "_tips", "_minutes");
             root.SetActive(true);
             EngineLoop.RunFrames(2);
             Assert.True(root.activeSelf);
-            Assert.Contains(TaskRankHost.Get<Text>(state, "_hours").text, new[] { "47", "48" });
+            Assert.Contains(Get<Text>(state, "_hours").text, new[] { "47", "48" });
 
-            SpecialOfferControl offer = TaskRankHost.Prefab("Store_Special").AddComponent<SpecialOfferControl>();
-            TaskRankHost.Fields<Text>(offer, "_countDownTime", "_allItemText");
+            SpecialOfferControl offer = Prefab("Store_Special").AddComponent<SpecialOfferControl>();
+            Fields<Text>(offer, "_countDownTime", "_allItemText");
             CocoGenericPopupBase popup = CocoMainController.ShowPopup("Store_Special");
             EngineLoop.RunFrames(2);
-            Assert.StartsWith("47:59", TaskRankHost.Get<Text>(popup, "_countDownTime").text);
+            Assert.StartsWith("47:59", Get<Text>(popup, "_countDownTime").text);
 
             TabTale.Plugins.PSDK.PSDKMgr.Instance.GetBillingService().ApprovePurchases = true;
             GameHost.Get<GameGlobalData>().StoreControl.Buy(CocoStoreID.FullVersion);
@@ -591,21 +426,20 @@ namespace Game.Tests
 
         private static void DebugPrefabs()
         {
-            TaskCanvas canvas = TaskRankHost.Prefab("TaskCanvas").AddComponent<TaskCanvas>();
-            TaskRankHost.Objects(canvas, "_tipRoot", "_debugRoot");
-            TaskDebug debug = TaskRankHost.Prefab("TaskDebug").AddComponent<TaskDebug>();
-            TaskRankHost.Fields<Button>(debug, "_panelButton", "_deletedTaskButton", "_completetaskButton", "_clearLog", "_CurTask");
-            TaskRankHost.Objects(debug, "_mainPanel");
-            TaskRankHost.Fields<Text>(debug, "_contentText", "_lvInfo");
-            TaskRankHost.Fields<Scrollbar>(debug, "_scrollbar");
-            TaskRankHost.Fields<Slider>(debug, "_slider");
-            TestTaskCreateButton create = TaskRankHost.Child<TestTaskCreateButton>(debug.transform, "create");
-            TaskRankHost.Objects(create, "m_Root");
-            TaskRankHost.Fields<Text>(create, "m_Info");
-            TestTeskTypeButton type = TaskRankHost.Child<TestTeskTypeButton>(TaskRankHost.Get<Transform>(create, "m_Root"), "venue");
-            type.gameObject.AddComponent<Image>();
+            TaskCanvas canvas = Prefab("TaskCanvas").AddComponent<TaskCanvas>();
+            Objects(canvas, "_tipRoot", "_debugRoot");
+            TaskDebug debug = Prefab("TaskDebug").AddComponent<TaskDebug>();
+            Fields<Button>(debug, "_panelButton", "_deletedTaskButton", "_completetaskButton", "_clearLog", "_CurTask");
+            Objects(debug, "_mainPanel");
+            Fields<Text>(debug, "_contentText", "_lvInfo");
+            Fields<Scrollbar>(debug, "_scrollbar");
+            Fields<Slider>(debug, "_slider");
+            TestTaskCreateButton create = Node<TestTaskCreateButton>("create", debug.transform);
+            Objects(create, "m_Root");
+            Fields<Text>(create, "m_Info");
+            TestTeskTypeButton type = Node<TestTeskTypeButton>("venue", Get<Transform>(create, "m_Root"));
             type.type = TaskType.Venue;
-            TaskRankHost.Set(debug, "m_TaskCrateButton", create);
+            Set(debug, "m_TaskCrateButton", create);
         }
 
         // J14: the debug console exists only in debug store mode; it completes, reports, levels and creates tasks.
@@ -614,13 +448,13 @@ namespace Game.Tests
         {
             GameHost.Clean();
             DebugPrefabs();
-            TaskRankHost.Start();
+            GameHost.Start();
             Assert.Null(UnityEngine.Object.FindObjectOfType<TaskDebug>());
 
             CocoDebugSettingsData.Instance.IsDebugStoreMode = true;
             GameHost.Clean(GameHost.DataPath);
             DebugPrefabs();
-            TaskRankHost.Start();
+            GameHost.Start();
             TaskDebug debug = UnityEngine.Object.FindObjectOfType<TaskDebug>();
             Assert.NotNull(debug);
             GameSaveModule save = GameHost.Get<GameSaveModule>();
@@ -628,23 +462,23 @@ namespace Game.Tests
 
             int levelUps = 0;
             GameHost.Get<LevelUpSignal>().AddListener(() => levelUps++);
-            TaskRankHost.Get<Slider>(debug, "_slider").value = 0.5f;
+            Get<Slider>(debug, "_slider").value = 0.5f;
             Assert.Equal(15, save.LevelData.LevelNum);
             Assert.Equal(1, levelUps);
 
-            TestTaskCreateButton create = TaskRankHost.Get<TestTaskCreateButton>(debug, "m_TaskCrateButton");
-            TaskRankHost.Click(create);
-            TaskRankHost.Click(create.GetComponentInChildren<TestTeskTypeButton>());
-            TaskRankHost.Click(create);
+            TestTaskCreateButton create = Get<TestTaskCreateButton>(debug, "m_TaskCrateButton");
+            Click(create);
+            Click(create.GetComponentInChildren<TestTeskTypeButton>());
+            Click(create);
             TaskSystem mission = record.CurSelectTask;
             Assert.Equal(new[] { TaskType.Venue }, mission.TaskItemsList.Select(t => t.TaskType));
 
             record.CurStartTaskItem = mission.TaskItemsList[0];
-            TaskRankHost.Get<Button>(debug, "_completetaskButton").onClick.Invoke();
+            Get<Button>(debug, "_completetaskButton").onClick.Invoke();
             Assert.True(mission.TaskItemsList[0].TaskCompleteState);
-            TaskRankHost.Get<Button>(debug, "_CurTask").onClick.Invoke();
-            Assert.Contains("taskType:Venue", TaskRankHost.Get<Text>(debug, "_contentText").text);
-            TaskRankHost.Get<Button>(debug, "_deletedTaskButton").onClick.Invoke();
+            Get<Button>(debug, "_CurTask").onClick.Invoke();
+            Assert.Contains("taskType:Venue", Get<Text>(debug, "_contentText").text);
+            Get<Button>(debug, "_deletedTaskButton").onClick.Invoke();
             Assert.True(mission.MissionComplete);
         }
     }
