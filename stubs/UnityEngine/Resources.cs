@@ -97,13 +97,6 @@ namespace UnityEngine
             string file = FindFile(path);
             if (type == typeof(TextAsset) || (type == typeof(Object) && file != null))
                 return file == null ? null : new TextAsset(File.ReadAllBytes(file));
-            if (typeof(ScriptableObject).IsAssignableFrom(type))
-            {
-                if (file == null) return null;
-                var so = ScriptableObject.CreateInstance(type);
-                JsonUtility.FromJsonOverwrite(File.ReadAllText(file), so);
-                return so;
-            }
             if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type) || type == typeof(Object)) return null;
             if (type == typeof(Sprite)) return Sprite.Create(Texture2D.Placeholder(Path.GetFileName(path)), new Rect(0, 0, 4, 4), new Vector2(0.5f, 0.5f));
             if (type == typeof(Texture) || type == typeof(Texture2D)) return Texture2D.Placeholder(Path.GetFileName(path));
