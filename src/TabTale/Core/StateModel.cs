@@ -70,15 +70,5 @@ namespace TabTale
     public class ConfigModel<T> where T : class, IConfigData
     {
         protected System.Collections.Generic.List<T> _configs = new System.Collections.Generic.List<T>();
-
-        public System.Collections.Generic.List<T> GetAllConfigs()
-        {
-            return _configs;
-        }
-
-        public void SetConfigs(System.Collections.Generic.List<T> configs)
-        {
-            _configs = configs ?? new System.Collections.Generic.List<T>();
-        }
     }
 }

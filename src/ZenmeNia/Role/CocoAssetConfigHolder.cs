@@ -223,11 +223,6 @@ namespace ZenmeNia
             return roleHolders.Find(h => h.id == roleId);
         }
 
-        public CocoDressCategoryHolder GetCategoryHolder(string categoryId)
-        {
-            return categoryHolders.Find(h => h.id == categoryId);
-        }
-
         public CocoDressItemHolder GetItemHolder(string itemId)
         {
             CocoDressItemHolder holder;

@@ -39,7 +39,6 @@ namespace ZenmeNia
             m_ConfigHolder = configHolder;
         }
 
-        public List<CocoDressItemModelSet> DressItems { get { return new List<CocoDressItemModelSet>(m_Items); } }
 
         public void AddDressItem(string itemId, Action<CocoDressItemModelSet> onFinish = null)
         {
@@ -114,11 +113,6 @@ namespace ZenmeNia
             {
                 if (set.ItemHolder.ParentHolder.coverLayer == layer) set.IsActive = active;
             }
-        }
-
-        public bool IsCoverLayerActive(CocoDressCoverLayer layer)
-        {
-            return !m_HiddenLayers.Contains(layer);
         }
 
         /// <summary>Binds the skinned renderers of an outside model to this role's bones (by bone name).</summary>

@@ -131,12 +131,6 @@ namespace ZenmeNia
             LateUpdate();
         }
 
-        public void DisableFollowFreezeY()
-        {
-            IsFollowFreezeY = false;
-            transform.localPosition = Vector3.zero;
-        }
-
         private void LateUpdate()
         {
             if (!IsFollowFreezeY || transform.parent == null) return;

@@ -30,11 +30,6 @@ namespace ZenmeNia
         private bool m_DragFollow;
         private bool m_DraggedSincePress;
 
-        public bool IsDragging
-        {
-            get { return m_PointerDragging; }
-        }
-
         /// <summary>The click that ends a drag does not count.</summary>
         public override void OnPointerClick(PointerEventData eventData)
         {
