@@ -87,8 +87,9 @@ namespace Game
             RegisterScene(CocoSceneID.WeddingDance, "WeddingDance", typeof(Game.Wedding.WeddingDanceModule));
 
             // Restore what was saved: each model loads its file as it is first made.
-            Debug.Log("Restored: " + CocoRoot.GetInstance<GameSaveModule>().GetType().Name + ", "
-                + CocoRoot.GetInstance<TaskRecordModel>().CurTaskSystems.Count + " saved missions");
+            CocoRoot.GetInstance<GameSaveModule>();
+            int savedMissions = CocoRoot.GetInstance<TaskRecordModel>().CurTaskSystems.Count;
+            Debug.Log(savedMissions > 0 ? "Saved state restored: " + savedMissions + " missions" : "No saved state: a new one is created");
             CocoRoot.GetInstance<GameRoleStateModel>();
             CocoRoot.GetInstance<GameRecordStateModel>();
             CocoRoot.GetInstance<RankSaveModule>();
