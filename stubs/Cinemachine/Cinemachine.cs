@@ -9,7 +9,7 @@ namespace Cinemachine
 {
     public struct CinemachineBlendDefinition
     {
-        public enum Style { Cut, EaseInOut, EaseIn, EaseOut, HardIn, HardOut, Linear, Custom }
+        public enum Style { Cut, EaseInOut, Linear = 6 }
         public Style m_Style;
         public float m_Time;
         public CinemachineBlendDefinition(Style style, float time) { m_Style = style; m_Time = time; }
@@ -54,7 +54,6 @@ namespace Cinemachine
 
         /// <summary>The virtual camera the brain follows.</summary>
         public CinemachineVirtualCameraBase ActiveVirtualCamera { get; private set; }
-        public bool IsBlending { get { return m_BlendLeft > 0f; } }
 
         float m_BlendLeft;
         Vector3 m_FromPos;

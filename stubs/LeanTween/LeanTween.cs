@@ -14,7 +14,7 @@ public enum LeanTweenType
     easeInQuart, easeOutQuart, easeInOutQuart, easeInQuint, easeOutQuint, easeInOutQuint,
     easeInSine, easeOutSine, easeInOutSine, easeInExpo, easeOutExpo, easeInOutExpo, easeInCirc, easeOutCirc, easeInOutCirc,
     easeInBounce, easeOutBounce, easeInOutBounce, easeInBack, easeOutBack, easeInOutBack,
-    easeInElastic, easeOutElastic, easeInOutElastic, easeSpring, easeShake, punch, once, clamp, pingPong, animationCurve
+    easeInElastic, easeOutElastic, easeInOutElastic, once = 35, pingPong = 37
 }
 
 public class LTDescr
@@ -39,31 +39,18 @@ public class LTDescr
     int direction = 1;
 
     public LTDescr setEase(LeanTweenType ease) { tweenType = ease; return this; }
-    public LTDescr setEaseLinear() { return setEase(LeanTweenType.linear); }
     public LTDescr setEaseInSine() { return setEase(LeanTweenType.easeInSine); }
     public LTDescr setEaseOutSine() { return setEase(LeanTweenType.easeOutSine); }
     public LTDescr setEaseInOutSine() { return setEase(LeanTweenType.easeInOutSine); }
-    public LTDescr setEaseInQuad() { return setEase(LeanTweenType.easeInQuad); }
-    public LTDescr setEaseOutQuad() { return setEase(LeanTweenType.easeOutQuad); }
     public LTDescr setEaseInOutQuad() { return setEase(LeanTweenType.easeInOutQuad); }
-    public LTDescr setEaseInBack() { return setEase(LeanTweenType.easeInBack); }
-    public LTDescr setEaseOutBack() { return setEase(LeanTweenType.easeOutBack); }
     public LTDescr setEaseInOutBack() { return setEase(LeanTweenType.easeInOutBack); }
-    public LTDescr setEaseOutElastic() { return setEase(LeanTweenType.easeOutElastic); }
     public LTDescr setDelay(float d) { delay = d; return this; }
-    public LTDescr setTime(float t) { time = t; return this; }
     public LTDescr setIgnoreTimeScale(bool ignore) { useEstimatedTime = ignore; return this; }
-    public LTDescr setUseEstimatedTime(bool ignore) { useEstimatedTime = ignore; return this; }
     public LTDescr setOnComplete(Action action) { onComplete = action; return this; }
-    public LTDescr setOnUpdate(Action<float> action) { onUpdate = action; return this; }
     public LTDescr setDestroyOnComplete(bool d) { destroyOnComplete = d; return this; }
     /// <summary>Goes there and back <paramref name="loops"/> times (each way one leg of the tween's time); no argument: forever.</summary>
     public LTDescr setLoopPingPong() { loopType = LeanTweenType.pingPong; if (loopCount == 0) loopCount = -1; return this; }
     public LTDescr setLoopPingPong(int loops) { loopType = LeanTweenType.pingPong; loopCount = loops == -1 ? -1 : loops * 2; return this; }
-    public LTDescr setLoopClamp() { loopType = LeanTweenType.clamp; if (loopCount == 0) loopCount = -1; return this; }
-    public LTDescr setLoopClamp(int loops) { loopType = LeanTweenType.clamp; loopCount = loops; return this; }
-    public LTDescr setRepeat(int repeat) { loopCount = repeat; if (loopType == LeanTweenType.once) loopType = LeanTweenType.clamp; return this; }
-    public LTDescr setLoopOnce() { loopType = LeanTweenType.once; loopCount = 0; return this; }
 
     /// <summary>Advances by dt; true when the tween has finished.</summary>
     internal bool Step(float dt)
@@ -122,8 +109,6 @@ public class LeanTween : MonoBehaviour
     // The runner goes only with the whole engine (a reset): its tweens go with it.
     void OnDestroy() { if (ReferenceEquals(this, s_Runner)) { s_Tweens.Clear(); s_Runner = null; } }
 
-    /// <summary>Advances every running tween; the runner calls it once a frame.</summary>
-    public static void Tick(float dt) { Tick(dt, dt); }
     public static void Tick(float dt, float unscaledDt)
     {
         foreach (LTDescr d in s_Tweens.ToArray())
@@ -136,9 +121,6 @@ public class LeanTween : MonoBehaviour
             if (d.onComplete != null) d.onComplete();
         }
     }
-
-    /// <summary>Tweens still running (a test can read it).</summary>
-    public static int tweensRunning { get { return s_Tweens.Count; } }
 
     static LTDescr Add(GameObject go, float time, Func<Action<float>> init)
     {
@@ -181,7 +163,6 @@ public class LeanTween : MonoBehaviour
     }
     public static LTDescr moveLocalX(GameObject go, float to, float time) { return Axis(go, to, time, true, 0); }
     public static LTDescr moveLocalY(GameObject go, float to, float time) { return Axis(go, to, time, true, 1); }
-    public static LTDescr moveLocalZ(GameObject go, float to, float time) { return Axis(go, to, time, true, 2); }
 
     // Moves one axis of the (local) position; the other two stay as they are each frame.
     static LTDescr Axis(GameObject go, float to, float time, bool local, int axis)
@@ -204,7 +185,6 @@ public class LeanTween : MonoBehaviour
         Transform t = go.transform;
         return Add(go, time, () => { Vector3 from = t.localScale; return r => t.localScale = V(from, to, r); });
     }
-    public static LTDescr scale(RectTransform rt, Vector3 to, float time) { return scale(rt.gameObject, to, time); }
 
     public static LTDescr rotate(GameObject go, Vector3 to, float time)
     {
@@ -244,7 +224,6 @@ public class LeanTween : MonoBehaviour
         });
     }
 
-    public static LTDescr value(GameObject go, float from, float to, float time) { return value(go, (Action<float>)null, from, to, time); }
     public static LTDescr value(GameObject go, Action<float> callOnUpdate, float from, float to, float time)
     {
         LTDescr d = null;
@@ -259,10 +238,6 @@ public class LeanTween : MonoBehaviour
     public static LTDescr value(GameObject go, Action<Color> callOnUpdate, Color from, Color to, float time)
     {
         return Add(go, time, () => r => callOnUpdate(Color.Lerp(from, to, r)));
-    }
-    public static LTDescr value(GameObject go, Action<Vector3> callOnUpdate, Vector3 from, Vector3 to, float time)
-    {
-        return Add(go, time, () => r => callOnUpdate(V(from, to, r)));
     }
 
     public static LTDescr delayedCall(float delayTime, Action callback) { return delayedCall(null, delayTime, callback); }
@@ -285,11 +260,6 @@ public class LeanTween : MonoBehaviour
         }
     }
     public static void cancel(GameObject go, int uniqueId) { s_Tweens.RemoveAll(d => d.id == uniqueId && ReferenceEquals(d.gameObject, go)); }
-    public static void cancel(int uniqueId) { s_Tweens.RemoveAll(d => d.id == uniqueId); }
-    public static void cancelAll() { s_Tweens.Clear(); }
-    public static void reset() { s_Tweens.Clear(); }
-    public static bool isTweening(GameObject go) { return s_Tweens.Exists(d => d.hasTarget && ReferenceEquals(d.gameObject, go)); }
-    public static bool isTweening(int uniqueId) { return s_Tweens.Exists(d => d.id == uniqueId); }
 
     /// <summary>Eased ratio for t in 0..1 (Penner's equations).</summary>
     public static float Ease(LeanTweenType type, float t)
@@ -357,5 +327,4 @@ public static class LeanTweenExt
     public static LTDescr LeanScale(this GameObject go, Vector3 to, float time) { return LeanTween.scale(go, to, time); }
     public static LTDescr LeanScale(this Transform t, Vector3 to, float time) { return LeanTween.scale(t.gameObject, to, time); }
     public static LTDescr LeanMoveLocalY(this GameObject go, float to, float time) { return LeanTween.moveLocalY(go, to, time); }
-    public static LTDescr LeanMoveLocalY(this Transform t, float to, float time) { return LeanTween.moveLocalY(t.gameObject, to, time); }
 }

@@ -1,5 +1,5 @@
 // Stands in for the publisher SDK's (PSDK) billing / app transaction service. Unpaid: nothing is
-// owned and every purchase fails as cancelled, unless a test says otherwise (Grant, ApprovePurchases).
+// owned and every purchase fails as cancelled, unless a test says otherwise (ApprovePurchases).
 // Calls go to PsdkLog.Calls (service "Billing").
 using System;
 using System.Collections.Generic;
@@ -10,14 +10,12 @@ namespace TabTale
     {
         Success,
         Cancelled,
-        Failed,
     }
 
     public enum BillerErrors
     {
         NO_ERROR,
         PURCHASE_CANCELLED,
-        UNKNOWN_ERROR,
     }
 
     /// <summary>An item that can be bought in the app, by the game's item id.</summary>
@@ -56,20 +54,6 @@ namespace TabTale.SharedServices.AppTransactionService
             {
                 Raise(iapId, PurchaseIAPResultCode.Cancelled, BillerErrors.PURCHASE_CANCELLED);
             }
-        }
-
-        /// <summary>Reports again every product owned.</summary>
-        public void RestorePurchases()
-        {
-            Log("RestorePurchases", _owned.Count);
-            foreach (string iapId in new List<string>(_owned))
-                Raise(iapId, PurchaseIAPResultCode.Success, BillerErrors.NO_ERROR);
-        }
-
-        /// <summary>For tests: the player owns the product (as bought earlier), without a purchase event.</summary>
-        public void Grant(string iapId)
-        {
-            _owned.Add(iapId);
         }
 
         private void Raise(string iapId, PurchaseIAPResultCode result, BillerErrors error)

@@ -6,7 +6,6 @@ namespace TabTale
 {
     public interface IRateUsService
     {
-        bool NeverShow { get; set; }
     }
 
     public class RateUsService : IRateUsService

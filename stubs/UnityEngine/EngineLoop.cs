@@ -32,10 +32,6 @@ namespace UnityEngine
         {
             foreach (MonoBehaviour mb in ActiveBehaviours()) if (mb.m_Running) CallMessage(mb, message, arg);
         }
-        public static void SendApplicationPause(bool paused) { Broadcast("OnApplicationPause", paused); }
-        public static void SendApplicationFocus(bool focus) { Broadcast("OnApplicationFocus", focus); }
-
-        public static void RunFrame() { RunFrames(1); }
 
         public static void RunFrames(int n)
         {
@@ -153,7 +149,7 @@ namespace UnityEngine
             s_Coroutines.RemoveAll(c => c.m_Done);
         }
 
-        internal class Invocation { public MonoBehaviour owner; public string method; public float at; public float repeat; }
+        internal class Invocation { public string method; public float at; public float repeat; }
 
         internal static void QueueDestroy(Object obj, float delay)
         {
@@ -272,7 +268,6 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { m_Seconds = seconds; }
     }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
 
     public abstract class CustomYieldInstruction : IEnumerator
     {
@@ -295,18 +290,10 @@ namespace UnityEngine
         public WaitUntil(Func<bool> predicate) { m_Predicate = predicate; }
         public override bool keepWaiting { get { return !m_Predicate(); } }
     }
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> m_Predicate;
-        public WaitWhile(Func<bool> predicate) { m_Predicate = predicate; }
-        public override bool keepWaiting { get { return m_Predicate(); } }
-    }
 
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour m_Owner;
-        internal readonly IEnumerator m_Root;
-        internal string m_MethodName;
         readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
         internal bool m_Done;
         internal int m_SteppedFrame = -1;
@@ -317,7 +304,7 @@ namespace UnityEngine
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            m_Owner = owner; m_Root = routine; m_Stack.Push(routine);
+            m_Owner = owner; m_Stack.Push(routine);
         }
 
         internal void Stop()
@@ -378,21 +365,13 @@ namespace UnityEngine
     public static partial class Time
     {
         public static float time { get; private set; }
-        public static double timeAsDouble { get { return time; } }
         public static float deltaTime { get; private set; } = EngineLoop.FrameTime;
         public static float unscaledDeltaTime { get; private set; } = EngineLoop.FrameTime;
         public static float unscaledTime { get; private set; }
-        public static float smoothDeltaTime { get { return deltaTime; } }
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float fixedUnscaledDeltaTime { get { return fixedDeltaTime; } }
-        public static float fixedTime { get { return time; } }
         public static float realtimeSinceStartup { get; private set; }
-        public static float timeSinceLevelLoad { get { return time - s_LevelLoadTime; } }
-        public static float maximumDeltaTime { get; set; } = 0.3333333f;
         public static int frameCount { get; private set; }
-        public static int captureFramerate { get; set; }
         static float s_TimeScale = 1f;
-        internal static float s_LevelLoadTime;
         public static float timeScale
         {
             get { return s_TimeScale; }
@@ -411,7 +390,7 @@ namespace UnityEngine
         internal static void ResetTime()
         {
             time = 0; deltaTime = EngineLoop.FrameTime; unscaledDeltaTime = EngineLoop.FrameTime; unscaledTime = 0; realtimeSinceStartup = 0; frameCount = 0;
-            s_TimeScale = 1f; s_LevelLoadTime = 0; fixedDeltaTime = 0.02f;
+            s_TimeScale = 1f; fixedDeltaTime = 0.02f;
         }
     }
 }

@@ -6,11 +6,9 @@ using System.Text;
 
 namespace UnityEngine
 {
-    public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, R16 = 9, DXT1 = 10, DXT5 = 12, RGBA4444 = 13, BGRA32 = 14, RHalf = 15, RGHalf = 16, RGBAHalf = 17, RFloat = 18, RGFloat = 19, RGBAFloat = 20, ETC_RGB4 = 34, ETC2_RGBA8 = 47, ASTC_4x4 = 48, R8 = 63 }
-    public enum TextureWrapMode { Repeat = 0, Clamp = 1, Mirror = 2, MirrorOnce = 3 }
-    public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
-    public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, ARGBHalf = 2, Shadowmap = 3, RGB565 = 4, ARGB4444 = 5, ARGB1555 = 6, Default = 7, ARGBFloat = 11, R8 = 16, RHalf = 15, Default_HDR = 9 }
-    public enum RenderTextureReadWrite { Default = 0, Linear = 1, sRGB = 2 }
+    public enum TextureFormat { RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+    public enum TextureWrapMode { Repeat = 0, Clamp = 1 }
+    public enum RenderTextureFormat { ARGB32 = 0, Default = 7 }
 
     public partial class Texture : Object
     {
@@ -18,14 +16,6 @@ namespace UnityEngine
         public virtual int width { get { return m_Width; } set { m_Width = value; } }
         public virtual int height { get { return m_Height; } set { m_Height = value; } }
         public TextureWrapMode wrapMode { get; set; }
-        public TextureWrapMode wrapModeU { get { return wrapMode; } set { wrapMode = value; } }
-        public TextureWrapMode wrapModeV { get { return wrapMode; } set { wrapMode = value; } }
-        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
-        public int anisoLevel { get; set; } = 1;
-        public float mipMapBias { get; set; }
-        public int mipmapCount { get { return 1; } }
-        public Vector2 texelSize { get { return new Vector2(m_Width == 0 ? 0 : 1f / m_Width, m_Height == 0 ? 0 : 1f / m_Height); } }
-        public IntPtr GetNativeTexturePtr() { return IntPtr.Zero; }
 
         // Pixels, row 0 at the bottom as in the engine.
         internal Color32[] m_Pixels = new Color32[0];
@@ -36,21 +26,11 @@ namespace UnityEngine
             if (fill.r != 0 || fill.g != 0 || fill.b != 0 || fill.a != 0) for (int i = 0; i < m_Pixels.Length; i++) m_Pixels[i] = fill;
         }
         internal override Object CloneAsset() { var t = (Texture)base.CloneAsset(); t.m_Pixels = (Color32[])m_Pixels.Clone(); return t; }
-        internal static void CopyPixels(Texture src, Texture dst)
-        {
-            if (src == null || dst == null || dst.m_Width == 0 || dst.m_Height == 0) return;
-            if (src.m_Width == 0 || src.m_Height == 0) return;
-            for (int y = 0; y < dst.m_Height; y++)
-                for (int x = 0; x < dst.m_Width; x++)
-                    dst.m_Pixels[y * dst.m_Width + x] = src.m_Pixels[(y * src.m_Height / dst.m_Height) * src.m_Width + x * src.m_Width / dst.m_Width];
-        }
     }
 
     public partial class Texture2D : Texture
     {
         public TextureFormat format { get; private set; }
-        public bool isReadable { get { return true; } }
-        public bool alphaIsTransparency { get; set; }
 
         public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) : this(width, height, textureFormat, mipChain, false) { }
@@ -61,58 +41,19 @@ namespace UnityEngine
             Allocate(width, height, new Color32(255, 255, 255, 255));
         }
 
-        static Texture2D s_White, s_Black, s_Gray;
+        static Texture2D s_White;
         public static Texture2D whiteTexture { get { return s_White ?? (s_White = Solid("UnityWhite", new Color32(255, 255, 255, 255))); } }
-        public static Texture2D blackTexture { get { return s_Black ?? (s_Black = Solid("UnityBlack", new Color32(0, 0, 0, 255))); } }
-        public static Texture2D grayTexture { get { return s_Gray ?? (s_Gray = Solid("UnityGrey", new Color32(128, 128, 128, 255))); } }
         static Texture2D Solid(string n, Color32 c) { var t = new Texture2D(4, 4); t.Allocate(4, 4, c); t.name = n; return t; }
         internal static Texture2D Placeholder(string n) { var t = new Texture2D(4, 4); t.name = n; return t; }
 
-        Color32 At(int x, int y)
-        {
-            if (m_Width == 0 || m_Height == 0) return new Color32();
-            if (wrapMode == TextureWrapMode.Repeat) { x = ((x % m_Width) + m_Width) % m_Width; y = ((y % m_Height) + m_Height) % m_Height; }
-            else { x = Mathf.Clamp(x, 0, m_Width - 1); y = Mathf.Clamp(y, 0, m_Height - 1); }
-            return m_Pixels[y * m_Width + x];
-        }
-        public Color GetPixel(int x, int y) { return At(x, y); }
-        public Color GetPixelBilinear(float u, float v) { return At((int)(u * m_Width), (int)(v * m_Height)); }
-        public Color[] GetPixels() { return GetPixels(0, 0, m_Width, m_Height); }
-        public Color[] GetPixels(int miplevel) { return GetPixels(); }
-        public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
-        {
-            var r = new Color[blockWidth * blockHeight];
-            for (int j = 0; j < blockHeight; j++) for (int i = 0; i < blockWidth; i++) r[j * blockWidth + i] = At(x + i, y + j);
-            return r;
-        }
-        public Color32[] GetPixels32() { return (Color32[])m_Pixels.Clone(); }
-        public Color32[] GetPixels32(int miplevel) { return GetPixels32(); }
         public void SetPixel(int x, int y, Color color) { if (x >= 0 && y >= 0 && x < m_Width && y < m_Height) m_Pixels[y * m_Width + x] = color; }
-        public void SetPixels(Color[] colors) { SetPixels(0, 0, m_Width, m_Height, colors); }
-        public void SetPixels(Color[] colors, int miplevel) { SetPixels(colors); }
-        public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
-        {
-            if (colors == null || colors.Length < blockWidth * blockHeight) throw new ArgumentException("Array size must be at least width*height");
-            for (int j = 0; j < blockHeight; j++) for (int i = 0; i < blockWidth; i++) SetPixel(x + i, y + j, colors[j * blockWidth + i]);
-        }
-        public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors, int miplevel) { SetPixels(x, y, blockWidth, blockHeight, colors); }
         public void SetPixels32(Color32[] colors)
         {
             if (colors == null || colors.Length < m_Pixels.Length) throw new ArgumentException("Array size must be at least width*height");
             Array.Copy(colors, m_Pixels, m_Pixels.Length);
         }
-        public void SetPixels32(Color32[] colors, int miplevel) { SetPixels32(colors); }
-        public void SetPixels32(int x, int y, int blockWidth, int blockHeight, Color32[] colors)
-        {
-            for (int j = 0; j < blockHeight; j++) for (int i = 0; i < blockWidth; i++) SetPixel(x + i, y + j, colors[j * blockWidth + i]);
-        }
         public int applyCount { get; private set; }
         public void Apply() { applyCount++; }
-        public void Apply(bool updateMipmaps) { Apply(); }
-        public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { Apply(); }
-        public bool Resize(int width, int height) { Allocate(width, height, new Color32()); return true; }
-        public bool Resize(int width, int height, TextureFormat f, bool hasMipMap) { format = f; return Resize(width, height); }
-        public void Compress(bool highQuality) { }
 
         // Copies from the active RenderTexture (or the screen, which headless is blank: clear black).
         public void ReadPixels(Rect source, int destX, int destY) { ReadPixels(source, destX, destY, true); }
@@ -129,32 +70,11 @@ namespace UnityEngine
                 }
         }
 
-        public byte[] GetRawTextureData()
-        {
-            var b = new byte[m_Pixels.Length * 4];
-            for (int i = 0; i < m_Pixels.Length; i++) { b[i * 4] = m_Pixels[i].r; b[i * 4 + 1] = m_Pixels[i].g; b[i * 4 + 2] = m_Pixels[i].b; b[i * 4 + 3] = m_Pixels[i].a; }
-            return b;
-        }
-        public void LoadRawTextureData(byte[] data)
-        {
-            for (int i = 0; i < m_Pixels.Length && i * 4 + 3 < data.Length; i++) m_Pixels[i] = new Color32(data[i * 4], data[i * 4 + 1], data[i * 4 + 2], data[i * 4 + 3]);
-        }
-
         public byte[] EncodeToPNG() { return PngCodec.Encode(this); }
         // Headless: the bytes are a PNG image of the pixels (a valid image file, not JPEG-compressed).
         public byte[] EncodeToJPG() { return PngCodec.Encode(this); }
-        public byte[] EncodeToJPG(int quality) { return PngCodec.Encode(this); }
         public bool LoadImage(byte[] data) { return LoadImage(data, false); }
         public bool LoadImage(byte[] data, bool markNonReadable) { return PngCodec.Decode(data, this); }
-    }
-
-    public static class ImageConversion
-    {
-        public static byte[] EncodeToPNG(this Texture2D tex) { return tex.EncodeToPNG(); }
-        public static byte[] EncodeToJPG(this Texture2D tex) { return tex.EncodeToJPG(); }
-        public static byte[] EncodeToJPG(this Texture2D tex, int quality) { return tex.EncodeToJPG(quality); }
-        public static bool LoadImage(this Texture2D tex, byte[] data) { return tex.LoadImage(data); }
-        public static bool LoadImage(this Texture2D tex, byte[] data, bool markNonReadable) { return tex.LoadImage(data, markNonReadable); }
     }
 
     public partial class RenderTexture : Texture
@@ -162,39 +82,12 @@ namespace UnityEngine
         public static RenderTexture active { get; set; }
         public int depth { get; set; }
         public RenderTextureFormat format { get; set; }
-        public int antiAliasing { get; set; } = 1;
-        public bool useMipMap { get; set; }
-        public bool autoGenerateMips { get; set; }
-        public bool enableRandomWrite { get; set; }
-        bool m_Created;
         public RenderTexture(int width, int height, int depth) : this(width, height, depth, RenderTextureFormat.Default) { }
         public RenderTexture(int width, int height, int depth, RenderTextureFormat format) { this.depth = depth; this.format = format; Allocate(width, height, new Color32()); }
-        public RenderTexture(int width, int height, int depth, RenderTextureFormat format, RenderTextureReadWrite readWrite) : this(width, height, depth, format) { }
-        public RenderTexture(RenderTexture textureToCopy) : this(textureToCopy.width, textureToCopy.height, textureToCopy.depth, textureToCopy.format) { }
         public override int width { get { return m_Width; } set { Allocate(value, m_Height, new Color32()); } }
         public override int height { get { return m_Height; } set { Allocate(m_Width, value, new Color32()); } }
-        public bool Create() { m_Created = true; return true; }
-        public void Release() { m_Created = false; }
-        public bool IsCreated() { return m_Created; }
-        public void DiscardContents() { }
-        public void MarkRestoreExpected() { }
-        public static RenderTexture GetTemporary(int width, int height, int depthBuffer = 0, RenderTextureFormat format = RenderTextureFormat.Default, RenderTextureReadWrite readWrite = RenderTextureReadWrite.Default, int antiAliasing = 1)
-        {
-            return new RenderTexture(width, height, depthBuffer, format) { antiAliasing = antiAliasing };
-        }
-        public static void ReleaseTemporary(RenderTexture temp) { if (temp != null) temp.Release(); }
+        public void Release() { }
         internal void Fill(Color c) { Color32 k = c; for (int i = 0; i < m_Pixels.Length; i++) m_Pixels[i] = k; }
-    }
-
-    public static partial class Graphics
-    {
-        public static void Blit(Texture source, RenderTexture dest) { Texture.CopyPixels(source, dest); }
-        public static void Blit(Texture source, RenderTexture dest, Material mat) { Texture.CopyPixels(source, dest); }
-        public static void Blit(Texture source, RenderTexture dest, Material mat, int pass) { Texture.CopyPixels(source, dest); }
-        public static void Blit(Texture source, Material mat) { }
-        public static void CopyTexture(Texture src, Texture dst) { Texture.CopyPixels(src, dst); }
-        public static void DrawMesh(Mesh mesh, Matrix4x4 matrix, Material material, int layer) { }
-        public static void DrawTexture(Rect screenRect, Texture texture) { }
     }
 
     // PNG writer/reader for 8-bit RGBA/RGB/grey images (zlib through System.IO.Compression).

@@ -10,17 +10,10 @@ namespace strange.extensions.signal.api
     /// <summary>The untyped side of every signal: dispatch with boxed arguments to base listeners.</summary>
     public interface IBaseSignal
     {
-        void Dispatch(object[] args);
-        void AddListener(Action<IBaseSignal, object[]> callback);
-        void AddOnce(Action<IBaseSignal, object[]> callback);
-        void RemoveListener(Action<IBaseSignal, object[]> callback);
-        List<Type> GetTypes();
     }
 
     public interface ISignal
     {
-        Delegate listener { get; set; }
-        void RemoveAllListeners();
     }
 }
 
@@ -41,21 +34,6 @@ namespace strange.extensions.signal.impl
 
         public virtual List<Type> GetTypes() { return new List<Type>(); }
 
-        public void AddListener(Action<IBaseSignal, object[]> callback)
-        {
-            if (BaseListener == null || !BaseListener.GetInvocationList().Contains(callback)) BaseListener += callback;
-        }
-
-        public void AddOnce(Action<IBaseSignal, object[]> callback)
-        {
-            if (OnceBaseListener == null || !OnceBaseListener.GetInvocationList().Contains(callback)) OnceBaseListener += callback;
-        }
-
-        public void RemoveListener(Action<IBaseSignal, object[]> callback)
-        {
-            if (BaseListener != null) BaseListener -= callback;
-        }
-
         public virtual void RemoveAllListeners()
         {
             BaseListener = null;
@@ -70,7 +48,6 @@ namespace strange.extensions.signal.impl
         public event Action<T> OnceListener;
 
         public void AddListener(Action<T> callback) { Listener = AddUnique(Listener, callback); }
-        public void AddOnce(Action<T> callback) { OnceListener = AddUnique(OnceListener, callback); }
 
         public void RemoveListener(Action<T> callback)
         {
@@ -99,12 +76,6 @@ namespace strange.extensions.signal.impl
             Listener = null;
             OnceListener = null;
             base.RemoveAllListeners();
-        }
-
-        public Delegate listener
-        {
-            get { return Listener; }
-            set { Listener = (Action<T>)value; }
         }
     }
 }
