@@ -7,17 +7,13 @@ using System.Linq;
 /// </summary>
 public class DaylInfo
 {
-    public int TaskNum;
     public int[] PerMissionNum;
-    public int LevelXp;
     public int RVprobability;
     public List<int> TaskWeight;
 
     public DaylInfo(int taskNum, int[] perMissionNum, int levelXp, int rvProbability, List<int> taskWeight)
     {
-        TaskNum = taskNum;
         PerMissionNum = perMissionNum;
-        LevelXp = levelXp;
         RVprobability = rvProbability;
         TaskWeight = taskWeight;
     }

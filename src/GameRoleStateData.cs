@@ -24,16 +24,6 @@ public class GameRoleStateData : IStateData
         return "GameRoleState";
     }
 
-    public string ToLogString()
-    {
-        return "GameRoleState";
-    }
-
-    public IStateData Clone()
-    {
-        return (IStateData)MemberwiseClone();
-    }
-
     public void ResetGuideData()
     {
         IsFtueFinished = false;

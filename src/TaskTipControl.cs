@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Game.Task;
 using UnityEngine;
-using ZenmeNia;
 
 /// <summary>
 /// The current task's tip in a scene or a planning popup: one TaskTip per target item of the task,
@@ -20,7 +19,6 @@ public class TaskTipControl : MonoBehaviour
     private float _animTime = 0.3f;
     private readonly List<TaskTip> _tips = new List<TaskTip>();
 
-    public TaskItem CurTask { get; private set; }
     public List<TaskTip> Tips { get { return _tips; } }
 
     public void ShowTip(TaskItem task)
@@ -31,7 +29,6 @@ public class TaskTipControl : MonoBehaviour
             return;
         }
 
-        CurTask = task;
         Transform grid = _grid != null ? _grid : transform;
         foreach (TaskTip tip in _tips)
         {
@@ -58,7 +55,6 @@ public class TaskTipControl : MonoBehaviour
 
     public void Hide(Action onHidden)
     {
-        CurTask = null;
         if (!gameObject.activeInHierarchy)
         {
             gameObject.SetActive(false);

@@ -34,7 +34,6 @@ namespace Game
     public enum CocoUIButtonID
     {
         None,
-        Common_Back,
         Common_Complete,
         Popup_Close,
         Wedding_Popup_Back,

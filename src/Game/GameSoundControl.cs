@@ -26,9 +26,6 @@ namespace Game
         private float _fadeElapsed;
         private bool _fading;
 
-        /// <summary>The music id the control was started with.</summary>
-        public string BgMusicID { get; private set; }
-
         /// <summary>The source playing CocoAudio's current background music, or null when none plays.</summary>
         public AudioSource audio
         {
@@ -53,7 +50,6 @@ namespace Game
 
         public void Init(string bgMusicID)
         {
-            BgMusicID = bgMusicID;
             _audio = FindBgSource();
         }
 

@@ -7,10 +7,6 @@ namespace TabTale
     {
         public string itemId;
         public string iapId;
-
-        public string GetId() { return itemId; }
-        public string ToLogString() { return "IAPConfigData " + itemId + " -> " + iapId; }
-        public IConfigData Clone() { return (IConfigData)MemberwiseClone(); }
     }
 
     /// <summary>The in-app products by item.</summary>
@@ -30,10 +26,6 @@ namespace TabTale
         public string name;
         public string store;
         public string leaderboardId;
-
-        public string GetId() { return name; }
-        public string ToLogString() { return "LeaderboardConfigData " + name + " " + store + " " + leaderboardId; }
-        public IConfigData Clone() { return (IConfigData)MemberwiseClone(); }
     }
 
     /// <summary>An achievement by name, with its id for one store ("google", "ios" or "all").</summary>
@@ -42,9 +34,5 @@ namespace TabTale
         public string name;
         public string store;
         public string achievementId;
-
-        public string GetId() { return name; }
-        public string ToLogString() { return "AchievementsConfigData " + name + " " + store + " " + achievementId; }
-        public IConfigData Clone() { return (IConfigData)MemberwiseClone(); }
     }
 }

@@ -11,16 +11,6 @@ namespace TabTale
         {
             return "inventoryState";
         }
-
-        public string ToLogString()
-        {
-            return "InventoryStateData: " + string.Join(", ", items);
-        }
-
-        public IStateData Clone()
-        {
-            return new InventoryStateData { items = new Dictionary<string, int>(items) };
-        }
     }
 
     /// <summary>The player's owned items; every change is saved at once.</summary>

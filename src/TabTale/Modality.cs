@@ -16,7 +16,6 @@ namespace TabTale
     {
         /// <summary>The modal's object once it is open.</summary>
         GameObject Parent { get; }
-        IModalMaskType MaskType { get; }
         bool IsOpen { get; }
         /// <summary>Raised once, after the modal's object is gone.</summary>
         event Action<IModalHandle> CloseCompleteEvent;
@@ -34,15 +33,12 @@ namespace TabTale
         private readonly string _prefabPath;
 
         public GameObject Parent { get; private set; }
-        public IModalMaskType MaskType { get; private set; }
         public bool IsOpen { get; private set; }
-        public T Data { get; set; }
         public event Action<IModalHandle> CloseCompleteEvent;
 
         public AppModalHandle(GameObject prefab)
         {
             _prefab = prefab;
-            MaskType = IModalMaskType.Masked;
         }
 
         public AppModalHandle(string prefabPath) : this(prefabPath, IModalMaskType.Masked)
@@ -52,7 +48,6 @@ namespace TabTale
         public AppModalHandle(string prefabPath, IModalMaskType maskType)
         {
             _prefabPath = prefabPath;
-            MaskType = maskType;
         }
 
         public void Open(Transform parent)
@@ -109,9 +104,6 @@ namespace TabTale
         /// hideBelow: the modal under it is hidden while it is open. Returns the handle.
         /// </summary>
         IModalHandle Add(IModalHandle handle, bool openNow, bool hideBelow);
-        /// <summary>The topmost open modal, or null.</summary>
-        IModalHandle Top { get; }
-        int Count { get; }
     }
 
     /// <summary>Keeps the stack of open modals and the queue of those waiting for the stack to empty.</summary>
@@ -127,11 +119,6 @@ namespace TabTale
         public IModalHandle Top
         {
             get { return _open.Count > 0 ? _open[_open.Count - 1] : null; }
-        }
-
-        public int Count
-        {
-            get { return _open.Count; }
         }
 
         public IModalHandle Add(IModalHandle handle, bool openNow, bool hideBelow)

@@ -15,7 +15,6 @@ namespace ZenmeNia
         public int playCount;
 
         public bool IsPlaying { get; private set; }
-        public int CurFrame { get; private set; }
         private float _time;
 
         public void Play()
@@ -23,11 +22,6 @@ namespace ZenmeNia
             IsPlaying = true;
             _time = 0f;
             SetFrame(0);
-        }
-
-        public void Stop()
-        {
-            IsPlaying = false;
         }
 
         private void Update()
@@ -52,7 +46,6 @@ namespace ZenmeNia
 
         private void SetFrame(int frame)
         {
-            CurFrame = frame;
             if (sprites.Length == 0) return;
             Image image = GetComponent<Image>();
             if (image != null) image.sprite = sprites[frame];

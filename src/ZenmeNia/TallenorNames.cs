@@ -13,7 +13,6 @@ global using TallenorGenericSceneBase = ZenmeNia.CocoGenericSceneBase;
 global using TallenorGenericPopupBase = ZenmeNia.CocoGenericPopupBase;
 global using CocoPopupClosedSignal = ZenmeNia.TallenorPopupClosedSignal;
 global using TallenorSceneTransitionBase = ZenmeNia.CocoSceneTransitionBase;
-global using TallenorGlobalData = ZenmeNia.CocoGlobalData;
 global using CocoSceneID = Game.CocoSceneID;
 global using CocoStoreID = Game.CocoStoreID;
 global using CocoUIButtonID = Game.CocoUIButtonID;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Game.Rank;
 using Game.SaveModule;
-using TabTale;
 using UnityEngine;
 using ZenmeNia;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using TabTale;
-using ZenmeNia;
 
 namespace Game
 {
@@ -13,16 +12,6 @@ namespace Game
         public string GetStateName()
         {
             return "GameRecordState";
-        }
-
-        public string ToLogString()
-        {
-            return "GameRecordState";
-        }
-
-        public IStateData Clone()
-        {
-            return new GameRecordStateData { Values = new Dictionary<string, int>(Values), CurSceneId = CurSceneId };
         }
     }
 

@@ -9,16 +9,11 @@ namespace TabTale
     public interface IStateData
     {
         string GetStateName();
-        string ToLogString();
-        IStateData Clone();
     }
 
     /// <summary>Config data, read as it is given.</summary>
     public interface IConfigData
     {
-        string GetId();
-        string ToLogString();
-        IConfigData Clone();
     }
 
     /// <summary>
@@ -58,11 +53,6 @@ namespace TabTale
             Directory.CreateDirectory(Path.GetDirectoryName(path));
             File.WriteAllText(path, JsonIgnoreMapper.ToJson(_data));
             return true;
-        }
-
-        public T Data
-        {
-            get { return _data; }
         }
     }
 

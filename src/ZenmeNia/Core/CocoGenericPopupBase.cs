@@ -1,6 +1,4 @@
-using TabTale;
 using UnityEngine;
-using Game;
 
 namespace ZenmeNia
 {

@@ -106,19 +106,15 @@ namespace ZenmeNia
     {
         public float transitionTime = 0.5f;
 
-        public bool IsCovering { get; private set; }
-
         public System.Collections.IEnumerator TransitionInAsync()
         {
             gameObject.SetActive(true);
             yield return new WaitForSeconds(transitionTime);
-            IsCovering = true;
         }
 
         public System.Collections.IEnumerator TransitionOutAsync()
         {
             yield return new WaitForSeconds(transitionTime);
-            IsCovering = false;
             gameObject.SetActive(false);
         }
     }

@@ -64,13 +64,11 @@ namespace ZenmeNia
     /// <summary>A scene as the start module registers it: its scene name and its scene module.</summary>
     public class CocoSceneModuleData
     {
-        public CocoSceneID SceneID;
         public string SceneName;
         public System.Type ModuleType;
 
         public CocoSceneModuleData(CocoSceneID sceneID, string sceneName, System.Type moduleType)
         {
-            SceneID = sceneID;
             SceneName = sceneName;
             ModuleType = moduleType;
         }

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using ZenmeNia;
 
 /// <summary>
 /// One animation a role can play: the clip (state) name, the clip asset "owner@clip", how it wraps
@@ -78,7 +77,6 @@ public class CCCharacterAnimation : MonoBehaviour
 
     public CCAnimationData CurAnimationData { get; private set; }
     public ISceneAnimationData AnimationData { get; private set; }
-    public string AnimatorControllerPath { get; private set; }
     public bool IsAutoSwitchEnabled { get; private set; }
     public bool IsCrossEnabled { get; private set; }
 
@@ -93,13 +91,11 @@ public class CCCharacterAnimation : MonoBehaviour
 
     public void SetAnimatorController(string path)
     {
-        AnimatorControllerPath = path;
         if (animator != null) animator.runtimeAnimatorController = Resources.Load<RuntimeAnimatorController>(path);
     }
 
     public void CleanAnimatorController()
     {
-        AnimatorControllerPath = null;
         OverrideClips.Clear();
         if (animator != null) animator.runtimeAnimatorController = null;
     }

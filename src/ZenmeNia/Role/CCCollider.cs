@@ -16,13 +16,6 @@ public static class CCCollider
         return hit;
     }
 
-    public static RaycastHit GetColliderHit(Collider collider, Ray ray)
-    {
-        RaycastHit hit = default(RaycastHit);
-        if (collider != null) collider.Raycast(ray, out hit, float.MaxValue);
-        return hit;
-    }
-
     public static bool IsTouchCollider(Camera camera, Collider collider)
     {
         return IsTouchCollider(camera, collider, Input.mousePosition);
@@ -43,14 +36,12 @@ namespace ZenmeNia
     {
         public const float DURATION = 0.5f;
 
-        public SkinnedMeshRenderer Target { get; private set; }
         public float Elapsed { get; private set; }
 
         public static CocoSkinnedMeshEffect Create(SkinnedMeshRenderer target)
         {
             if (target == null) return null;
             var effect = target.gameObject.AddComponent<CocoSkinnedMeshEffect>();
-            effect.Target = target;
             return effect;
         }
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Game;
 using TabTale;
 using TabTale.Plugins.PSDK;
 using UnityEngine;
@@ -12,7 +11,6 @@ namespace ZenmeNia
     {
         void TempUnlockItem(string itemId);
         bool IsTempUnlocked(string itemId);
-        void ClearTempUnlockFlags();
         void PurchaseItem(string itemId);
         bool IsItemPurchased(string itemId);
     }
@@ -25,18 +23,6 @@ namespace ZenmeNia
         public virtual string GetStateName()
         {
             return "CocoLockableState";
-        }
-
-        public virtual string ToLogString()
-        {
-            return GetStateName() + ": purchased=" + string.Join(",", purchasedItemIds);
-        }
-
-        public virtual IStateData Clone()
-        {
-            var data = (CocoLockableStateData)MemberwiseClone();
-            data.purchasedItemIds = new List<string>(purchasedItemIds);
-            return data;
         }
     }
 
@@ -59,14 +45,6 @@ namespace ZenmeNia
         {
             List<string> ids;
             return roleDressItems.TryGetValue(roleId, out ids) ? new List<string>(ids) : null;
-        }
-
-        public override IStateData Clone()
-        {
-            var data = (CocoDressStateData)base.Clone();
-            data.roleDressItems = new Dictionary<string, List<string>>();
-            foreach (var pair in roleDressItems) data.roleDressItems[pair.Key] = new List<string>(pair.Value);
-            return data;
         }
     }
 

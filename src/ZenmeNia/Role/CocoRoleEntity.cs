@@ -8,7 +8,6 @@ namespace ZenmeNia
     {
         Root,
         Head,
-        Hand_Left,
         Hand_Right,
     }
 
@@ -27,7 +26,6 @@ namespace ZenmeNia
     /// </summary>
     public class CocoRoleEntity : MonoBehaviour
     {
-        public string ConfigId { get; private set; }
         public CocoRoleBody Body { get; private set; }
         public CocoRoleDress Dress { get; private set; }
         public CCCharacterAnimation Animation { get; private set; }
@@ -36,7 +34,6 @@ namespace ZenmeNia
         /// <summary>Builds the role's parts; the role control calls it once, right after adding the entity.</summary>
         public void Init(CocoRoleConfigHolder config, CocoAssetConfigHolder configHolder)
         {
-            ConfigId = config.id;
             var model = new GameObject("model");
             model.transform.SetParent(transform, false);
             Body = new CocoRoleBody(model.transform);

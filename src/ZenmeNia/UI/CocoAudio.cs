@@ -41,8 +41,6 @@ namespace ZenmeNia
 
         public static bool IsBgMusicPaused { get; private set; }
 
-        public static bool IsAllPaused { get; private set; }
-
         public static bool IsBgMusicPlaying
         {
             get { return s_BgSource != null && s_BgSource.isPlaying; }
@@ -186,7 +184,6 @@ namespace ZenmeNia
 
         public static void PauseAll(bool pause)
         {
-            IsAllPaused = pause;
             foreach (AudioSource source in Object.FindObjectsOfType<AudioSource>())
             {
                 if (pause) source.Pause();
