@@ -21,6 +21,7 @@ public class IntroSceneManager : GameGenericSceneBase
 
 	[Inject]
 	public CocoSceneInitFinishSignal SceneInitFinishSignal{get;set;}
+	protected override bool SendsInitFinish { get { return true; } }
 
 	//资源
 	[SerializeField]

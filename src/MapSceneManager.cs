@@ -61,6 +61,7 @@ public class MapSceneManager : GameGenericSceneBase
     public DragGestureSignal DragGestureSignal { get; set; }
     [Inject]
     public CocoSceneInitFinishSignal SceneInitFinishSignal { get; set; }
+    protected override bool SendsInitFinish { get { return true; } }
     [Inject]
     public GameSaveModule GameSaveModule { get; set; }
     [Inject]

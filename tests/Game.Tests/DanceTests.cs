@@ -249,8 +249,9 @@ namespace Game.Tests
             }
         }
 
-        // J35: the result popup lists each target with its score, counts up the total, shows the rating, records the
-        // achievements on the stand-in; closing it adds the score as XP and completes the mission.
+        // J35: back in the office after the wedding, the map plays the result popup: each target with its score, the
+        // total counted up, the rating, the achievements on the stand-in; its close and the card's tap add the score
+        // as XP and score and complete the mission.
         [Fact]
         public void J35_Result_ScoresRatingXp_CompletesMission()
         {
@@ -260,58 +261,25 @@ namespace Game.Tests
             cake.TaskCompleteState = dj.TaskCompleteState = true;
             TaskSystem mission = BootWithMission(cake, dj, venue);
             GameSaveModule save = GameHost.Get<GameSaveModule>();
-            WeddingResultData data = new WeddingResultData { roleName = mission.CustomerKey, taskData = mission, weddingFinishedEnable = true };
-            save.WeddingResultData = data;
-            int xp = save.LevelData.CurLevelXpNum;
+            WeddingResultData data = new WeddingResultData { roleName = mission.CustomerKey, taskData = mission };
+            int xp = save.LevelData.CurLevelXpNum, scoreNum = save.LevelData.ScoreNum;
             int excellent = GameCenterData.Instance.GetItemCount("achievement_excellentplanner");
 
-            WeddingResultItem row = Prefab("wedding_result_item").AddComponent<WeddingResultItem>();
-            Set(row, "m_Icon", row.gameObject.AddComponent<Image>());
-            Set(row, "m_BG", Node<Image>("bg", row.transform));
-            Set(row, "m_TextScore", Node<Text>("score", row.transform));
-            Set(row, "m_CompleteSign", Node("done", row.transform));
-            Set(row, "m_Heart", Node("heart", row.transform));
-            GameObject root = Prefab("wedding_popup_result");
-            WeddingResultControl popup = root.AddComponent<WeddingResultControl>();
-            Set(popup, "m_BoyImage", Node<RawImage>("boy", root.transform));
-            Set(popup, "m_GirlImage", Node<RawImage>("girl", root.transform));
-            Set(popup, "m_BoyName", Node<Text>("boyName", root.transform));
-            Set(popup, "m_GirlName", Node<Text>("girlName", root.transform));
-            Set(popup, "m_GirdRoot", Node("grid", root.transform).transform);
-            Set(popup, "m_CloseButton", Node<CocoUINormalButton>("close", root.transform));
-            Set(popup, "m_ScaleParent", Node("scale", root.transform));
-            WeddingResultScoreControl score = Node<WeddingResultScoreControl>("score", root.transform);
-            Set(score, "m_TextScore", Node<Text>("total", score.transform));
-            Set(score, "m_Heart", Node("bar", score.transform));
-            Set(score, "m_ResultImage", Node<Image>("rating", score.transform));
-            Set(score, "m_ResultText", Node<Text>("ratingText", score.transform));
-            Set(score, "m_TittleAniamtion", score.gameObject.AddComponent<Animation>());
-            GameObject heart = Node("heartPrefab", score.transform);
-            heart.SetActive(false);
-            Set(score, "m_HeartPrefabs", heart);
-            Set(popup, "m_ScoreControl", score);
-
-            WeddingResultControl control = WeddingResultControl.Create(CocoMainController.Canvas_UI.transform);
-            control.SetRoleTexture(data);
-            bool closed = false;
-            control.OnFinish = () => closed = true;
-            EngineLoop.RunFrames(1);
+            WeddingResultControl control = ReturnToOffice(data);
             Assert.Equal("Anna", control.GetComponentsInChildren<Text>().First(t => t.name == "boyName").text);
             Assert.Equal(new[] { 25, 10, 0 }, control.GetComponentsInChildren<WeddingResultItem>().Select(i => i.Score));
-
-            control.StartCoroutine(control.Play());
-            EngineLoop.RunSeconds(6f);
             Assert.Equal("35", control.GetComponentsInChildren<Text>().First(t => t.name == "total").text);
-            Assert.Equal(WeddingResultType.Excellent, data.GetResultType());
+            Assert.EndsWith("rating_excellent", control.GetComponentsInChildren<Image>().First(i => i.name == "rating").sprite.name);
             Assert.Equal(excellent + 1, GameCenterData.Instance.GetItemCount("achievement_excellentplanner"));
             Assert.Contains(PsdkLog.Calls, c => c.ToString().Contains("achievement_thoroughplanner"));
+            Assert.False(data.weddingFinishedEnable);
 
-            control.ClosePopup(null);
-            Assert.True(closed);
-            control.CalculateResult();
+            CloseResult(control);
             Assert.Equal(xp + 35, save.LevelData.CurLevelXpNum);
+            Assert.Equal(scoreNum + 35, save.LevelData.ScoreNum);
             Assert.True(mission.MissionComplete);
             Assert.Null(GameHost.Get<TaskRecordModel>().CurSelectTask);
+            Assert.Single(save.CardData.cardDataList);
             Assert.Empty(EngineLoop.Exceptions);
         }
 

@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Cinemachine;
 using Game.SaveModule;
+using Game.Task;
 using Game.Wedding;
 using TabTale;
 using TabTale.Plugins.PSDK;
@@ -21,55 +23,6 @@ namespace Game.Tests
         public void Dispose()
         {
             CheckNoEngineExceptions();
-        }
-
-        /// <summary>The prefabs the office loads: the two baked camera paths, the mission card, the task cards, the venue picker.</summary>
-        private static void MapPrefabs()
-        {
-            foreach (string path in new[] { "camera_01", "camera_02" })
-            {
-                GameObject cam = Prefab(path);
-                Node("move", cam.transform);
-                Node("look", cam.transform);
-                cam.AddComponent<Animation>().clip = new AnimationClip { name = path };
-                cam.AddComponent<GameCameraAniControl>();
-            }
-            TaskCardPrefabs();
-            TaskElementPrefabs();
-            WeddingSelectVenueView venue = Prefab("wedding_popup_selectvenue").AddComponent<WeddingSelectVenueView>();
-            Objects(venue, "m_ScaleRoot", "m_SelectObj", "m_ItemRoot");
-            Fields<GameUIScaleButton>(venue, "m_ButtonOK");
-            Set(venue, "m_TaskTip", Tip(venue.transform));
-        }
-
-        /// <summary>The office scene as it is held: manager, task and meeting panels, menu, the three virtual cameras and the brain.</summary>
-        private static MapSceneManager CreateMap()
-        {
-            MapPrefabs();
-            GameObject root = Node("MapSceneManager");
-            root.SetActive(false);
-            root.AddComponent<CanvasBounds>();
-            MainCamera().gameObject.AddComponent<CinemachineBrain>();
-            MapSceneManager map = root.AddComponent<MapSceneManager>();
-            Objects(map, "_designerRoot", "_debugButton", "_screenPopupParent");
-            Set(map, "_cupAnimation", Node<Animation>("cup", root.transform));
-            foreach (string cam in new[] { "_normalStateCameraPos", "_meetStateCameraPos", "_selectTaskPos" })
-                Set(map, cam, Node<CinemachineVirtualCamera>(cam, root.transform));
-            Set(map, "_cinemachineBrain", Camera.main.GetComponent<CinemachineBrain>());
-            Set(map, "_gyroscopeControl", Node<GyroscopeControl>("gyro", root.transform));
-
-            Set(map, "_taskPanelControl", TaskPanel(root.transform));
-            Set(map, "_meetingPanelControl", MeetingPanel(root.transform));
-
-            GameObject menu = Node("NormalUI", root.transform);
-            NormalUIControl normal = menu.AddComponent<NormalUIControl>();
-            Objects(normal, "_profileButton", "_specialButton", "_albumButton", "_rankButton", "_storeButton", "_taskButton");
-            Set(normal, "_taskNum", Node<Text>("taskNum", menu.transform));
-            Set(normal, "_tweenAnim", Node<CocoTweenScale>("tween", menu.transform));
-            Set(map, "_normalUiControl", normal);
-            Node<CocoUINormalButton>("TaskTip", menu.transform);
-            root.SetActive(true);
-            return map;
         }
 
         [Fact]
@@ -140,40 +93,46 @@ namespace Game.Tests
             Assert.Equal(MeetingState.Meeting, GameHost.Get<MapSceneData>().CurMeetingState);
         }
 
+        /// <summary>A wedding of one done DJ task (10 points) ends: back in the office the result plays, its close and
+        /// the card's tap are tapped, and the popups that follow are closed as they come; gives their keys in order.</summary>
+        private static string[] WeddingThenPopupQueue()
+        {
+            TaskItem dj = TaskWithTarget(TaskType.DJs, new TaskTargetItem { TargetItem = "choose_dj_01", Complete = true });
+            dj.TaskCompleteState = true;
+            TaskSystem mission = SelectMission(dj);
+            CloseResult(ReturnToOffice(new WeddingResultData { roleName = mission.CustomerKey, taskData = mission }));
+            var keys = new List<string>();
+            for (CocoGenericPopupBase popup; (popup = CocoMainController.Canvas_UI.GetComponentInChildren<CocoGenericPopupBase>()) != null; EngineLoop.RunFrames(2))
+            {
+                keys.Add(popup.PopupKey);
+                popup.CloseBtnClick();
+            }
+            return keys.ToArray();
+        }
+
         [Fact]
         public void J23_AfterWedding_FtueEnds_ThenSpecialOfferOnce_ThenRateUsEveryThirdClose()
         {
-            BootIntoScene(CocoSceneID.Map);
-            MapSceneManager map = CreateMap();
-            EngineLoop.RunSeconds(1f);
-            Action resultClosed = () => typeof(MapSceneManager).GetMethod("OnResultClose", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(map, null);
-            Func<string, GameObject> popup = key => CocoMainController.Canvas_UI.GetComponentsInChildren<CocoGenericPopupBase>().Select(p => p.gameObject).FirstOrDefault(p => p.name == key);
-            GameRoleStateModel role = GameHost.Get<GameRoleStateModel>();
-
-            // The first wedding ends the FTUE and registers notifications.
+            GameHost.Boot();
+            GameRoleLevelData level = GameHost.Get<GameSaveModule>().LevelData;
             int notifications = PsdkLog.Find("Notifications").Count;
-            resultClosed();
-            Assert.True(role.IsFtueFinished);
+
+            // The first wedding adds its score as XP, ends the FTUE and, after the schedule, registers notifications.
+            Assert.Equal(new[] { "Schedule" }, WeddingThenPopupQueue());
+            Assert.Equal(10, level.CurLevelXpNum);
+            Assert.Equal(10, level.ScoreNum);
+            Assert.True(GameHost.Get<GameRoleStateModel>().IsFtueFinished);
             Assert.True(PsdkLog.Find("Notifications").Count > notifications);
 
             // Next: the special offer, once, saved.
-            resultClosed();
+            Assert.Equal(new[] { "Schedule", "Store_Special" }, WeddingThenPopupQueue());
             Assert.True(GameHost.Get<GameSaveModule>().SpecialInfo.HaveShow);
-            Assert.NotNull(popup("Store_Special"));
-            popup("Store_Special").GetComponent<CocoGenericPopupBase>().CloseBtnClick();
-            EngineLoop.RunFrames(1);
 
-            // Then rate-us, and not again before three more result closes.
-            resultClosed();
-            Assert.NotNull(popup("Panel_RateUSPop"));
-            popup("Panel_RateUSPop").GetComponent<CocoGenericPopupBase>().CloseBtnClick();
-            EngineLoop.RunFrames(1);
-            resultClosed();
-            resultClosed();
-            Assert.Null(popup("Panel_RateUSPop"));
-            resultClosed();
-            resultClosed();
-            Assert.NotNull(popup("Panel_RateUSPop"));
+            // Then rate-us after the rank, and not again before three more weddings.
+            Assert.Equal(new[] { "Rank", "Panel_RateUSPop" }, WeddingThenPopupQueue());
+            Assert.Equal(new[] { "Rank" }, WeddingThenPopupQueue());
+            Assert.Equal(new[] { "Rank" }, WeddingThenPopupQueue());
+            Assert.Equal(new[] { "Rank", "Panel_RateUSPop" }, WeddingThenPopupQueue());
         }
 
         [Fact]

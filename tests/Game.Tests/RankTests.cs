@@ -21,24 +21,6 @@ namespace Game.Tests
             CheckNoEngineExceptions();
         }
 
-        private static void RankPrefabs()
-        {
-            RankItemControl row = Prefab("rankItem").AddComponent<RankItemControl>();
-            Fields<Image>(row, "_itemBg", "_roleIcon", "_rankMedalIcon", "_nameEditIcon");
-            Fields<Text>(row, "_roleName", "_rankText", "_levelText", "_scoreText");
-            Get<Text>(row, "_roleName").gameObject.AddComponent<CocoUINormalButton>().ButtonKey = "nameEdit";
-
-            RankPopupControl popup = Prefab(RankPopupControl.PopupPath).AddComponent<RankPopupControl>();
-            Objects(popup, "_grid");
-            Fields<RankProfileButton>(popup, "_profileButton");
-
-            RoleNameSetPopupView name = Prefab("nameEdittPopup").AddComponent<RoleNameSetPopupView>();
-            name.PopupKey = "nameEdit";
-            Fields<InputField>(name, "_inputFieldName");
-            Objects(name, "_vButtonGrey");
-            Node<CocoUINormalButton>("saveName", name.transform);
-        }
-
         private static List<GLDLeaderboardRoleRankData> Rivals()
         {
             return GameHost.Get<RankSaveModule>().RankData.items;

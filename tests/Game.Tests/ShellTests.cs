@@ -37,20 +37,24 @@ namespace Game.Tests
         public void J17_Cover_AgeGateFirst_ThenStartEntersIntro_ThenMap()
         {
             GameHost.Boot();
+            FillAgeGate(Prefab("GameAgeGatePopup"));
             CocoUITweenScaleButton start;
             GameObject intro;
             GameCoverSceneManage cover = CreateCover(out start, out intro);
             EngineLoop.RunFrames(3);
 
-            // First run: the age gate opens, Start stays hidden, no intro button.
-            Assert.True(GameObject.Find("GameAgeGatePopup") != null);
+            // First run: the age gate opens from its prefab, Start stays hidden, no intro button.
+            GameObject popup = GameObject.Find("GameAgeGatePopup");
+            Assert.True(popup != null);
             Assert.False(start.gameObject.activeSelf);
             Assert.False(intro.activeSelf);
 
-            // An age is stored and the gate closes: the Start button comes.
-            CocoGcGpgsService.Instance.SetAgeGateAge(20);
-            GameHost.Get<CocoPopupClosedSignal>().Dispatch("GameAgeGatePopup");
+            // An age is picked and OK closes the gate: the Start button comes.
+            popup.GetComponentsInChildren<GameAgeGateDragView>(true).First(v => v.targetAge == 20).OnPointerClick(new PointerEventData(null));
             EngineLoop.RunSeconds(2f);
+            Click(Child(popup, "AgeGateOK"));
+            EngineLoop.RunSeconds(2f);
+            Assert.True(CocoGcGpgsService.Instance.AgeGateAgeSelected);
             Assert.True(start.gameObject.activeSelf);
 
             int sessions = 0;

@@ -25,7 +25,7 @@ namespace ZenmeNia
         protected override void Awake()
         {
             m_MainController = CocoMainController.Instance;
-            if (string.IsNullOrEmpty(PopupKey)) PopupKey = gameObject.name;
+            if (string.IsNullOrEmpty(PopupKey)) PopupKey = gameObject.name.Replace("(Clone)", string.Empty);
             if (m_ScaleParent == null) m_ScaleParent = transform;
             base.Awake();
         }

@@ -22,9 +22,16 @@ namespace ZenmeNia
         [Inject]
         public CocoSceneLoadingFinishSignal sceneLoadingFinishSignal { get; set; }
 
+        [Inject]
+        public CocoSceneInitFinishSignal sceneInitFinishSignal { get; set; }
+
         protected CocoMainController m_MainController;
         protected CocoSceneID m_SceneID;
         private bool _left;
+        private bool _initFinished;
+
+        /// <summary>A scene that sends the init-finished signal finishes its load once it has sent it.</summary>
+        protected virtual bool SendsInitFinish { get { return false; } }
 
         protected override void Awake()
         {
@@ -43,10 +50,12 @@ namespace ZenmeNia
             StartCoroutine(FinishLoading());
         }
 
-        /// <summary>The load finishes the frame after the scene is built, once every Start has run.</summary>
+        /// <summary>The load finishes the frame after the scene is built, once every Start has run,
+        /// and not before the scene's init-finished signal where it sends one.</summary>
         private System.Collections.IEnumerator FinishLoading()
         {
             yield return null;
+            if (SendsInitFinish) yield return new WaitUntil(() => _initFinished);
             OnLoadingFinished();
             sceneLoadingFinishSignal.Dispatch();
         }
@@ -56,12 +65,19 @@ namespace ZenmeNia
             base.AddListeners();
             uiButtonClickSignal.AddListener(OnUIButtonClick);
             loadStartSignal.AddListener(OnLoadingStart);
+            sceneInitFinishSignal.AddListener(OnSceneInitFinish);
+        }
+
+        private void OnSceneInitFinish(bool finished)
+        {
+            _initFinished = finished;
         }
 
         protected override void RemoveListeners()
         {
             uiButtonClickSignal.RemoveListener(OnUIButtonClick);
             loadStartSignal.RemoveListener(OnLoadingStart);
+            sceneInitFinishSignal.RemoveListener(OnSceneInitFinish);
             base.RemoveListeners();
         }
 
