@@ -6,7 +6,7 @@ using Game.FTUE;
 public class GameRoleStateData : IStateData
 {
     public Dictionary<string, List<GameRoleDB>> CustomersDictionary = new Dictionary<string, List<GameRoleDB>>();
-    public string MianRoleName = string.Empty;
+    public string MianRoleName = "You";
     public bool IsFtueFinished;
     public bool IsIntroFinished;
     public FtueStep FtueCurStep = FtueStep.Non;

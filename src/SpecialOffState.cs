@@ -63,9 +63,10 @@ public class SpecialOffState : GameView
 
         gameObject.SetActive(true);
         UpdateTime();
-        // The guard keeps repeated signals from stacking several blink loops.
-        if (_animCoroutine == null)
-            _animCoroutine = StartCoroutine(CountDonwAnim());
+        // A new start stops the loop that may still run, so repeated signals never stack several blink loops.
+        if (_animCoroutine != null)
+            StopCoroutine(_animCoroutine);
+        _animCoroutine = StartCoroutine(CountDonwAnim());
     }
 
     /// <summary>

@@ -188,6 +188,11 @@ namespace Game.Tests
             Click(venueView.GetComponentsInChildren<WeddingSelectItemButton>().First(b => b.ItemTag.index == 3));
             Assert.Equal(3, mission.WeddingData.index_Venue);
             Assert.True(venue.TaskTargetItems[0].Complete);
+            // Another venue: the target is no longer met; back to it: met again.
+            Click(venueView.GetComponentsInChildren<WeddingSelectItemButton>().First(b => b.ItemTag.index == 1));
+            Assert.False(venue.TaskTargetItems[0].Complete);
+            Click(venueView.GetComponentsInChildren<WeddingSelectItemButton>().First(b => b.ItemTag.index == 3));
+            Assert.True(venue.TaskTargetItems[0].Complete);
             Click(Ok(venueView));
             EngineLoop.RunSeconds(0.5f);
             Assert.True(venue.TaskCompleteState);

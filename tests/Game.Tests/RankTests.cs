@@ -38,16 +38,18 @@ namespace Game.Tests
             Assert.True(File.Exists(StateModel<RankStateData>.StatePath("RankStateData")));
         }
 
-        // J15: a schedule update raises rivals' scores by the hours away, sorts and saves; the popup lists
-        // them with the player's row at getRank and takes that rank.
+        // J15: a Player run leaves its leave time as it quits; on the next start a schedule update raises rivals'
+        // scores by the hours away, sorts and saves; the popup lists them with the player's row ("You" on a new
+        // game) at getRank and takes that rank.
         [Fact]
         public void Leaderboard_UpdatesRivals_PopupPlacesPlayer()
         {
-            GameHost.Boot();
-            RankSaveModule rank = GameHost.Get<RankSaveModule>();
+            GameHost.Clean();
+            Program.Main(new[] { "5" });
+            Assert.Matches("\"LastLeaveTime\":\"[^\"]+\"", File.ReadAllText(StateModel<RankStateData>.StatePath("RankStateData")));
+            GameHost.Restart();
             GameSaveModule save = GameHost.Get<GameSaveModule>();
             int before = Rivals().Sum(r => r.InitScore);
-            rank.RankData.LastLeaveTime = DateTime.Now.AddHours(-36).ToString("yyyy-MM-dd HH:mm:ss");
             save.ScheduleData.CurDayNum = 4;
             GameHost.Get<ScheduleUpdateSignal>().Dispatch();
             Assert.True(Rivals().Sum(r => r.InitScore) > before);
@@ -66,7 +68,7 @@ namespace Game.Tests
             Assert.Equal(1, uiUpdates);
             RankItemControl mine = popup.Items[expected - 1];
             Assert.True(mine.isMainData);
-            Assert.Equal(GameHost.Get<GameRoleStateModel>().MainRoleName, Get<Text>(mine, "_roleName").text);
+            Assert.Equal("You", Get<Text>(mine, "_roleName").text);
             Assert.Equal(Rivals()[expected - 1].RoleId, Get<Text>(popup.Items[expected], "_roleName").text);
             Assert.Equal((expected + 1).ToString(), Get<Text>(popup.Items[expected], "_rankText").text);
 

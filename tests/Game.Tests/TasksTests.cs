@@ -371,19 +371,25 @@ namespace Game.Tests
             Assert.Equal("3", Get<Text>(hud, "_levelText").text);
         }
 
-        // J13: the HUD countdown runs while nothing is bought and hides once the full version is; the popup shows the time left.
+        // J13: the HUD countdown, over once the last offer's time is out, runs again when the offer is re-armed, while
+        // nothing is bought, and hides once the full version is; the popup shows the time left.
         [Fact]
         public void SpecialOffer_CountdownUntilBought()
         {
             GameHost.Boot();
             GameSaveModule save = GameHost.Get<GameSaveModule>();
-            save.SpecialInfo.SaveTime = CCTool.RecordCurTime(); // shown now: 2 days left
+            save.SpecialInfo.CanShow = true;
+            save.SpecialInfo.SaveTime = DateTime.Now.AddDays(-9).AddSeconds(3).ToString("yyyy-MM-dd HH:mm:ss");
+            save.SaveState();
+            GameHost.Restart();
             GameObject root = Node("SpecialOff");
             root.SetActive(false);
             SpecialOffState state = root.AddComponent<SpecialOffState>();
             Fields<Text>(state, "_hours", "_tips", "_minutes");
             root.SetActive(true);
             EngineLoop.RunFrames(2);
+            Assert.False(root.activeSelf);
+            EngineLoop.RunSeconds(5); // re-armed: 2 days left
             Assert.True(root.activeSelf);
             Assert.Contains(Get<Text>(state, "_hours").text, new[] { "47", "48" });
 

@@ -202,9 +202,9 @@ namespace Game.Task
         }
 
         /// <summary>
-        /// Compares a target's Complete flag with the role's current dress, makeup or cake data. has
-        /// starts true, so unlisted task types, bridesmaid bouquet targets and makeup hair targets
-        /// always count as present.
+        /// Compares a target's Complete flag with the role's current dress, makeup or cake data, or with
+        /// the saved venue, DJ or card choice. has starts true, so unlisted task types, bridesmaid
+        /// bouquet targets and makeup hair targets always count as present.
         /// </summary>
         private void CheckAccording(TaskType type, TaskTargetItem item)
         {
@@ -271,6 +271,15 @@ namespace Game.Task
                     break;
                 case TaskType.Cake:
                     has = TaskRecordModel.CurSelectTask.WeddingData.cakeData.ContainItem(item.TargetItem);
+                    break;
+                case TaskType.Venue:
+                    has = item.TargetItem == WeddingTaskConfigData.GetTaskID(type, TaskRecordModel.CurSelectTask.WeddingData.index_Venue);
+                    break;
+                case TaskType.DJs:
+                    has = item.TargetItem == WeddingTaskConfigData.GetTaskID(type, TaskRecordModel.CurSelectTask.WeddingData.index_DJ);
+                    break;
+                case TaskType.ThanksCard:
+                    has = item.TargetItem == WeddingTaskConfigData.GetTaskID(type, TaskRecordModel.CurSelectTask.WeddingData.index_Card);
                     break;
             }
 
