@@ -63,7 +63,7 @@ public class CSCameraControl : GameView
             StopCoroutine(m_MoveCoroutine);
             m_MoveCoroutine = null;
         }
-        StartCoroutine(MoveInAction(index));
+        m_MoveCoroutine = StartCoroutine(MoveInAction(index));
     }
 
     private IEnumerator MoveInAction(int index)
