@@ -109,7 +109,10 @@ public class CardEditDragButton : CocoUIDragButton
 			this.Clear();
 			return;
 		}
+		this.m_MaskTrans.gameObject.SetActive(true);
+		this.m_EmptyBG.gameObject.SetActive(false);
 		this.m_MaskTrans.SetSize(new Vector2(this.m_Size, this.m_Size));
+		this.m_IsUsed = false;
 		this.m_EditTexture = textureItem;
 		this.m_Texture = textureItem.texture;
 		this.m_RawIamge.texture = textureItem.texture;
