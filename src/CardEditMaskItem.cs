@@ -94,11 +94,11 @@ public class CardEditMaskItem : CocoUIDragButton
 		this.m_RawIamge.texture = texture;
 		LeanTween.cancel(this.m_RawIamge.gameObject);
 		this.m_RawIamge.transform.localScale = Vector3.one;
-		// Fits the whole photo inside the slot: a wider slot than the photo fixes width, otherwise
+		// Fits the whole photo inside the slot: a wider photo than the slot fixes width, otherwise
 		// height. A 200x100 photo in a 100x100 slot gets 100x50.
 		float num = texture.width / (float)texture.height;
 		float num2 = this.m_Width / this.m_Height;
-		if (num2 > num)
+		if (num > num2)
 		{
 			this.m_RawIamge.rectTransform.SetWidth(this.m_Width);
 			this.m_RawIamge.rectTransform.SetHeight(this.m_Width * (float)texture.height / (float)texture.width);
@@ -144,6 +144,7 @@ public class CardEditMaskItem : CocoUIDragButton
 	/// </summary>
 	public void ClearTexture()
 	{
+		this.m_IsUsed = false;
 		if (this.m_RawIamge.texture != null)
 		{
 			UnityEngine.Object.Destroy(this.m_RawIamge.texture);

@@ -258,7 +258,7 @@ namespace Game.Tests
         {
             BootWedding();
             Camera cam = UICamera();
-            var photos = new List<Texture> { Photo(40, 30, Color.red), Photo(40, 30, Color.green), Photo(40, 30, Color.blue), Photo(40, 30, Color.white) };
+            var photos = new List<Texture> { Photo(40, 30, Color.red), Photo(40, 30, Color.green), Photo(40, 30, Color.blue), Photo(40, 40, Color.white) };
             CardEditManager manager = OpenEditor(cam, photos);
             CardMakerItem card = manager.CardItem;
             List<CardEditDragButton> buttons = Buttons(manager);
@@ -272,6 +272,9 @@ namespace Game.Tests
 
             DragButtonTo(buttons[3], ScreenOf(cam, card.m_RawImageArray[0]));
             Assert.Same(photos[3], card.GetImage(0).texture);
+            // A square photo in the 200x150 slot is fitted whole: 150x150.
+            CardEditMaskItem slot0 = card.MaskShowRoot.GetComponentsInChildren<CardEditMaskItem>()[0];
+            Assert.Equal(new Vector2(150, 150), Get<RawImage>(slot0, "m_RawIamge").rectTransform.rect.size);
             Assert.Same(photos[0], buttons[3].EditTexture);
             Assert.True(ok.activeSelf);
 
