@@ -198,6 +198,8 @@ namespace Game.Cake
 			LeanTween.cancel(base.gameObject);
 			LeanTween.moveLocalY(this.m_ScaleRoot, -800f, 0.4f).setOnComplete(delegate
 			{
+				this.m_CakeView.Camere.targetTexture = null;
+				Destroy(this.m_RawImageCake.texture);
 				// Going back rebuilds the select view under the same parent and hands it the close
 				// callback, so the final close still reaches the original caller.
 				if (this.m_GoBack)
