@@ -414,7 +414,7 @@ namespace Game
 
         protected virtual void EnterNextScene()
         {
-            CocoMainController.EnterScene(CocoSceneID.Map);
+            CocoMainController.EnterScene(nextSceneId);
         }
 
         private void OnLocationClosed(LocationResult result)
