@@ -8,7 +8,7 @@ namespace Game.Makeup
 { 
     /// <summary>
     /// Builds the category lists and item lists in code the first time they are asked for and keeps
-    /// them for the life of the instance.
+    /// them for the life of the instance; the category list is rebuilt when the other gender's is asked for.
     /// </summary>
     public class GameMakeupData
     {
@@ -55,13 +55,14 @@ namespace Game.Makeup
         
         
         /// <summary>
-        /// Girls and boys share one cache: whichever list is built first is also returned by the
-        /// other getter for this instance.
+        /// Girls and boys share one cache: asking for the other gender's list rebuilds it for
+        /// that gender.
         /// </summary>
         public List<GameMakeupCategoryData> GetGirlCategoryList()
         {
-            if (m_CategoryList == null)
+            if (m_CategoryList == null || m_CategoryList[0].Category != GameMakeupCategory.Hair)
             {
+                m_CategoryList = null;
                 InitGirlCategoryData();
             }
             return m_CategoryList;
@@ -69,8 +70,9 @@ namespace Game.Makeup
         
         public List<GameMakeupCategoryData> GetBoyCategoryList()
         {
-            if (m_CategoryList == null)
+            if (m_CategoryList == null || m_CategoryList[0].Category != GameMakeupCategory.HairBoy)
             {
+                m_CategoryList = null;
                 InitBoyCategoryData();
             }
             return m_CategoryList;
