@@ -43,6 +43,7 @@ namespace UnityEngine.EventSystems
         public static EventSystem current { get { return s_Current; } set { s_Current = value; } }
         // Host side: what IsPointerOverGameObject answers.
         public static bool PointerOverGameObject;
+        public int pixelDragThreshold { get; set; } = 10;
 
         protected virtual void OnEnable() { if (s_Current == null) s_Current = this; }
         protected virtual void OnDisable() { if (s_Current == this) s_Current = null; }

@@ -45,6 +45,7 @@ namespace UnityEngine
 
         public static bool GetKeyDown(KeyCode key) { return s_Down.TryGetValue(key, out int f) && IsThisFrame(f); }
         public static bool GetKeyUp(KeyCode key) { return s_Up.TryGetValue(key, out int f) && IsThisFrame(f); }
+        public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
 
         internal static void ResetInput()

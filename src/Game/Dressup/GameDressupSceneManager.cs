@@ -82,6 +82,7 @@ namespace Game.Dressup
         private Collider _popupCollier;
 
         private bool _isUguiTouched;
+        private Vector3 _pressPosition;
 
         #region UnityCallback
 
@@ -315,9 +316,16 @@ namespace Game.Dressup
         {
             // Acts on mouse release. A release over the popup collider (seen through the UI
             // camera) or over UGUI is ignored. A scene hit whose collider name contains girl or
-            // boy switches role.
+            // boy switches role. A release that ends a drag (the role was turned) switches nothing.
+            if (Input.GetMouseButtonDown(0) || Input.GetMouseButtonDown(1))
+                _pressPosition = Input.mousePosition;
+
             if (Input.GetMouseButtonUp(0) || Input.GetMouseButtonUp(1))
             {
+                if ((Input.mousePosition - _pressPosition).magnitude > UnityEngine.EventSystems.EventSystem.current.pixelDragThreshold)
+                {
+                    return;
+                }
                 if (IsUiTouched2())
                 {
                     return;

@@ -29,6 +29,7 @@ namespace Game.Makeup
         private bool _havenInit = false;
 
         private GameMakeupPopupView _makeupPopupObj;
+        private Vector3 _pressPosition;
 
         [Inject]
         public TallenorRoleControl RoleControl { get; set; }
@@ -276,8 +277,14 @@ namespace Game.Makeup
             if (!_havenInit)
                 return;
 
+            if (Input.GetMouseButtonDown(0) || Input.GetMouseButtonDown(1))
+                _pressPosition = Input.mousePosition;
+
             if (Input.GetMouseButtonUp(0) || Input.GetMouseButtonUp(1))
             {
+                if (IsUiTouched || (Input.mousePosition - _pressPosition).magnitude > EventSystem.current.pixelDragThreshold)
+                    return;
+
                 Ray ray = _mainCamera.ScreenPointToRay(Input.mousePosition);
                 RaycastHit hitInfo;
 
