@@ -1048,10 +1048,10 @@ namespace Game.Task
 				tasks.Add (CreatePopupTypeTaskItem(tempData[index]));
 				tempData.RemoveAt (index);
 			}
-            // Logging reads TaskTargetItems[0], which popup tasks are never given here.
+            // A card task made without wedding data has no target, so only the first target, if any, is logged.
             foreach (var item in tasks)
             {
-                TaskDebug.Log(item.TaskType + "---------" + item.TaskTargetItems[0].TargetItem);
+                TaskDebug.Log(item.TaskType + "---------" + (item.TaskTargetItems.Count > 0 ? item.TaskTargetItems[0].TargetItem : string.Empty));
             }
             return tasks;
         }
