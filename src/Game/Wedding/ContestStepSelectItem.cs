@@ -127,6 +127,11 @@ namespace Game.Wedding
             base.OnCCDragEnd(eventData);
             this.m_DragTrans.SetParent(this.transform);
             this.m_DragTrans.transform.localPosition = Vector3.zero;
+            if (this.m_StepData != null)
+            {
+                this.m_ClearButton.gameObject.SetActive(true);
+                this.m_SelectState.SetSelectEnable(true);
+            }
         }
 
         protected override void OnClick()
