@@ -107,18 +107,22 @@ namespace Game.Wedding
                     break;
                 case 2:
                     LoadBride(m_MainPalace[0]);
+                    m_Boy = CoupleControl.Boy;
                     CoupleControl.Boy.gameObject.SetActive(false);
                     break;
                 case 3:
                     LoadGroom(m_MainPalace[0]);
+                    m_Girl = CoupleControl.Girl;
                     CoupleControl.Girl.gameObject.SetActive(false);
                     break;
                 case 4:
                     LoadBride(m_MainPalace[0]);
+                    m_Boy = CoupleControl.Boy;
                     CoupleControl.Boy.gameObject.SetActive(false);
                     break;
                 case 5:
                     LoadGroom(m_MainPalace[0]);
+                    m_Girl = CoupleControl.Girl;
                     CoupleControl.Girl.gameObject.SetActive(false);
                     break;
                 case 6:
