@@ -80,8 +80,8 @@ namespace Game.Wedding
 
             LeanTween.cancel(this.m_ScaleParent);
             FtueDDNAExtensions.TutorialStepStart("Mission1_wedding_dancers");
-            // Unlike the other tweens, this one does not ignore time scale.
-            LeanTween.scale(m_ScaleParent, Vector3.one, 0.5f).setEase(LeanTweenType.easeInOutSine).setOnComplete(() =>
+            // Like the Hide tween, this one ignores time scale.
+            LeanTween.scale(m_ScaleParent, Vector3.one, 0.5f).setEase(LeanTweenType.easeInOutSine).setIgnoreTimeScale(true).setOnComplete(() =>
             {
                 CheckFtue();
                 StartCoroutine(this.PlayButtonLevel());
