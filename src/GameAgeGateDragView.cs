@@ -66,6 +66,8 @@ public class GameAgeGateDragView:GameView,IPointerClickHandler,IBeginDragHandler
     }
 	public void OnEndDrag(PointerEventData eventData)
 	{
+		// Any click that ends this drag has already been raised by now.
+		haveDraged = false;
         onEndDragSignal.Dispatch(eventData);
     }
 }

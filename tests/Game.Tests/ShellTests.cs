@@ -139,6 +139,10 @@ namespace Game.Tests
 
             // Tap the "20" item: the wheel rolls it to the centre.
             GameAgeGateDragView item20 = popup.GetComponentsInChildren<GameAgeGateDragView>(true).First(v => v.targetAge == 20);
+            // A drag released off the item raises no click; the tap after it still counts.
+            item20.OnBeginDrag(new PointerEventData(null));
+            item20.OnEndDrag(new PointerEventData(null));
+            EngineLoop.RunSeconds(1f);
             item20.OnPointerClick(new PointerEventData(null));
             EngineLoop.RunSeconds(2f);
             Assert.Equal(20, view.curAge);
