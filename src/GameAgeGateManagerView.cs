@@ -161,8 +161,8 @@ public class GameAgeGateManagerView : CocoGenericPopupBase {
 
             int age = i;
             // Each new item goes one slot lower than the one before. The first item sits at
-            // (srcAge - 1) * itemSizeY, which puts the srcAge-th item at y 0.
-            _item.transform.localPosition = Vector3.up * itemSizeY * (srcAge - ageGateItemList.Count);
+            // (srcAge - minAge) * itemSizeY, which puts the item created for srcAge at y 0.
+            _item.transform.localPosition = Vector3.up * itemSizeY * (srcAge - minAge + 1 - ageGateItemList.Count);
 
             CheckoutItemPos(_item);
 
