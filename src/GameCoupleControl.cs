@@ -370,7 +370,7 @@ public class GameCoupleControl : TabTale.GameView
 	{
 		string toProcess = "top";
 		List<CocoDressItemModelSet> dresses = entity.Dress.GetDressItemsByCategory(toProcess);
-		Debug.LogError(dresses.Count);
+		Debug.LogError(dresses == null ? 0 : dresses.Count);
 		if (dresses == null || dresses.Count <= 0)
 		{
 			return;
