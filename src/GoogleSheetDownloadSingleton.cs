@@ -55,9 +55,8 @@ public abstract class GoogleSheetDownloadSingleton<T, K> : IGoogleDownload
         if (Application.platform == RuntimePlatform.WebGLPlayer)
         {
             {
-                var load = new WWW(JsonPath);
-                while (!load.isDone) { }
-                json = load.text;
+                // File.Exists passed, so the file is in the virtual file system and reads synchronously.
+                json = File.ReadAllText(JsonPath);
             }
         }
         else
