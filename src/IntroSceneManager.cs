@@ -355,6 +355,7 @@ public class IntroSceneManager : GameGenericSceneBase
 			// Leaves 0.5 seconds of clip 09 unplayed before moving on to the map.
 			yield return new WaitForSeconds(lenth - 0.5f);
 			yield return StartCoroutine(IntroScenePlay(GetNextSceneClipName("stop")));
+			yield break;
 		}
 
 		if(clipName == "stop")
