@@ -113,6 +113,7 @@ public class MeetingPanelControl : GameView
         _thinkBubble.transform.localScale = Vector3.one;
         _closeButton.transform.localScale = Vector3.one;
         _bottomPanel.transform.SetLocal_Y(0);
+        _specialButton.transform.SetLocal_X(75.5f);
     }
 
 
