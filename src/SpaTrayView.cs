@@ -17,6 +17,7 @@ public class SpaTrayView : MonoBehaviour {
     [SerializeField]
     Transform[] m_IconPosTranses;
     Canvas rendreCanvas;
+    int m_MoveId;
     /// <summary>
     /// Show always jumps to m_StartPos first and then moves to m_TartetPos. Hide moves from
     /// wherever the tray currently is.
@@ -45,6 +46,7 @@ public class SpaTrayView : MonoBehaviour {
     {
         // Cancels any tween still running so Show and Hide don't move the tray at the same time.
         LeanTween.cancel(gameObject);
+        var moveId = ++m_MoveId;
 
         // Takes 0.5 s per 768 units. For example, 384 units take 0.25 s, and zero distance calls
         // endAction after a zero wait.
@@ -54,7 +56,7 @@ public class SpaTrayView : MonoBehaviour {
 
         yield return new WaitForSeconds(moveTime);
 
-        if (null != endAction)
+        if (null != endAction && moveId == m_MoveId)
         {
             endAction();
         }
