@@ -119,9 +119,12 @@ public class TaskPanelControl:TabTale.GameView
         }
     
 
-        // Only padding and spacing are counted, and with no open missions the spacing term is
-        // negative.
-        float height = _layoutGroup.padding.top + _layoutGroup.padding.bottom + (count - 1) * _layoutGroup.spacing;
+        // Padding, spacing and the heights of the newly created items (the last children) are counted.
+        float height = _layoutGroup.padding.top + _layoutGroup.padding.bottom + Mathf.Max(count - 1, 0) * _layoutGroup.spacing;
+        for (int i = _grid.childCount - count; i < _grid.childCount; i++)
+        {
+            height += ((RectTransform)_grid.GetChild(i)).rect.height;
+        }
 
         _grid.GetComponent<RectTransform>().SetHeight(height);
 
@@ -182,17 +185,16 @@ public class TaskPanelControl:TabTale.GameView
 
     public void Hide()
     {
-        // Touch is turned back on only when OnHidePopup is set; otherwise it stays off after
-        // hiding, and _isShow stays true.
+        // Touch is turned off during the slide and turned back on when it finishes.
         CocoMainController.Instance.TouchEnable = false;
         LeanTween.moveLocalX(_mainPanel, _hidePosX, _animTime).setEase(LeanTweenType.easeInOutSine).setOnComplete(() =>
         {
             _mask.SetActive(false);
+            CocoMainController.Instance.TouchEnable = true;
+            _isShow = false;
             if (OnHidePopup != null)
             {
-                CocoMainController.Instance.TouchEnable = true;
                 OnHidePopup();
-                _isShow = false;
             }
         });
 
