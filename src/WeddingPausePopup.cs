@@ -14,7 +14,7 @@ public class WeddingPausePopup : CocoGenericPopupBase {
         // Game time is frozen before the popup opens; ClosePopup sets timeScale back to 1 and
         // resumes audio.
         Time.timeScale = 0;
-        CocoMainController.ShowPopup("wedding_popup_pause_guide", IModalMaskType.Masked, Game.CocoAudioID.None);
+        CocoMainController.ShowPopup("wedding_popup_pause", IModalMaskType.Masked, Game.CocoAudioID.None);
     }
 
     public static void CreateGuide()

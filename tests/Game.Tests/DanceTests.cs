@@ -219,8 +219,22 @@ namespace Game.Tests
                 EngineLoop.RunFrames(2);
                 Assert.Equal(new object[] { "interstitial", false }, PsdkLog.Find("LocationManager", "ReportLocation").Skip(asked).Single().Args);
                 EngineLoop.RunSeconds(2f);
-                Assert.True(scene.GetComponentInChildren<WeddingDanceUIControl>().gameObject.activeSelf);
+                WeddingDanceUIControl hud = scene.GetComponentInChildren<WeddingDanceUIControl>();
+                Assert.True(hud.gameObject.activeSelf);
                 Assert.Equal(WeddingSceneStep.Dance, current());
+                // Pause, for a player past the first-time flow: the plain popup stops time; closing it restarts time.
+                GameObject pause = Prefab("wedding_popup_pause");
+                pause.AddComponent<WeddingPausePopup>();
+                Set(pause.GetComponent<WeddingPausePopup>(), "m_ButtonMap", Node<CocoUINormalButton>("map", pause.transform));
+                Node<CocoUINormalButton>("close", pause.transform);
+                GameHost.Get<GameRoleStateModel>().IsFtueFinished = true;
+                Click(hud.transform.Find("pause").GetComponent<CocoUINormalButton>());
+                EngineLoop.RunFrames(1);
+                WeddingPausePopup paused = UnityEngine.Object.FindObjectOfType<WeddingPausePopup>();
+                Assert.Equal(new { key = "wedding_popup_pause", time = 0f }, new { key = paused.PopupKey, time = Time.timeScale });
+                Click(paused.transform.Find("close").GetComponent<CocoUINormalButton>());
+                Assert.Equal(1f, Time.timeScale);
+                GameHost.Get<GameRoleStateModel>().IsFtueFinished = false;
                 EngineLoop.RunSeconds(20f);
                 EngineLoop.RunSeconds(3f);
                 Assert.Equal(WeddingSceneStep.EditPhoto_Dance, current());
