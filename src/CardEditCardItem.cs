@@ -27,20 +27,19 @@ public class CardEditCardItem : MonoBehaviour
 	private void InitRawImage()
 	{
 		this.m_ItemList = new List<CardEditMaskItem>();
-		int num = 0;
+		int index = 0;
 		foreach (RawImage current in m_CardItem.m_RawImageArray)
 		{
 			CardEditMaskItem cardEditMaskItem = UnityEngine.Object.Instantiate<CardEditMaskItem>(this.m_MakeItemPrefabs, m_CardItem.MaskShowRoot);
 			cardEditMaskItem.transform.position = current.transform.position;
-			cardEditMaskItem.Init(num, current);
+			cardEditMaskItem.Init(index, current);
 			this.m_ItemList.Add(cardEditMaskItem);
-			num++;
+			index++;
 		}
 		// Only the length is copied from the card item; all slots start empty whatever the card
 		// held.
 		this.m_ImageEnableArray = new bool[m_CardItem.m_ImageEnableArray.Length];
-		int num2 = this.m_ImageEnableArray.Length;
-		for (int i = 0; i < num2; i++)
+		for (int i = 0; i < this.m_ImageEnableArray.Length; i++)
 		{
 			this.m_ImageEnableArray[i] = false;
 		}

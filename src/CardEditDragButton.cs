@@ -116,20 +116,20 @@ public class CardEditDragButton : CocoUIDragButton
 		this.m_EditTexture = textureItem;
 		this.m_Texture = textureItem.texture;
 		this.m_RawIamge.texture = textureItem.texture;
-		float num = (float)textureItem.texture.width;
-		float num2 = (float)textureItem.texture.height;
+		float width = textureItem.texture.width;
+		float height = textureItem.texture.height;
 		RectTransform rectTransform = this.m_RawIamge.rectTransform;
 		// Fills the square by the short side: a 300x200 texture at m_Size 100 becomes 150x100.
-		if (num > num2)
+		if (width > height)
 		{
-			float num3 = this.m_Size / num2;
-			rectTransform.SetWidth(num3 * num);
+			float scale = this.m_Size / height;
+			rectTransform.SetWidth(scale * width);
 			rectTransform.SetHeight(this.m_Size);
 		}
 		else
 		{
-			float num4 = this.m_Size / num;
-			rectTransform.SetHeight(num4 * num2);
+			float scale = this.m_Size / width;
+			rectTransform.SetHeight(scale * height);
 			rectTransform.SetWidth(this.m_Size);
 		}
 	}
@@ -151,19 +151,19 @@ public class CardEditDragButton : CocoUIDragButton
 		this.m_EmptyBG.gameObject.SetActive(false);
 		this.m_MaskTrans.SetSize(new Vector2(this.m_Size, this.m_Size));
 		this.m_IsUsed = false;
-		float num = (float)texture.width;
-		float num2 = (float)texture.height;
+		float width = texture.width;
+		float height = texture.height;
 		RectTransform rectTransform = this.m_RawIamge.rectTransform;
-		if (num2 > num)
+		if (height > width)
 		{
-			float num3 = this.m_Size / num;
-			rectTransform.SetHeight(num3 * num2);
+			float scale = this.m_Size / width;
+			rectTransform.SetHeight(scale * height);
 			rectTransform.SetWidth(this.m_Size);
 		}
 		else
 		{
-			float num4 = this.m_Size / num2;
-			rectTransform.SetWidth(num4 * num);
+			float scale = this.m_Size / height;
+			rectTransform.SetWidth(scale * width);
 			rectTransform.SetHeight(this.m_Size);
 		}
 	}
@@ -222,13 +222,13 @@ public class CardEditDragButton : CocoUIDragButton
 
 	public void PlayPutDown()
 	{
-		float num = 1.02f;
+		float scale = 1.02f;
 		if (this.m_Size < 200f)
 		{
-			num = 1.035f;
+			scale = 1.035f;
 		}
 		LeanTween.cancel(this.m_RawIamge.gameObject);
 		this.m_RawIamge.transform.localScale = Vector3.one;
-		LeanTween.scale(this.m_RawIamge.gameObject, Vector3.one * num, 0.15f).setEaseInSine().setLoopPingPong(1);
+		LeanTween.scale(this.m_RawIamge.gameObject, Vector3.one * scale, 0.15f).setEaseInSine().setLoopPingPong(1);
 	}
 }

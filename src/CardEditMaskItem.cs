@@ -96,17 +96,17 @@ public class CardEditMaskItem : CocoUIDragButton
 		this.m_RawIamge.transform.localScale = Vector3.one;
 		// Fits the whole photo inside the slot: a wider photo than the slot fixes width, otherwise
 		// height. A 200x100 photo in a 100x100 slot gets 100x50.
-		float num = texture.width / (float)texture.height;
-		float num2 = this.m_Width / this.m_Height;
-		if (num > num2)
+		float photoAspect = texture.width / (float)texture.height;
+		float slotAspect = this.m_Width / this.m_Height;
+		if (photoAspect > slotAspect)
 		{
 			this.m_RawIamge.rectTransform.SetWidth(this.m_Width);
-			this.m_RawIamge.rectTransform.SetHeight(this.m_Width * (float)texture.height / (float)texture.width);
+			this.m_RawIamge.rectTransform.SetHeight(this.m_Width * texture.height / texture.width);
 		}
 		else
 		{
 			this.m_RawIamge.rectTransform.SetHeight(this.m_Height);
-			this.m_RawIamge.rectTransform.SetWidth(this.m_Height * (float)texture.width / (float)texture.height);
+			this.m_RawIamge.rectTransform.SetWidth(this.m_Height * texture.width / texture.height);
 		}
 		this.SetDragTexture(texture);
 		this.m_DragTrans.gameObject.SetActive(false);
@@ -122,19 +122,19 @@ public class CardEditMaskItem : CocoUIDragButton
 		{
 			return;
 		}
-		float num = (float)texture.width;
-		float num2 = (float)texture.height;
+		float width = texture.width;
+		float height = texture.height;
 		RectTransform rectTransform = this.m_DragRawImage.rectTransform;
-		if (num2 > num)
+		if (height > width)
 		{
-			float num3 = this.m_Size / num;
-			rectTransform.SetHeight(num3 * num2);
+			float scale = this.m_Size / width;
+			rectTransform.SetHeight(scale * height);
 			rectTransform.SetWidth(this.m_Size);
 		}
 		else
 		{
-			float num4 = this.m_Size / num2;
-			rectTransform.SetWidth(num4 * num);
+			float scale = this.m_Size / height;
+			rectTransform.SetWidth(scale * width);
 			rectTransform.SetHeight(this.m_Size);
 		}
 	}
@@ -192,14 +192,14 @@ public class CardEditMaskItem : CocoUIDragButton
 	{
 		// Small items pulse a bit more, 3.5 percent instead of 2, so the put-down bounce is
 		// visible.
-		float num = 1.02f;
+		float scale = 1.02f;
 		if (this.m_Size < 200f)
 		{
-			num = 1.035f;
+			scale = 1.035f;
 		}
 		LeanTween.cancel(this.m_RawIamge.gameObject);
 		this.m_RawIamge.transform.localScale = Vector3.one;
-		LeanTween.scale(this.m_RawIamge.gameObject, Vector3.one * num, 0.15f).setEaseInSine().setLoopPingPong(1);
+		LeanTween.scale(this.m_RawIamge.gameObject, Vector3.one * scale, 0.15f).setEaseInSine().setLoopPingPong(1);
 	}
 
 	private void PlayDragAnimation()
@@ -222,14 +222,14 @@ public class CardEditMaskItem : CocoUIDragButton
 		{
 			// The long side of the drag frame eases from the slot's longer edge to its shorter
 			// edge, ending square.
-			float num = this.startSize + (this.endSize - this.startSize) * percent;
+			float size = this.startSize + (this.endSize - this.startSize) * percent;
 			if (this.m_Width > this.m_Height)
 			{
-				this.m_DragRectTrans.SetWidth(num);
+				this.m_DragRectTrans.SetWidth(size);
 			}
 			else
 			{
-				this.m_DragRectTrans.SetHeight(num);
+				this.m_DragRectTrans.SetHeight(size);
 			}
 			this.m_DragTrans.transform.localScale = Vector3.one * (this.startSacale + (this.endScale - this.startSacale) * percent);
 		}, 0f, 1f, 0.15f);

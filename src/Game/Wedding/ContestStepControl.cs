@@ -178,11 +178,11 @@ namespace Game.Wedding
         private void InitOriginButton()
         {
             this.m_ButtonLevelPlayList = new List<ContestStepItem>();
-            bool flag = this.StoreControl.IsPurchased(TallenorStoreID.DanceMoves);
+            bool movesPurchased = this.StoreControl.IsPurchased(TallenorStoreID.DanceMoves);
 
             // The purchase result is overwritten here, so the level-unlock reveal below never
             // depends on the DanceMoves purchase.
-            flag = false;
+            movesPurchased = false;
             this.m_LockConfigData = new StepLockConfigData(this.m_SceneData.stepType);
             // sortArray holds zero-based indices into lockDataList, and move indices are one-based
             // (i + 1). m_SelectedCountDict is keyed by that one-based index.
@@ -212,7 +212,7 @@ namespace Game.Wedding
                 // A move is queued for the reveal effect only if it is level-locked, already
                 // unlocked, not the level-1 move, and its key is not yet in buttonLevelData. Each
                 // move is therefore revealed once per save.
-                if (lockInfo.level != 1 && !buttonState.IsLocked && lockInfo.LockType == TallenorLockType.Level && !flag && !this.SaveModule.AchievementData.buttonLevelData.Contains(buttonState.FlurryKey))
+                if (lockInfo.level != 1 && !buttonState.IsLocked && lockInfo.LockType == TallenorLockType.Level && !movesPurchased && !this.SaveModule.AchievementData.buttonLevelData.Contains(buttonState.FlurryKey))
                 {
                     buttonState.LevelLabel.gameObject.SetActive(true);
                     this.m_ButtonLevelPlayList.Add(contestStepItem);
@@ -311,25 +311,25 @@ namespace Game.Wedding
         private void UpdateGoButton()
         {
             int count = this.m_SelectedList.Count;
-            int num = 0;
+            int filledCount = 0;
             foreach (ContestStepSelectItem contestStepSelectItem in this.m_SelectedList)
             {
                 if (contestStepSelectItem.StepData != null)
                 {
-                    num++;
+                    filledCount++;
                 }
             }
             // Go is enabled only when every slot is filled. With no slots at all it would be
             // enabled straight away.
-            bool flag = num >= count;
-            this.m_GoButton.SetButtonEnable(flag);
+            bool allFilled = filledCount >= count;
+            this.m_GoButton.SetButtonEnable(allFilled);
             this.UpdateSlectedCount();
             if (this.m_InGuide)
             {
                 // In guide mode any change to the slots hides the hand. Once all slots are full,
                 // the guide moves on to the Go button.
                 this.StopGuide();
-                if (flag)
+                if (allFilled)
                 {
                     this.FtueGuideSignal.Dispatch(FtueSubStep.FtueSub_dance_gobutton);
                 }

@@ -439,9 +439,9 @@ namespace Game.Wedding
         }
         private void AddGirl(Transform parent)
         {
-            var boy = CoupleControl.CreateRanomRoleEntity(GameRoleID.Bridesmaid, parent);
-            boy.Animation.SetAnimatorController(GirlAnimationName);
-            this.girlList.Add(boy);
+            var girl = CoupleControl.CreateRanomRoleEntity(GameRoleID.Bridesmaid, parent);
+            girl.Animation.SetAnimatorController(GirlAnimationName);
+            this.girlList.Add(girl);
         }
 
         /// <summary>
