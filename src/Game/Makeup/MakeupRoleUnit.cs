@@ -68,7 +68,7 @@ namespace Game.Makeup
 				SetEyebrow (pItemData);
 				break;
 			case GameMakeupCategory.Beard:
-				SetBread (pItemData);
+				SetBeard (pItemData);
 				break;
 			case GameMakeupCategory.Moustache:
 				SetMoustache (pItemData);
@@ -180,7 +180,7 @@ namespace Game.Makeup
 			Resources.UnloadUnusedAssets ();
 		}
 
-		void SetBread(MakeupRoleItemData pItemData)
+		void SetBeard(MakeupRoleItemData pItemData)
 		{
 			if (_isGirlPlayer == true) {
 				return;
