@@ -23,7 +23,7 @@ namespace UnityEngine
         public float updateInterval { get; set; } = 0.0167f;
     }
 
-    // No player at the device: nothing is touched or pressed unless the host (a test) says so with the Simulate* calls.
+    // No player at the device: nothing is touched or pressed.
     public static partial class Input
     {
         static readonly List<Touch> s_Touches = new List<Touch>();
