@@ -224,8 +224,7 @@ namespace Game.Tests
                 Assert.Equal(WeddingSceneStep.Dance, current());
                 // Pause, for a player past the first-time flow: the plain popup stops time; closing it restarts time.
                 GameObject pause = Prefab("wedding_popup_pause");
-                pause.AddComponent<WeddingPausePopup>();
-                Set(pause.GetComponent<WeddingPausePopup>(), "m_ButtonMap", Node<CocoUINormalButton>("map", pause.transform));
+                Set(pause.AddComponent<WeddingPausePopup>(), "m_ButtonMap", Node<CocoUINormalButton>("map", pause.transform));
                 Node<CocoUINormalButton>("close", pause.transform);
                 GameHost.Get<GameRoleStateModel>().IsFtueFinished = true;
                 Click(hud.transform.Find("pause").GetComponent<CocoUINormalButton>());
