@@ -569,8 +569,8 @@ public class CardEditManager : GameView
 								
 				CocoAudio.PlaySound("Sfx/Video 1/Common/task_bar_open-0.12");
 
-				// If the button held an image, a filled slot was exchanged for it; the count is
-				// still lowered in that case.
+				// IsUsed means the button was empty, so the slot has given its image away and is
+				// empty now; a swap with a button that held an image keeps the count.
 				if (isUsed)
 				{
 					m_AddCount--;

@@ -147,6 +147,9 @@ namespace Game.Tests
             Assert.Contains("bridegroom_shoes_001_01", groom.GetComponent<CharacterBindInfo>().GameRoleDB.CharacterDressDatas);
             Assert.Contains("bridegroom_shoes_001_01", DressHost.Saved());
             Assert.True(mission.TaskItemsList[0].TaskTargetItems[0].Complete);
+            // The target's reaction is the groom's own shoe pose.
+            Assert.Contains(AnimationConfig.DU_SHOES_PLAYER02, groom.Animation.PlayedAnimations);
+            Assert.DoesNotContain(AnimationConfig.DU_SHOES_PLAYER01, groom.Animation.PlayedAnimations);
 
             Tap(FindNamed<CocoUINormalButton>("girl"), 3f);
             Assert.Same(GameHost.Get<GameCoupleControl>().Girl, roles.CurRole);

@@ -356,12 +356,13 @@ namespace Game.Dressup
             DressupTools.UseItem(_isNowGirlPlayer, _isSecondaryRole, dressPartId);
 
             // The task target (a category id, as the task stores it) always plays its reaction, even
-            // during the cooldown. Shoes get the shoe pose and any other target gets the like pose.
+            // during the cooldown. Shoes get the shoe pose and any other target gets the like pose,
+            // from the focused character's own clips.
             if (!_targetDressId.IsNullOrEmpty() && dressPartId.Equals(_targetDressId))
             {
                 RoleControl.CurRole.Animation.Play(button.DressupItemData.id.Contains("shoes")
-                    ? AnimationConfig.DU_SHOES_PLAYER01
-                    : AnimationConfig.DU_LIKE_PLAYER01);
+                    ? (_isNowGirlPlayer ? AnimationConfig.DU_SHOES_PLAYER01 : AnimationConfig.DU_SHOES_PLAYER02)
+                    : (_isNowGirlPlayer ? AnimationConfig.DU_LIKE_PLAYER01 : AnimationConfig.DU_LIKE_PLAYER02));
             }
             else
             {
